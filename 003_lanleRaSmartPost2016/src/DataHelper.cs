@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Odbc;
-using lanleRa.BackOffice;
-using lanleRa.BackOffice.SharedVariables;
 using Microsoft.ApplicationBlocks.Data;
 
 namespace lanleRa.SmartPost2016

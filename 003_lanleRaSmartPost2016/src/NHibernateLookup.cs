@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using lanleRa.BackOffice.Common;
 namespace lanleRa.SmartPost2016
 {
     /// <summary>
@@ -26,7 +25,7 @@ namespace lanleRa.SmartPost2016
 
             // The query text is "from " followed by the type's string form, so that string must be
             // the entity name the query language expects.
-            var list = lanleRa.BackOffice.Common.EntityBase.GetByQuery<Object>("from " + _type?.ToString());
+            var list = EntityBase.GetByQuery<Object>("from " + _type?.ToString());
 
             foreach (ColumnOption c in _columnOptions) {
                 DataColumn newDtCol = new DataColumn();

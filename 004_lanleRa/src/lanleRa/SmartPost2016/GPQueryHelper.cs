@@ -1,17 +1,7 @@
 namespace lanleRa.SmartPost2016
 {
     using Microsoft.Dexterity.Applications;
-    using Microsoft.Dexterity.Applications.BusinessProcedures.GeneralLedgerBatch;
-    using Microsoft.Dexterity.Applications.BusinessProcedures.IV10200;
-    using Microsoft.Dexterity.Applications.BusinessProcedures.PMBatch;
-    using Microsoft.Dexterity.Applications.BusinessProcedures.RM_Batch;
-    using Microsoft.Dexterity.Applications.BusinessProcedures.Sales30400;
-    using Microsoft.Dexterity.Applications.BusinessProcedures.Sys_Checkbooks;
-    using Microsoft.Dexterity.Applications.BusinessProcedures.Sys_User;
-    using Microsoft.Dexterity.Applications.DataSets.BatchEntryControlFile;
     using Microsoft.Dexterity.Applications.Dynamics;
-    using Microsoft.Dexterity.Applications.Dynamics.Dictionary;
-    using Microsoft.Dexterity.Applications.Dynamics.Tables;
     using Microsoft.Dexterity.Applications.DynamicsDictionary;
     using System;
     using System.Collections.Generic;
@@ -20,11 +10,9 @@ namespace lanleRa.SmartPost2016
     using System.Runtime.CompilerServices;
 
 
-    using Microsoft.Dexterity.Applications.Windows;
     using lanleRa.SmartPost2016.GpAddIn;
     using Table = Microsoft.Dexterity.Applications.Dynamics.Table;
     using System.Windows.Forms;
-    using Microsoft.Dexterity.Applications.BusinessProcedures.FRWarningMessageMod;
 
     public static class GPQueryHelper
     {

@@ -112,35 +112,35 @@ namespace lanleRa.SmartPost2016
             {
                 string rptName = string.Empty;
                 rptName = "Cash Receipt Posting Journal";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 1, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 1, PostingSetupBase = this };
                 reports.Add(report);
                 rptName = "Distribution Breakdown Register - Detailed";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 2, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 2, PostingSetupBase = this };
                 reports.Add(report);
                 rptName = "Distribution Breakdown Register - Summary";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 3, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 3, PostingSetupBase = this };
                 reports.Add(report);
                 rptName = "Checkbook Posting Journal";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 4, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 4, PostingSetupBase = this };
                 reports.Add(report);
                 rptName = "Bank Deposit Posting Journal";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 6, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 6, PostingSetupBase = this };
                 reports.Add(report);
             }
             if (BatchSource == SalesPosting.SalesBatchSources.TransactionEntry)
             {
                 string rptName;
                 rptName = "Receivables Posting Journal";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 1, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 1, PostingSetupBase = this };
                 reports.Add(report);
                 rptName = "Distribution Breakdown Register - Detailed";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 2, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 2, PostingSetupBase = this };
                 reports.Add(report);
                 rptName = "Distribution Breakdown Register - Summary";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 3, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 3, PostingSetupBase = this };
                 reports.Add(report);
                 rptName = "Checkbook Posting Journal";
-                report = new Report() { ReportName = rptName, ReportValue = this.REPORT_VALUE + rptName + ".htm", Sequence = 4, PostingSetupBase = this };
+                report = new Report() { ReportName = rptName, ReportValue = REPORT_VALUE + rptName + ".htm", Sequence = 4, PostingSetupBase = this };
                 reports.Add(report);
 
             }

@@ -24,8 +24,6 @@ namespace lanleRa.SmartPost2016
     /// </summary>
     public class Setup : EntityBase
     {
-        private const string ENTITIES_NAMESPACE = "lanleRa.SmartPost2016.Entities";
-
         private static ISessionFactory _sessionFactory;
         private string _email;
         private static Setup _instance;
@@ -258,15 +256,15 @@ namespace lanleRa.SmartPost2016
         {
             FluentConfiguration configuration = Fluently.Configure()
                 .Database(MsSqlConfiguration.MsSql2005
-                    .ConnectionString(c => c.Is(connectionString))
-                    .Cache(c => c.UseQueryCache().ProviderClass<HashtableCacheProvider>()))
+                    .ConnectionString(c => c.Is(connectionString)))
+                .Cache(c => c.UseQueryCache().ProviderClass<HashtableCacheProvider>())
                 .Mappings(GetMappings());
             // The schema is exported and updated against the database every time the factory is
             // built.
             configuration.ExposeConfiguration(BuildSchema);
             // The proxy factory type is looked up in the executing assembly by name.
             string proxyFactory = "NHibernate.ByteCode.Castle.ProxyFactoryFactory, " + Assembly.GetExecutingAssembly().GetName().Name;
-            configuration.Configuration.SetProperty("proxyfactory.factory_class", proxyFactory);
+            configuration.ExposeConfiguration(c => c.SetProperty("proxyfactory.factory_class", proxyFactory));
             configuration.BuildConfiguration();
             return configuration.BuildSessionFactory();
         }
@@ -289,19 +287,13 @@ namespace lanleRa.SmartPost2016
         {
             return config =>
             {
-                AutoPersistenceModel model = new AutoPersistenceModel();
-                // Only types in the Entities namespace are automapped, and inheritance always uses
+                // Every entity (a subclass of EntityBase) is automapped, and inheritance always uses
                 // joined subclasses.
-                model.AddEntityAssembly(Assembly.GetExecutingAssembly())
-                    .Where(t => t.Namespace == ENTITIES_NAMESPACE)
-                    .Setup(s =>
-                    {
-                        s.SubclassStrategy = t => SubclassStrategy.JoinedSubclass;
-                    });
+                AutoPersistenceModel model = new AutoPersistenceModel(new AutomappingConfiguration());
+                model.AddEntityAssembly(Assembly.GetExecutingAssembly());
                 SetAutoMapBaseClassesToInclude(model);
                 SetAutoMapBaseClassesToIgnore(model);
                 model.Conventions.AddFromAssemblyOf<PropertyConvention>();
-                model.CompileMappings();
                 config.AutoMappings.Add(model);
                 // Types in namespaces ending in ".FluentMaps" are added as hand-written maps
                 // alongside the automapped ones.
