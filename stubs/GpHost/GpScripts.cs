@@ -113,8 +113,9 @@ namespace Microsoft.Dexterity.Applications.DynamicsDictionary
 
     /// <summary>
     /// A GP table whose rows live in SQL. The first keyCount columns are the key (the same for
-    /// every Key number here); Get and Change read the row those fields name, Save writes every
-    /// column back (or inserts the row). Locks are not kept: Release and Close do nothing.
+    /// every Key number here); Get and Change read the row those fields name, Save writes the other
+    /// columns back to it. A field whose column the SQL table lacks is kept in the buffer only.
+    /// Locks are not kept: Release and Close do nothing.
     /// </summary>
     internal sealed class SqlTable : Table
     {
@@ -122,6 +123,7 @@ namespace Microsoft.Dexterity.Applications.DynamicsDictionary
         private readonly Func<string> database;
         private readonly int keyCount;
         private readonly SqlColumn[] columns;
+        private SqlColumn[] stored;
 
         internal SqlTable(string name, string sqlTable, Func<string> database, int keyCount, params SqlColumn[] columns) : base(name)
         {
@@ -129,17 +131,19 @@ namespace Microsoft.Dexterity.Applications.DynamicsDictionary
             this.database = database;
             this.keyCount = keyCount;
             this.columns = columns;
+            stored = columns;
         }
 
         public override TableError Get()
         {
-            var text = string.Format("SELECT {0} FROM {1} WHERE {2}", string.Join(", ", columns.Select(c => c.Column)), sqlTable, Where());
-            return GpScripts.Sql(database(), text, cmd =>
+            return GpScripts.Sql(database(), "SELECT * FROM " + sqlTable + " WHERE " + Where(), cmd =>
             {
                 using (var reader = cmd.ExecuteReader())
                 {
+                    var names = Enumerable.Range(0, reader.FieldCount).Select(reader.GetName).ToList();
+                    stored = columns.Where(c => names.Contains(c.Column, StringComparer.OrdinalIgnoreCase)).ToArray();
                     if (!reader.Read()) return TableError.NotFound;
-                    for (var i = 0; i < columns.Length; i++) Fields[columns[i].Field].Value = FromSql(reader.GetValue(i), columns[i].Type);
+                    foreach (var c in stored) Fields[c.Field].Value = FromSql(reader[c.Column], c.Type);
                     return TableError.NoErrors;
                 }
             }, Values());
@@ -148,17 +152,13 @@ namespace Microsoft.Dexterity.Applications.DynamicsDictionary
         /// <summary>Reads the row to change it.</summary>
         public override TableError Change() { return Get(); }
 
+        /// <summary>Writes the changed row back; a row that is not there is not made.</summary>
         public override TableError Save()
         {
-            var set = string.Join(", ", columns.Skip(keyCount).Select((c, i) => c.Column + " = @p" + (i + keyCount)));
-            var update = string.Format("UPDATE {0} SET {1} WHERE {2}", sqlTable, set, Where());
-            if (GpScripts.Sql(database(), update, cmd => cmd.ExecuteNonQuery(), Values()) == 0)
-            {
-                var insert = string.Format("INSERT INTO {0} ({1}) VALUES ({2})", sqlTable,
-                    string.Join(", ", columns.Select(c => c.Column)), string.Join(", ", columns.Select((c, i) => "@p" + i)));
-                GpScripts.Sql(database(), insert, cmd => cmd.ExecuteNonQuery(), Values());
-            }
-            return TableError.NoErrors;
+            var set = string.Join(", ", stored.Skip(keyCount).Select(c => c.Column + " = @p" + Array.IndexOf(columns, c)));
+            if (set.Length == 0) return Get();
+            var text = string.Format("UPDATE {0} SET {1} WHERE {2}", sqlTable, set, Where());
+            return GpScripts.Sql(database(), text, cmd => cmd.ExecuteNonQuery(), Values()) == 0 ? TableError.NotFound : TableError.NoErrors;
         }
 
         private string Where()
