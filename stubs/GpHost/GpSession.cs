@@ -53,14 +53,15 @@ namespace Microsoft.Dexterity.Bridge
             Gbl.SystemDatabaseName.Value = Setting("SystemDatabase");
             Gbl.SqlDataSourceName.Value = Setting("DataSource");
             Gbl.SqlPassword.Value = Setting("SqlPassword");
+            Gbl.SqlServerName.Value = (Setting("SqlServer") == "" ? "127.0.0.1" : Setting("SqlServer")) + "," + Setting("SqlPort");
             SetCompany(Convert.ToInt16(Setting("CompanyId") == "" ? "0" : Setting("CompanyId")), Setting("IntercompanyId"), Setting("CompanyName"));
         }
 
         /// <summary>A SqlClient connection string to the named database on the session's server.</summary>
         public static string ConnectionString(string database)
         {
-            return string.Format("Server={0},{1};Database={2};User ID={3};Password={4};Encrypt=false",
-                Setting("SqlServer") == "" ? "127.0.0.1" : Setting("SqlServer"), Setting("SqlPort"), database, Setting("SqlUser"), Setting("SqlPassword"));
+            return string.Format("Server={0};Database={1};User ID={2};Password={3};Encrypt=false",
+                Gbl.SqlServerName.Value, database, Setting("SqlUser"), Setting("SqlPassword"));
         }
 
         /// <summary>GP switches the session to another company.</summary>

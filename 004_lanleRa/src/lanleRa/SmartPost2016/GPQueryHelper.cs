@@ -11,7 +11,6 @@ namespace lanleRa.SmartPost2016
 
 
     using lanleRa.SmartPost2016.GpAddIn;
-    using Table = Microsoft.Dexterity.Applications.Dynamics.Table;
     using System.Windows.Forms;
 
     public static class GPQueryHelper

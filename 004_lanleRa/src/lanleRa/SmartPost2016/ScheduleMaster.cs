@@ -42,11 +42,12 @@ namespace lanleRa.SmartPost2016
         #endregion
 
         /// <summary>
-        /// Moves NextRunDateTime on from the run just made to the trigger's next run.
+        /// Moves NextRunDateTime on from the run just made to the trigger's next run. An immediate
+        /// trigger has no next run, so it is left as it is.
         /// </summary>
         public virtual void SetNextRunDateTime()
         {
-            if (_trigger == null) return;
+            if (_trigger == null || _trigger is ImmediateTrigger) return;
             _nextRunDateTime = new GetNextDateTime(_trigger, false).CalculateNextRunTime(_nextRunDateTime);
         }
 
