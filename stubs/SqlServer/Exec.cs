@@ -27,7 +27,7 @@ partial class Session
         switch (w0)
         {
             case "use": Use(t1?.S ?? ""); return;
-            case "set": case "print": case "declare": case "return": case "grant": Done(0, 0, 0); return;
+            case "set": case "print": case "declare": case "return": Done(0, 0, 0); return;
             case "begin": case "commit": case "rollback":
                 if (w0 == "begin") { if (raw.sqlite3_get_autocommit(h) != 0) Exec("begin"); }
                 else if (raw.sqlite3_get_autocommit(h) == 0) Exec(w0);
@@ -36,12 +36,10 @@ partial class Session
                 int i = 1; while (i + 1 < t.Count && t[i + 1].S == ".") i += 2;
                 var args = TSql.Split(t, i + 1, t.Count).Where(a => a.Count > 0)
                     .Select(a => Tr(a.Count > 2 && a[0].K == K.V && a[1].S == "=" ? a[2..] : a)).ToList();
-                if (t[i].Is("sp_executesql")) throw new SqlErr(2812, "EXEC sp_executesql in text is not supported by this stand-in.");
                 Run(Meta.Proc(t[i].S, args, db)); return;
             case "create" when t1 != null && t1.Is("database"): Server.Create(t[2].S); Done(0, 0, 0); return;
             // SQLite cannot add constraints to a table: foreign keys added later are accepted and not kept
             case "alter" when t.Any(x => x.Is("add")) && t.Any(x => x.Is("constraint")): Done(0, 0, 0); return;
-            case "truncate": Run("delete from " + Tr(t[2..])); return;
         }
         Run(Tr(t), w0 is "insert" or "update" or "delete");
     }
@@ -57,7 +55,7 @@ partial class Session
         "servername" => "'" + Server.Name + "'",
         "identity" => "last_insert_rowid()",
         "rowcount" => "changes()",
-        "version" => "'Microsoft SQL Server 2008 (stand-in for this project over SQLite " + raw.sqlite3_libversion().utf8_to_string() + ")'",
+        "version" => "'SQL Server stand-in over SQLite " + raw.sqlite3_libversion().utf8_to_string() + "'",
         "spid" => spid.ToString(),
         "trancount" => raw.sqlite3_get_autocommit(h) == 0 ? "1" : "0",
         "error" => "0",
@@ -76,7 +74,7 @@ partial class Session
 
     Result Query(string sql)
     {
-        if (Server.Verbose) Console.Error.WriteLine($"  sqlite: {sql}");
+        Log("sqlite: " + sql);
         foreach (var n in need.Distinct())
             if (attached.Add(n)) Check(raw.sqlite3_exec(h, $"attach database '{Server.Path_(n).Replace("'", "''")}' as \"{n}\""));
         need.Clear();
@@ -137,49 +135,33 @@ partial class Session
     {
         if (rc == raw.SQLITE_OK) return;
         string m = raw.sqlite3_errmsg(h).utf8_to_string() ?? "error " + rc;
-        string Tail(string p) => m[(m.IndexOf(p) + p.Length)..].Trim();
         throw m switch
         {
-            _ when m.StartsWith("no such table:") => new SqlErr(208, $"Invalid object name '{Tail(":")}'."),
-            _ when m.StartsWith("no such column:") => new SqlErr(207, $"Invalid column name '{Tail(":")}'."),
-            _ when m.Contains("UNIQUE constraint failed") => new SqlErr(2627, $"Violation of PRIMARY KEY or UNIQUE KEY constraint. Cannot insert duplicate key ({Tail("failed:")})."),
-            _ when m.Contains("NOT NULL constraint failed") => new SqlErr(515, $"Cannot insert the value NULL into column '{Tail("failed:")}'; column does not allow nulls."),
-            _ when m.Contains("already exists") => new SqlErr(2714, $"There is already an object named {Tail("table").Replace(" already exists", "")} in the database."),
+            _ when m.StartsWith("no such table:") => new SqlErr(208, $"Invalid object name '{m[15..]}'."),
+            _ when m.StartsWith("no such column:") => new SqlErr(207, $"Invalid column name '{m[16..]}'."),
             _ when m.Contains("syntax error") => new SqlErr(102, "Incorrect syntax: " + m),
-            _ => new SqlErr(50000, m)
+            _ => new SqlErr(m.Contains("constraint failed") ? 2627 : 50000, m)
         };
     }
 
-    #region Results
     static Col Pick(string name, string decl, IEnumerable<object> vals)
     {
-        string b = decl == null ? "" : TSql.Base(decl);
-        byte Num(int i, byte dflt)
-        {
-            var a = decl.Split('(', ',', ')');
-            return a.Length > i && byte.TryParse(a[i].Trim(), out var x) ? x : dflt;
-        }
-        switch (b)
-        {
-            case "char": case "varchar": case "nchar": case "nvarchar": case "text": case "ntext": case "sysname": case "xml":
-                return new Col(name, vals.Any(v => v is string s && s.Length > 4000) ? T.StrMax : T.Str);
-            case "int": return new Col(name, T.I4);
-            case "smallint": return new Col(name, T.I2);
-            case "tinyint": return new Col(name, T.I1);
-            case "bigint": return new Col(name, T.I8);
-            case "bit": return new Col(name, T.Bit);
-            case "datetime": case "smalldatetime": case "date": case "datetime2": return new Col(name, T.Dt);
-            case "uniqueidentifier": return new Col(name, T.Guid);
-            case "decimal": case "numeric": return new Col(name, T.Dec, Math.Min(Num(1, 18), (byte)38), Num(2, 0));
-            case "money": case "smallmoney": return new Col(name, T.Dec, 19, 4);
-            case "float": case "real": case "double": return new Col(name, T.Flt);
-            case "varbinary": case "binary": case "image": case "blob": return new Col(name, T.Bin);
-        }
+        var a = (decl ?? "").Split('(', ',', ')');
+        byte Num(int i, byte dflt) => a.Length > i && byte.TryParse(a[i].Trim(), out var x) ? x : dflt;
         var vs = vals.Where(v => v != null).ToList();
-        if (vs.Count == 0 || vs.Any(v => v is string)) return Pick(name, "nvarchar", vals);
-        if (vs.Any(v => v is byte[])) return new Col(name, T.Bin);
-        if (vs.Any(v => v is double)) return new Col(name, T.Flt);
-        return new Col(name, vs.All(v => v is long l && l >= int.MinValue && l <= int.MaxValue) ? T.I4 : T.I8);
+        var t = TSql.Base(a[0]) switch
+        {
+            "char" or "varchar" or "nchar" or "nvarchar" or "text" or "ntext" or "sysname" or "varbinary" or "binary" or "image" or "blob" => T.Str,
+            "int" => T.I4, "smallint" => T.I2, "tinyint" => T.I1, "bigint" => T.I8, "bit" => T.Bit,
+            "datetime" or "smalldatetime" or "date" or "datetime2" => T.Dt, "uniqueidentifier" => T.Guid,
+            "decimal" or "numeric" or "money" or "smallmoney" => T.Dec, "float" or "real" or "double" => T.Flt,
+            // no declared type (an expression): as its values are; blobs go as hex text
+            _ => vs.Count == 0 || vs.Any(v => v is string or byte[]) ? T.Str : vs.Any(v => v is double) ? T.Flt
+                : vs.All(v => v is long l && l == (int)l) ? T.I4 : T.I8
+        };
+        if (t == T.Str && vs.Any(v => v is string s && s.Length > 4000 || v is byte[] b && b.Length > 2000)) t = T.StrMax;
+        bool money = a[0].Contains("money", StringComparison.OrdinalIgnoreCase);
+        return new Col(name, t, money ? (byte)19 : Math.Min(Num(1, 18), (byte)38), money ? (byte)4 : Num(2, 0));
     }
 
     void Send(Result r)
@@ -193,7 +175,6 @@ partial class Session
             switch (c.T)
             {
                 case T.Str: case T.StrMax: w.Write((byte)0xE7); w.Write((ushort)(c.T == T.Str ? 8000 : 0xFFFF)); w.Write(Collation); break;
-                case T.Bin: w.Write((byte)0xA5); w.Write((ushort)8000); break;
                 case T.Dec: w.Write((byte)0x6A); w.Write(DecLen(c.Prec)); w.Write(c.Prec); w.Write(c.Scale); break;
                 default: w.Write(c.T switch { T.Bit => (byte)0x68, T.Flt => (byte)0x6D, T.Dt => (byte)0x6F, T.Guid => (byte)0x24, _ => (byte)0x26 }); w.Write(Size(c.T)); break;
             }
@@ -222,10 +203,6 @@ partial class Session
             case T.StrMax:
                 if (s == null) { w.Write(ulong.MaxValue); break; }
                 w.Write((ulong)s.Length * 2); if (s.Length > 0) { w.Write(s.Length * 2); w.Write(U.GetBytes(s)); } w.Write(0); break;
-            case T.Bin:
-                var b = v as byte[] ?? (s == null ? null : System.Text.Encoding.UTF8.GetBytes(s));
-                if (b == null) { w.Write((ushort)0xFFFF); break; }
-                w.Write((ushort)Math.Min(b.Length, 8000)); w.Write(b, 0, Math.Min(b.Length, 8000)); break;
             case T.Flt: if (f == null) w.Write((byte)0); else { w.Write((byte)8); w.Write(f.Value); } break;
             case T.Dec:
                 if (f == null) { w.Write((byte)0); break; }
@@ -256,5 +233,4 @@ partial class Session
                 break;
         }
     }
-    #endregion
 }

@@ -78,9 +78,7 @@ static class Server
         c.Open();
         c.CreateFunction("newid", () => Guid.NewGuid().ToString().ToUpperInvariant());
         c.CreateFunction("getdate", () => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
-        c.CreateFunction("getutcdate", () => DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff"));
         c.CreateFunction("len", (string s) => s == null ? (long?)null : s.TrimEnd().Length, true);
-        c.CreateFunction("charindex", (string a, string b) => a == null || b == null ? 0L : b.IndexOf(a, StringComparison.OrdinalIgnoreCase) + 1L, true);
         c.CreateFunction("assemblyproperty", (string a, string b) => (string)null);
         SQLitePCL.raw.sqlite3_busy_timeout(c.Handle, 30000);
         return c;

@@ -7,7 +7,7 @@ using System.Text;
 using Microsoft.Data.Sqlite;
 using SQLitePCL;
 
-enum T { Str, StrMax, I1, I2, I4, I8, Bit, Flt, Dec, Dt, Guid, Bin }
+enum T { Str, StrMax, I1, I2, I4, I8, Bit, Flt, Dec, Dt, Guid }
 record class Col(string Name, T T, byte Prec = 0, byte Scale = 0);
 
 partial class Session(Stream ns)
@@ -64,7 +64,6 @@ partial class Session(Stream ns)
         try { Nodes(TSql.Parse(TSql.Lex(script))); } finally { con?.Dispose(); }
     }
 
-    #region Packets
     (byte, byte, byte[]) Read()
     {
         var all = new MemoryStream(); byte type = 0, status = 0; var hd = new byte[8];
@@ -99,9 +98,7 @@ partial class Session(Stream ns)
         } while (off < data.Length);
         ns.Flush();
     }
-    #endregion
 
-    #region Tokens
     void BVar(string s) { w.Write((byte)s.Length); w.Write(U.GetBytes(s)); }
     void BBytes(byte[] b) { w.Write((byte)(b?.Length ?? 0)); if (b != null) w.Write(b); }
 
@@ -118,7 +115,7 @@ partial class Session(Stream ns)
 
     void Error(SqlErr e)
     {
-        if (Server.Verbose) Console.Error.WriteLine($"  error {e.Number}: {e.Message}");
+        Log($"error {e.Number}: {e.Message}");
         Tok(e.Class > 10 ? (byte)0xAA : (byte)0xAB, () =>
         {
             w.Write(e.Number); w.Write((byte)1); w.Write(e.Class);
@@ -126,6 +123,7 @@ partial class Session(Stream ns)
         });
     }
 
+    void Log(string s) { if (Server.Verbose) Console.Error.WriteLine($"[{spid}] {s}"); }
     void DoneTok(byte tok, ushort st, ushort cmd, long n) { w.Write(tok); w.Write(st); w.Write(cmd); w.Write(n); }
 
     // Each statement's DONE is held back until it is known whether more follows.
@@ -135,9 +133,7 @@ partial class Session(Stream ns)
         if (pend is not { } p) return;
         pend = null; DoneTok(p.tok, (ushort)(p.st | (more ? 1 : 0)), p.cmd, p.n);
     }
-    #endregion
 
-    #region Login
     void PreLogin()
     {
         // VERSION, ENCRYPTION = not supported, INSTOPT, MARS = off
@@ -160,16 +156,12 @@ partial class Session(Stream ns)
         string user = Str(40), database = Str(68);
         var pw = d.AsSpan(BitConverter.ToUInt16(d, 44), BitConverter.ToUInt16(d, 46) * 2).ToArray();
         for (int i = 0; i < pw.Length; i++) { int b = pw[i] ^ 0xA5; pw[i] = (byte)((b << 4 | b >> 4) & 0xFF); }
-        if (Server.Verbose) Console.Error.WriteLine($"[{spid}] login {user} db={database} tds={version:X8} packet={size}");
-        if (version < 0x72090002) { Error(new SqlErr(4002, "This stand-in speaks TDS 7.2 and later only.", 20)); DoneTok(0xFD, 2, 0, 0); return false; }
-        if (!user.Equals(Server.User, StringComparison.OrdinalIgnoreCase) || U.GetString(pw) != Server.Password)
-        { Error(new SqlErr(18456, $"Login failed for user '{user}'.", 14)); DoneTok(0xFD, 2, 0, 0); return false; }
+        Log($"login {user} db={database} tds={version:X8} packet={size}");
         var name = Server.Find(database == "" ? Server.SysDb : database);
-        if (name == null)
-        {
-            Error(new SqlErr(4060, $"Cannot open database \"{database}\" requested by the login. The login failed.", 11));
-            DoneTok(0xFD, 2, 0, 0); return false;
-        }
+        var fail = version < 0x72090002 ? new SqlErr(4002, "This stand-in speaks TDS 7.2 and later only.", 20)
+            : !user.Equals(Server.User, StringComparison.OrdinalIgnoreCase) || U.GetString(pw) != Server.Password ? new SqlErr(18456, $"Login failed for user '{user}'.", 14)
+            : name == null ? new SqlErr(4060, $"Cannot open database \"{database}\" requested by the login. The login failed.", 11) : null;
+        if (fail != null) { Error(fail); DoneTok(0xFD, 2, 0, 0); return false; }
         Open(name); loginDb = name;
         Env(1, name, "master");
         EnvB(7, Collation, null);
@@ -203,12 +195,10 @@ partial class Session(Stream ns)
         var old = db; Open(n); Env(1, n, old ?? "master");
         Done(0, 0, 0);
     }
-    #endregion
 
-    #region Requests
     void Batch(string sql)
     {
-        if (Server.Verbose) Console.Error.WriteLine($"[{spid}] batch: {sql}");
+        Log($"batch: {sql}");
         P = new(); inProc = false;
         bool err = Guard(() => Nodes(TSql.Parse(TSql.Lex(sql))));
         if (err) { FlushPend(true); DoneTok(0xFD, 2, 0, 0); }
@@ -226,25 +216,24 @@ partial class Session(Stream ns)
 
     void Rpc(byte[] d)
     {
-        int p = BitConverter.ToInt32(d, 0);
-        while (p < d.Length)
+        rd = d; rp = BitConverter.ToInt32(d, 0);
+        while (rp < d.Length)
         {
             string name = null; int id = 0;
-            int nl = BitConverter.ToUInt16(d, p); p += 2;
-            if (nl == 0xFFFF) { id = BitConverter.ToUInt16(d, p); p += 2; }
-            else { name = U.GetString(d, p, nl * 2); p += nl * 2; }
-            p += 2;
+            int nl = BitConverter.ToUInt16(d, rp); rp += 2;
+            if (nl == 0xFFFF) { id = BitConverter.ToUInt16(d, rp); rp += 2; }
+            else { name = U.GetString(d, rp, nl * 2); rp += nl * 2; }
+            rp += 2;
             var pars = new List<(string name, object val)>();
-            while (p < d.Length && d[p] != 0xFF && d[p] != 0xFE && d[p] != 0x80)
+            while (rp < d.Length && d[rp] is not (0xFF or 0xFE or 0x80))
             {
-                string pn = U.GetString(d, p + 1, d[p] * 2); p += 1 + d[p] * 2;
-                p++; // status flags
-                pars.Add((pn.TrimStart('@').ToLowerInvariant(), Param(d, ref p)));
+                string pn = U.GetString(d, rp + 1, d[rp] * 2); rp += 2 + d[rp] * 2; // name, status flags
+                pars.Add((pn.TrimStart('@').ToLowerInvariant(), Param()));
             }
-            bool more = p < d.Length; if (more) p++;
+            bool more = rp < d.Length; if (more) rp++;
             string proc = name?.Split('.')[^1].ToLowerInvariant() ?? id switch
             { 10 => "sp_executesql", 11 => "sp_prepare", 12 => "sp_execute", 13 => "sp_prepexec", 15 => "sp_unprepare", _ => "proc" + id };
-            if (Server.Verbose) Console.Error.WriteLine($"[{spid}] rpc {proc}: " + string.Join(" | ", pars.Select(x => x.name + "=" + x.val)));
+            Log($"rpc {proc}: " + string.Join(" | ", pars.Select(x => x.name + "=" + x.val)));
             P = new(); inProc = true; int? handle = null;
             bool err = Guard(() =>
             {
@@ -289,14 +278,14 @@ partial class Session(Stream ns)
         }
         int i = 0;
         foreach (var (n, v) in vals) { P[n != "" ? n : i < names.Count ? names[i] : "p" + (i + 1)] = v; i++; }
-        if (Server.Verbose) Console.Error.WriteLine($"[{spid}] sql: {stmt}");
+        Log($"sql: {stmt}");
         Nodes(TSql.Parse(TSql.Lex(stmt ?? "")));
     }
 
     void Tm(byte[] d)
     {
         int p = BitConverter.ToInt32(d, 0), rt = BitConverter.ToUInt16(d, p); p += 2;
-        if (Server.Verbose) Console.Error.WriteLine($"[{spid}] tm {rt}");
+        Log($"tm {rt}");
         bool err = Guard(() =>
         {
             if (rt == 5) { Begin(); return; }
@@ -317,92 +306,64 @@ partial class Session(Stream ns)
         EnvB(8, tran, null);
     }
 
-    // One parameter value (TYPE_INFO and data), turned into what SQLite stores.
-    object Param(byte[] d, ref int pos)
+    // One parameter value (TYPE_INFO and data) at rd[rp], turned into what SQLite stores.
+    byte[] rd;
+    int rp;
+    long I(int n, int a) => n switch { 1 => rd[a], 2 => BitConverter.ToInt16(rd, a), 4 => BitConverter.ToInt32(rd, a), _ => BitConverter.ToInt64(rd, a) };
+    static string Dt(DateTime x) => x.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+    string Old(int n, int a) => Dt(n == 4 ? new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(rd, a)).AddMinutes(BitConverter.ToUInt16(rd, a + 2))
+        : new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(rd, a)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(rd, a + 4) / 0.3)));
+    double Money(int n, int a) => (n == 4 ? BitConverter.ToInt32(rd, a) : (long)BitConverter.ToUInt32(rd, a) << 32 | BitConverter.ToUInt32(rd, a + 4)) / 10000.0;
+    object Fixed(int n, Func<int, int, object> f) { var v = f(n, rp); rp += n; return v; }
+    object Var(Func<int, int, object> f) { int n = rd[rp++]; var v = n == 0 ? null : f(n, rp); rp += n; return v; }
+    byte[] Take(int n) { var b = rd[rp..(rp + n)]; rp += n; return b; }
+
+    object Param()
     {
-        int p = pos;
-        try { return Read(); } finally { pos = p; }
-        object Read()
-        {
-        byte t = d[p++]; int len;
-        long I(int n, int at) => n switch { 1 => d[at], 2 => BitConverter.ToInt16(d, at), 4 => BitConverter.ToInt32(d, at), _ => BitConverter.ToInt64(d, at) };
-        string Dt(DateTime x) => x.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-        DateTime Old(int n, int at) => n == 4
-            ? new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(d, at)).AddMinutes(BitConverter.ToUInt16(d, at + 2))
-            : new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(d, at)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(d, at + 4) / 0.3));
-        double Money(int n, int at) => (n == 4 ? BitConverter.ToInt32(d, at) : (long)BitConverter.ToUInt32(d, at) << 32 | BitConverter.ToUInt32(d, at + 4)) / 10000.0;
-        long T3(int at) => d[at] | d[at + 1] << 8 | d[at + 2] << 16;
-        object Fixed(int n, Func<int, object> f) { var v = f(p); p += n; return v; }
-        object Var(Func<int, int, object> f) { len = d[p++]; var v = len == 0 ? null : f(len, p); p += len; return v; }
+        byte t = rd[rp++];
         switch (t)
         {
-            case 0x30: return Fixed(1, a => (long)d[a]);
-            case 0x34: return Fixed(2, a => I(2, a));
-            case 0x38: return Fixed(4, a => I(4, a));
-            case 0x7F: return Fixed(8, a => I(8, a));
-            case 0x32: return Fixed(1, a => (long)(d[a] != 0 ? 1 : 0));
-            case 0x3B: return Fixed(4, a => (double)BitConverter.ToSingle(d, a));
-            case 0x3E: return Fixed(8, a => BitConverter.ToDouble(d, a));
-            case 0x3D: return Fixed(8, a => Dt(Old(8, a)));
-            case 0x3A: return Fixed(4, a => Dt(Old(4, a)));
-            case 0x3C: return Fixed(8, a => Money(8, a));
-            case 0x7A: return Fixed(4, a => Money(4, a));
-            case 0x26: p++; return Var((n, a) => I(n, a));
-            case 0x68: p++; return Var((n, a) => (long)(d[a] != 0 ? 1 : 0));
-            case 0x6D: p++; return Var((n, a) => n == 4 ? BitConverter.ToSingle(d, a) : BitConverter.ToDouble(d, a));
-            case 0x6E: p++; return Var((n, a) => Money(n, a));
-            case 0x6F: p++; return Var((n, a) => Dt(Old(n, a)));
-            case 0x24: p++; return Var((n, a) => new Guid(d.AsSpan(a, 16)).ToString().ToUpperInvariant());
+            case 0x30: case 0x34: case 0x38: case 0x7F: return Fixed(t == 0x30 ? 1 : t == 0x34 ? 2 : t == 0x38 ? 4 : 8, (n, a) => I(n, a));
+            case 0x32: return Fixed(1, (n, a) => (long)Math.Min(rd[a], (byte)1));
+            case 0x3B: return Fixed(4, (n, a) => (double)BitConverter.ToSingle(rd, a));
+            case 0x3E: return Fixed(8, (n, a) => BitConverter.ToDouble(rd, a));
+            case 0x3D: case 0x3A: return Fixed(t == 0x3D ? 8 : 4, Old);
+            case 0x3C: case 0x7A: return Fixed(t == 0x3C ? 8 : 4, (n, a) => Money(n, a));
+            case 0x26: rp++; return Var((n, a) => I(n, a));
+            case 0x68: rp++; return Var((n, a) => (long)Math.Min(rd[a], (byte)1));
+            case 0x6D: rp++; return Var((n, a) => n == 4 ? BitConverter.ToSingle(rd, a) : BitConverter.ToDouble(rd, a));
+            case 0x6E: rp++; return Var((n, a) => Money(n, a));
+            case 0x6F: rp++; return Var(Old);
+            case 0x24: rp++; return Var((n, a) => new Guid(rd.AsSpan(a, 16)).ToString().ToUpperInvariant());
             case 0x6A: case 0x6C:
-                p++; byte scale = d[p + 1]; p += 2;
+                int scale = rd[rp + 2]; rp += 3;
+                return Var((n, a) => (double)(decimal)new System.Numerics.BigInteger(rd.AsSpan(a + 1, n - 1), true) / Math.Pow(10, scale) * (rd[a] == 1 ? 1 : -1));
+            case 0x28: case 0x29: case 0x2A: case 0x2B: // date, time, datetime2, datetimeoffset
+                int sc = t == 0x28 ? 0 : rd[rp++], tl = t == 0x28 ? 0 : sc <= 2 ? 3 : sc <= 4 ? 4 : 5;
                 return Var((n, a) =>
                 {
-                    var m = new System.Numerics.BigInteger(d.AsSpan(a + 1, n - 1), true);
-                    return (double)(decimal)m / Math.Pow(10, scale) * (d[a] == 1 ? 1 : -1);
-                });
-            case 0x28: return Var((n, a) => Dt(new DateTime(1, 1, 1).AddDays(T3(a))));
-            case 0x29: case 0x2A: case 0x2B:
-                byte sc = d[p++];
-                return Var((n, a) =>
-                {
-                    int tl = sc <= 2 ? 3 : sc <= 4 ? 4 : 5; long ticks = 0;
-                    for (int i = tl - 1; i >= 0; i--) ticks = ticks << 8 | d[a + i];
+                    long ticks = 0;
+                    for (int i = tl - 1; i >= 0; i--) ticks = ticks << 8 | rd[a + i];
                     var time = TimeSpan.FromTicks(ticks * (long)Math.Pow(10, 7 - sc));
-                    return t == 0x29 ? time.ToString() : Dt(new DateTime(1, 1, 1).AddDays(T3(a + tl)) + time);
+                    return t == 0x29 ? time.ToString() : Dt(new DateTime(1, 1, 1).AddDays(rd[a + tl] | rd[a + tl + 1] << 8 | rd[a + tl + 2] << 16) + time);
                 });
-            case 0xE7: case 0xA7: case 0xEF: case 0xAF: case 0xA5: case 0xAD:
-                {
-                    int max = BitConverter.ToUInt16(d, p); p += 2;
-                    bool text = t != 0xA5 && t != 0xAD, uni = t == 0xE7 || t == 0xEF;
-                    if (text) p += 5;
-                    byte[] b;
-                    if (max == 0xFFFF)
-                    {   // PLP: total length, then chunks until a zero-length one
-                        ulong total = BitConverter.ToUInt64(d, p); p += 8;
-                        if (total == ulong.MaxValue) return null;
-                        var all = new MemoryStream();
-                        while ((len = BitConverter.ToInt32(d, p)) != 0) { all.Write(d, p + 4, len); p += 4 + len; }
-                        p += 4; b = all.ToArray();
-                    }
-                    else
-                    {
-                        len = BitConverter.ToUInt16(d, p); p += 2;
-                        if (len == 0xFFFF) return null;
-                        b = d[p..(p + len)]; p += len;
-                    }
-                    return !text ? b : uni ? U.GetString(b) : Encoding.Latin1.GetString(b);
+            case 0xE7: case 0xA7: case 0xEF: case 0xAF: case 0xA5: case 0xAD: // (n)(var)char, (var)binary
+            case 0x63: case 0x23: case 0x22: // ntext, text, image
+                bool big = t is 0x63 or 0x23 or 0x22, text = t is not (0xA5 or 0xAD or 0x22);
+                int max = big ? -1 : BitConverter.ToUInt16(rd, rp);
+                rp += (big ? 4 : 2) + (text ? 5 : 0);
+                byte[] b;
+                if (big) { int n = BitConverter.ToInt32(rd, rp); rp += 4; b = n == -1 ? null : Take(n); }
+                else if (max != 0xFFFF) { int n = BitConverter.ToUInt16(rd, rp); rp += 2; b = n == 0xFFFF ? null : Take(n); }
+                else if (BitConverter.ToUInt64(rd, rp) == ulong.MaxValue) { rp += 8; b = null; }
+                else
+                {   // PLP: total length, then chunks until a zero-length one
+                    var all = new MemoryStream(); rp += 8;
+                    for (int n; (n = BitConverter.ToInt32(rd, rp)) != 0;) { rp += 4; all.Write(Take(n)); }
+                    rp += 4; b = all.ToArray();
                 }
-            case 0x63: case 0x23: case 0x22:
-                {
-                    p += 4; if (t != 0x22) p += 5;
-                    len = BitConverter.ToInt32(d, p); p += 4;
-                    if (len == -1) return null;
-                    var b = d[p..(p + len)]; p += len;
-                    return t == 0x63 ? U.GetString(b) : t == 0x23 ? Encoding.Latin1.GetString(b) : b;
-                }
+                return b == null || !text ? b : t is 0xE7 or 0xEF or 0x63 ? U.GetString(b) : Encoding.Latin1.GetString(b);
             default: throw new SqlErr(8016, $"Parameter type 0x{t:X2} is not supported by this stand-in.");
         }
-        }
     }
-    #endregion
 }

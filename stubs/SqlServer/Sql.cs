@@ -11,6 +11,7 @@ record class Tok(K K, string S)
 {
     public bool Is(string w) => K == K.W && S.Equals(w, StringComparison.OrdinalIgnoreCase);
     public bool Name => K == K.W || K == K.Q;
+    public bool NameIs(string w) => Name && S.Equals(w, StringComparison.OrdinalIgnoreCase);
     public override string ToString() => K switch
     {
         K.Q => "\"" + S.Replace("\"", "\"\"") + "\"", K.S => "'" + S.Replace("'", "''") + "'", K.V => "@" + S, _ => S
@@ -45,14 +46,7 @@ static class TSql
             }
             if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(s[i + 1])))
             {
-                if (c == '0' && i + 1 < n && (s[i + 1] | 32) == 'x')
-                {
-                    i += 2; while (i < n && Uri.IsHexDigit(s[i])) i++;
-                    r.Add(new Tok(K.N, "X'" + s[(st + 2)..i] + "'")); continue;
-                }
-                while (i < n && (char.IsDigit(s[i]) || s[i] == '.')) i++;
-                if (i + 1 < n && (s[i] | 32) == 'e' && (char.IsDigit(s[i + 1]) || s[i + 1] == '-' || s[i + 1] == '+'))
-                { i += 2; while (i < n && char.IsDigit(s[i])) i++; }
+                while (i < n && (char.IsLetterOrDigit(s[i]) || s[i] == '.')) i++;
                 r.Add(new Tok(K.N, s[st..i])); continue;
             }
             if (c == '@')
@@ -72,7 +66,7 @@ static class TSql
 
     static readonly HashSet<string> Starts = new(StringComparer.OrdinalIgnoreCase)
     { "select", "insert", "update", "delete", "use", "if", "else", "set", "create", "alter", "drop", "exec", "execute",
-      "declare", "begin", "commit", "rollback", "print", "return", "truncate", "end", "grant" };
+      "declare", "begin", "commit", "rollback", "print", "return", "end" };
 
     public static List<Node> Parse(List<Tok> t)
     {
@@ -163,29 +157,17 @@ static class TSql
     {
         int p = type.IndexOf('('); return (p < 0 ? type : type[..p]).Trim().ToLowerInvariant();
     }
-    public static bool IsText(string b) => b is "char" or "varchar" or "nchar" or "nvarchar" or "text" or "ntext" or "sysname" or "uniqueidentifier";
-
     static Tok W(string s) => new(K.W, s);
-    static Tok P(string s) => new(K.P, s);
 
-    // CREATE TABLE / ALTER TABLE ADD column definition: text and GUID columns compare without case, as
-    // under the server's default collation; (max) becomes a number SQLite accepts; IDENTITY autoincrements.
-    static List<Tok> ColDef(List<Tok> c, ref string identity)
+    // Column definitions of CREATE TABLE and ALTER TABLE ADD: text and GUID columns compare without case,
+    // as under the server's default collation; (max) becomes a length that SQLite accepts; IDENTITY is a rowid.
+    static List<Tok> ColDef(List<Tok> c)
     {
-        c = new List<Tok>(c);
+        if (c.Any(x => x.Is("identity"))) return [c[0], W("integer"), W("primary"), W("key"), W("autoincrement")];
         if (c.Count < 2) return c;
-        int e = 2;
-        if (c.Count > 2 && c[2].S == "(") e = Match(c, 2) + 1;
-        for (int i = 2; i < e; i++) if (c[i].Is("max")) c[i] = new Tok(K.N, "2147483647");
-        int id = c.FindIndex(x => x.Is("identity"));
-        if (id > 0)
-        {
-            int ie = id + 1 < c.Count && c[id + 1].S == "(" ? Match(c, id + 1) + 1 : id + 1;
-            c.RemoveRange(id, ie - id);
-            c.RemoveRange(1, e - 1); c.InsertRange(1, [W("integer"), W("primary"), W("key"), W("autoincrement")]);
-            identity = c[0].S; return c;
-        }
-        if (IsText(Base(c[1].S))) c.InsertRange(e, [W("collate"), W("nocase")]);
+        int e = c.Count > 2 && c[2].S == "(" ? Match(c, 2) + 1 : 2;
+        c = c.Select(x => x.Is("max") ? new Tok(K.N, "2147483647") : x).ToList();
+        if (Base(c[1].S) is "char" or "varchar" or "nchar" or "nvarchar" or "text" or "ntext" or "uniqueidentifier") c.InsertRange(e, [W("collate"), W("nocase")]);
         return c;
     }
 
@@ -193,23 +175,18 @@ static class TSql
     {
         if (t.Count > 3 && t[0].Is("create") && t[1].Is("table"))
         {
-            int o = t.FindIndex(x => x.S == "("); if (o < 0) return t;
-            int e = Match(t, o); string identity = null;
-            var parts = Split(t, o + 1, e).Select(p => p.Count > 0 && !(p[0].Is("constraint") || p[0].Is("primary") || p[0].Is("unique")
-                || p[0].Is("foreign") || p[0].Is("check")) ? ColDef(p, ref identity) : p).ToList();
-            if (identity != null) parts.RemoveAll(p => p.Count > 0 && p[0].Is("primary"));
+            int o = t.FindIndex(x => x.S == "("), e = Match(t, o);
             var r = t[..(o + 1)];
-            for (int i = 0; i < parts.Count; i++) { if (i > 0) r.Add(P(",")); r.AddRange(parts[i]); }
+            foreach (var p in Split(t, o + 1, e).Where(p => !(p.Count > 0 && p[0].Is("primary") && t.Any(x => x.Is("identity")))))
+            {
+                if (r.Count > o + 1) r.Add(new Tok(K.P, ","));
+                r.AddRange(p.Count > 0 && p[0].S.ToLowerInvariant() is "constraint" or "primary" or "unique" or "foreign" or "check" ? p : ColDef(p));
+            }
             r.AddRange(t[e..]); return r;
         }
-        if (t.Count > 4 && t[0].Is("alter") && t[1].Is("table"))
-        {
-            int a = t.FindIndex(x => x.Is("add"));
-            if (a > 0 && a + 1 < t.Count && t[a + 1].Name && !t[a + 1].Is("column"))
-            {
-                string id = null; var r = t[..(a + 1)]; r.Add(W("column")); r.AddRange(ColDef(t[(a + 1)..], ref id)); return r;
-            }
-        }
+        int a = t.FindIndex(x => x.Is("add"));
+        if (t[0].Is("alter") && a > 0 && a + 1 < t.Count && t[a + 1].Name && !t[a + 1].Is("column"))
+            return [.. t[..(a + 1)], W("column"), .. ColDef(t[(a + 1)..])];
         return t;
     }
 
@@ -236,14 +213,14 @@ static class TSql
                 var all = parts[0]; int a = all.FindLastIndex(k => k.Is("as"));
                 if (a < 0) continue; x = all[..a]; ty = all[(a + 1)..];
             }
-            var nw = new List<Tok> { W("cast"), P("(") }; nw.AddRange(x); nw.Add(W("as")); nw.Add(W(CastType(ty))); nw.Add(P(")"));
-            t.RemoveRange(i, e - i + 1); t.InsertRange(i, nw);
+            t.RemoveRange(i, e - i + 1);
+            t.InsertRange(i, [W("cast"), new Tok(K.P, "("), .. x, W("as"), W(CastType(ty)), new Tok(K.P, ")")]);
         }
         return t;
     }
 
     static readonly HashSet<string> Hints = new(StringComparer.OrdinalIgnoreCase)
-    { "nolock", "rowlock", "updlock", "holdlock", "readpast", "readuncommitted", "readcommitted", "tablock", "tablockx", "xlock", "paglock", "nowait", "index" };
+    { "nolock", "rowlock", "updlock", "holdlock", "readpast", "readuncommitted", "tablock", "xlock", "nowait" };
 
     // Turns one T-SQL statement into SQLite SQL. db(name) returns the schema to use for a database
     // named in DB.dbo.TABLE (null for the session's own database).
@@ -270,15 +247,15 @@ static class TSql
             if (k.Name && nx?.S == ".")
             {
                 // dbo.T, DB.dbo.T, DB..T, INFORMATION_SCHEMA.X
-                if (k.Is("dbo")) { i++; continue; }
-                if ((k.S.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) || k.Is("sys")) && i + 2 < t.Count)
+                if (k.NameIs("dbo")) { i++; continue; }
+                if ((k.NameIs("INFORMATION_SCHEMA") || k.NameIs("sys")) && i + 2 < t.Count)
                 {
-                    string sub = view((k.Is("sys") ? "sys." : "") + t[i + 2].S); i += 2;
+                    string sub = view((k.NameIs("sys") ? "sys." : "") + t[i + 2].S); i += 2;
                     Put("(" + sub + ")");
                     if (!(i + 1 < t.Count && (t[i + 1].Is("as") || (t[i + 1].Name && !Keyword(t[i + 1].S))))) Put("as " + t[i].ToString());
                     continue;
                 }
-                if (i + 3 < t.Count && (t[i + 2].Is("dbo") && t[i + 3].S == "." || t[i + 2].S == "."))
+                if (i + 3 < t.Count && (t[i + 2].NameIs("dbo") && t[i + 3].S == "." || t[i + 2].S == "."))
                 {
                     string schema = db(k.S); i += t[i + 2].S == "." ? 2 : 3;
                     if (schema != null) { Put("\"" + schema + "\""); Put("."); }
@@ -321,22 +298,19 @@ static class TSql
 // The catalogue queries that SqlClient's GetSchema and SchemaUpdate send, answered from SQLite's catalogue.
 static class Meta
 {
-    const string Cols = @"select {0} as TABLE_CATALOG, 'dbo' collate nocase as TABLE_SCHEMA, m.name collate nocase as TABLE_NAME,
- p.name collate nocase as COLUMN_NAME, p.cid + 1 as ORDINAL_POSITION, p.dflt_value as COLUMN_DEFAULT,
- case when p.""notnull"" then 'NO' else 'YES' end as IS_NULLABLE, lower(trim(substr(p.type, 1, instr(p.type || '(', '(') - 1))) as DATA_TYPE,
- case when p.type like '%char%' or p.type like '%binary%' then cast(substr(p.type, instr(p.type, '(') + 1) as integer) end as CHARACTER_MAXIMUM_LENGTH,
- case when p.type like 'n%char%' then 2 * cast(substr(p.type, instr(p.type, '(') + 1) as integer)
-  when p.type like '%char%' or p.type like '%binary%' then cast(substr(p.type, instr(p.type, '(') + 1) as integer) end as CHARACTER_OCTET_LENGTH,
- case when p.type like 'decimal(%' or p.type like 'numeric(%' then cast(substr(p.type, instr(p.type, '(') + 1) as integer)
-  when p.type like 'tinyint%' then 3 when p.type like 'smallint%' then 5 when p.type like 'int%' then 10 when p.type like 'bigint%' then 19
-  when p.type like '%money%' then 19 when p.type like 'float%' then 53 when p.type like 'real%' then 24 end as NUMERIC_PRECISION,
- case when p.type like 'float%' or p.type like 'real%' then 2 when p.type like '%int%' or p.type like 'decimal%' or p.type like 'numeric%' or p.type like '%money%' then 10 end as NUMERIC_PRECISION_RADIX,
- case when p.type like '%,%' then cast(substr(p.type, instr(p.type, ',') + 1) as integer) when p.type like '%money%' then 4
-  when p.type like '%int%' or p.type like 'decimal%' or p.type like 'numeric%' then 0 end as NUMERIC_SCALE,
- case when p.type like '%date%' then 3 end as DATETIME_PRECISION, null as CHARACTER_SET_CATALOG, null as CHARACTER_SET_SCHEMA,
- case when p.type like 'n%char%' or p.type like 'ntext%' then 'UNICODE' when p.type like '%char%' or p.type like 'text%' then 'iso_1' end as CHARACTER_SET_NAME,
+    // columns from pragma_table_info: t = lower-case type name, n = the first number in its brackets
+    const string Cols = @"select {0} as TABLE_CATALOG, 'dbo' as TABLE_SCHEMA, tn as TABLE_NAME, name as COLUMN_NAME, cid + 1 as ORDINAL_POSITION,
+ dflt_value as COLUMN_DEFAULT, case when ""notnull"" then 'NO' else 'YES' end as IS_NULLABLE, t as DATA_TYPE,
+ case when t like '%char' or t like '%binary' then n end as CHARACTER_MAXIMUM_LENGTH, case when t like '%char' or t like '%binary' then n * (1 + (t like 'n%')) end as CHARACTER_OCTET_LENGTH,
+ case when t in ('decimal', 'numeric') then n else case t when 'tinyint' then 3 when 'smallint' then 5 when 'int' then 10 when 'bigint' then 19 when 'money' then 19 when 'float' then 53 when 'real' then 24 end end as NUMERIC_PRECISION,
+ case when t in ('float', 'real') then 2 when t in ('tinyint', 'smallint', 'int', 'bigint', 'decimal', 'numeric', 'money') then 10 end as NUMERIC_PRECISION_RADIX,
+ case when t in ('decimal', 'numeric') then ifnull(cast(nullif(substr(type, instr(type, ',') + 1), type) as integer), 0) when t = 'money' then 4 when t like '%int' then 0 end as NUMERIC_SCALE,
+ case when t like '%date%' then 3 end as DATETIME_PRECISION, null as CHARACTER_SET_CATALOG, null as CHARACTER_SET_SCHEMA,
+ case when t like 'n%char' or t = 'ntext' then 'UNICODE' when t like '%char' or t = 'text' then 'iso_1' end as CHARACTER_SET_NAME,
  null as COLLATION_CATALOG, 0 as IS_SPARSE, 0 as IS_COLUMN_SET, 0 as IS_FILESTREAM
- from sqlite_master m join pragma_table_info(m.name) p where m.type in ('table', 'view') and m.name not like 'sqlite%'";
+ from (select m.name collate nocase as tn, p.*, lower(trim(substr(p.type, 1, instr(p.type || '(', '(') - 1))) as t,
+ cast(substr(p.type, instr(p.type, '(') + 1) as integer) as n from sqlite_master m join pragma_table_info(m.name) p
+ where m.type in ('table', 'view') and m.name not like 'sqlite%')";
 
     const string Idx = @"select {0} as constraint_catalog, 'dbo' as constraint_schema, i.name as constraint_name, {0} as table_catalog,
  'dbo' as table_schema, m.name as table_name, i.name as index_name{1} from sqlite_master m join pragma_index_list(m.name) i{2}
@@ -344,9 +318,7 @@ static class Meta
 
     const string Cons = @"select {0} as CONSTRAINT_CATALOG, 'dbo' collate nocase as CONSTRAINT_SCHEMA, 'FK_' || m.name || '_' || f.id as CONSTRAINT_NAME,
  {0} as TABLE_CATALOG, 'dbo' collate nocase as TABLE_SCHEMA, m.name collate nocase as TABLE_NAME, 'FOREIGN KEY' as CONSTRAINT_TYPE, 'NO' as IS_DEFERRABLE,
- 'NO' as INITIALLY_DEFERRED from sqlite_master m join pragma_foreign_key_list(m.name) f where m.type = 'table' and f.seq = 0
- union all select {0}, 'dbo', i.name, {0}, 'dbo', m.name, case i.origin when 'pk' then 'PRIMARY KEY' else 'UNIQUE' end, 'NO', 'NO'
- from sqlite_master m join pragma_index_list(m.name) i where m.type = 'table' and i.origin in ('pk', 'u')";
+ 'NO' as INITIALLY_DEFERRED from sqlite_master m join pragma_foreign_key_list(m.name) f where m.type = 'table' and f.seq = 0";
 
     static string Lit(string db) => "'" + db + "' collate nocase";
 
@@ -360,7 +332,6 @@ static class Meta
         "SYS.ASSEMBLIES" => "select '' as name, 0 as assembly_id where 0",
         "SYS.ASSEMBLY_TYPES" => "select '' as assembly_class, 0 as assembly_id, 0 as is_nullable, 0 as is_fixed_length, 0 as max_length where 0",
         "SYS.TYPES" => "select '' as name, 0 as is_nullable, 0 as max_length, 0 as is_table_type where 0",
-        "SYS.TABLES" => "select name, rowid as object_id, 1 as schema_id, 'U' as type from sqlite_master where type = 'table' and name not like 'sqlite%'",
         _ => throw new SqlErr(208, $"Invalid object name '{(name.Contains('.') ? name : "INFORMATION_SCHEMA." + name)}'.")
     };
 
@@ -370,7 +341,7 @@ static class Meta
         string A(int i) => i < a.Count ? a[i] : "null";
         return name.ToLowerInvariant() switch
         {
-            "sp_columns_managed" => string.Format(Cols, Lit(db)) + $" and ({A(2)} is null or m.name = {A(2)} collate nocase) and ({A(3)} is null or p.name = {A(3)} collate nocase) order by m.name, p.cid",
+            "sp_columns_managed" => string.Format(Cols, Lit(db)) + $" where ({A(2)} is null or tn = {A(2)}) and ({A(3)} is null or name = {A(3)} collate nocase) order by tn, cid",
             "sp_indexes_managed" => string.Format(Idx, Lit(db), ", case i.origin when 'pk' then 'CLUSTERED' else 'NONCLUSTERED' end as type_desc", "", A(2), A(3)),
             "sp_indexcolumns_managed" => string.Format(Idx, Lit(db), ", c.name as column_name, c.seqno + 1 as ordinal_position, 36 as KeyType",
                 " join pragma_index_info(i.name) c", A(2), A(3)) + $" and ({A(4)} is null or c.name = {A(4)} collate nocase)",
