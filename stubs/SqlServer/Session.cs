@@ -313,7 +313,7 @@ partial class Session(Stream ns)
     static string Dt(DateTime x) => x.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
     string Old(int n, int a) => Dt(n == 4 ? new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(rd, a)).AddMinutes(BitConverter.ToUInt16(rd, a + 2))
         : new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(rd, a)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(rd, a + 4) / 0.3)));
-    double Money(int n, int a) => (n == 4 ? BitConverter.ToInt32(rd, a) : (long)BitConverter.ToUInt32(rd, a) << 32 | BitConverter.ToUInt32(rd, a + 4)) / 10000.0;
+    double Money(int n, int a) => (n == 4 ? BitConverter.ToInt32(rd, a) : (long)BitConverter.ToInt32(rd, a) << 32 | BitConverter.ToUInt32(rd, a + 4)) / 10000.0;
     object Fixed(int n, Func<int, int, object> f) { var v = f(n, rp); rp += n; return v; }
     object Var(Func<int, int, object> f) { int n = rd[rp++]; var v = n == 0 ? null : f(n, rp); rp += n; return v; }
     byte[] Take(int n) { var b = rd[rp..(rp + n)]; rp += n; return b; }
