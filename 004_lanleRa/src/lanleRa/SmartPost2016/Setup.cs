@@ -265,7 +265,6 @@ namespace lanleRa.SmartPost2016
             // The proxy factory type is looked up in the executing assembly by name.
             string proxyFactory = "NHibernate.ByteCode.Castle.ProxyFactoryFactory, " + Assembly.GetExecutingAssembly().GetName().Name;
             configuration.ExposeConfiguration(c => c.SetProperty("proxyfactory.factory_class", proxyFactory));
-            configuration.BuildConfiguration();
             return configuration.BuildSessionFactory();
         }
 
