@@ -2,12 +2,12 @@
 # Starts the SQL Server stand-in (sample GP data in a fresh folder) and a local SMTP server whose
 # mail lands in a Maildir, both on loopback, and waits until both listen. Source it:
 #   . scripts/stand-ins.sh [FOLDER]     (default: a new temporary folder)
-# It exports ODBCINI, MONO_IOMAP, MONO_EVENTLOG_TYPE, SMARTPOST_MAILDIR and SMARTPOST_STANDINS (the
+# It exports GP_SESSION_CONFIG, ODBCINI, MONO_IOMAP, MONO_EVENTLOG_TYPE, SMARTPOST_MAILDIR and SMARTPOST_STANDINS (the
 # folder), and
 # stop_stand_ins to end both.
 root="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 SMARTPOST_STANDINS="${1:-$(mktemp -d)}"
-export SMARTPOST_STANDINS ODBCINI="$root/stubs/odbc.ini" MONO_IOMAP=all SMARTPOST_MAILDIR="$SMARTPOST_STANDINS/mail"
+export GP_SESSION_CONFIG="$root/stubs/gp-session.config" SMARTPOST_STANDINS ODBCINI="$root/stubs/odbc.ini" MONO_IOMAP=all SMARTPOST_MAILDIR="$SMARTPOST_STANDINS/mail"
 # The add-in writes its errors to the event log; Mono keeps it as files here.
 export MONO_EVENTLOG_TYPE="local:$SMARTPOST_STANDINS/eventlog"
 sql_port=$(sed -n 's/^SqlPort=//p' "$root/stubs/gp-session.config")
