@@ -6,9 +6,11 @@ using Xunit;
 namespace SmartPost.Tests
 {
     /// <summary>
-    /// The add-in reaches its own dictionary through the 001 wrapper, and builds its batch
+    /// The add-in reaches its own dictionary (in the GP collection: ChangeCompany switches the
+    /// session's company) through the 001 wrapper, and builds its batch
     /// queries without a database.
     /// </summary>
+    [Collection("GP")]
     public class WrapperTests
     {
         [Fact]
@@ -21,15 +23,15 @@ namespace SmartPost.Tests
             Dictionary.Procedures.ChangeCompany.InvokeBeforeOriginal += handler;
             try
             {
-                Dictionary.Procedures.ChangeCompany.Invoke((short)7, "ABC", "Other Company");
+                Dictionary.Procedures.ChangeCompany.Invoke((short)-1, "TWO", "Lesson Company");
             }
             finally
             {
                 Dictionary.Procedures.ChangeCompany.InvokeBeforeOriginal -= handler;
             }
-            Assert.Equal(7, companyId);
-            Assert.Equal("ABC", interId);
-            Assert.Equal("Other Company", name);
+            Assert.Equal(-1, companyId);
+            Assert.Equal("TWO", interId);
+            Assert.Equal("Lesson Company", name);
         }
 
         [Fact]
