@@ -37,7 +37,7 @@ namespace SmartPost.Tests
                 }
                 ready.Set();
                 if (error == null) Application.Run();
-            }) { IsBackground = true };
+            }) { IsBackground = true, Name = "GP" };
             _uiThread.SetApartmentState(ApartmentState.STA);
             _uiThread.Start();
             ready.WaitOne();

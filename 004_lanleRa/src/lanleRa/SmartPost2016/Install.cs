@@ -114,7 +114,7 @@ namespace lanleRa.SmartPost2016
             EntityBase.ExecuteSQLQuery("Update [SmartPost_Batch] set StartTime = '1900-01-01' where StartTime is null");
             EntityBase.ExecuteSQLQuery("Update [SmartPost_Setup] set SmtpDomain = '' where SmtpDomain is null");
             EntityBase.ExecuteSQLQuery("Update [SmartPost_Setup] set SmtpPassword = '' where SmtpPassword is null");
-            EntityBase.ExecuteSQLQuery("Update [SmartPost_Setup] set SmtpPort = '' where SmtpPort is null");
+            EntityBase.ExecuteSQLQuery("Update [SmartPost_Setup] set SmtpPort = 25 where SmtpPort is null");
             EntityBase.ExecuteSQLQuery("Update [SmartPost_Setup] set SmtpUsername = '' where SmtpUsername is null");
 
         }

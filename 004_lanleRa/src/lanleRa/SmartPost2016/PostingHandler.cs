@@ -450,7 +450,9 @@ namespace lanleRa.SmartPost2016
                   return;
                 }
                 //save batch
-
+                // Saving the batch saves its routine too, so the run number that the mail thread
+                // moved on for the batch before is taken over first.
+                postingRoutine.NextRunNumber = EntityBase.Get<PostingRoutine>(postingRoutine.Id).NextRunNumber;
                 var batch = new Batch
                               {
                                 Id = dataRow["BACHNUMB"].ToString().Trim(),
@@ -484,6 +486,8 @@ namespace lanleRa.SmartPost2016
           postingRoutine.ScheduleMaster.Active = false;
         }
 
+        // The mail thread has moved the run number on for each batch posted meanwhile.
+        postingRoutine.NextRunNumber = EntityBase.Get<PostingRoutine>(postingRoutine.Id).NextRunNumber;
         postingRoutine.Save();
 
         // The pause lets schedule changes be saved before the next routine's busy check.
@@ -690,10 +694,11 @@ namespace lanleRa.SmartPost2016
             {
               var directory = Setup.Instance.ReportPath + "\\";
               // ReportValue is a format string: {0} report folder, {1} batch id with invalid
-              // characters replaced, {2} the run number just used (NextRunNumber - 1).
+              // characters replaced, {2} the run number just used (NextRunNumber - 1), {3} the
+              // intercompany id.
               var deleteFile = string.Format(report.ReportValue, directory,
                                              RoutineHelper.ReplaceInvalidCharacters(batch.Id),
-                                             batch.PostingRoutine.NextRunNumber - 1);
+                                             batch.PostingRoutine.NextRunNumber - 1, GPQueryHelper.InterCompanyId);
               // Reports are named .htm in setup but written with the configured output type, so
               // the extension is swapped before deleting.
               deleteFile = deleteFile.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);

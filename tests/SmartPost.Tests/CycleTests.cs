@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Microsoft.Dexterity.Bridge;
+using lanleRa.SmartPost2016;
+using lanleRa.SmartPost2016.TaskScheduler;
+using Xunit;
+
+namespace SmartPost.Tests
+{
+    /// <summary>
+    /// The posting cycle of the add-in started as GP starts it: due routines' batches are queued,
+    /// handed to GP's posting on the UI thread, mailed and cleared, on the stand-ins.
+    /// </summary>
+    [Collection("GP")]
+    public class CycleTests
+    {
+        private static readonly string Maildir = Environment.GetEnvironmentVariable("SMARTPOST_MAILDIR");
+
+        private static string[] Mails(string text)
+        {
+            return Directory.GetFiles(Path.Combine(Maildir, "new")).Where(f => File.ReadAllText(f).Contains(text)).ToArray();
+        }
+
+        private static PostingRoutine Routine(string id, string batchNumber, Trigger trigger)
+        {
+            var setup = EntityBase.GetList<FinancialPosting>().Single(f => f.BatchSource == FinancialPosting.FinancialBatchSources.GeneralEntry);
+            var routine = new PostingRoutine { Id = id, BatchNumber = batchNumber, Operator = PostingRoutine.Operators.BeginsWith, PostingSetupBase = setup, EmailAddress = "ops@example.test" };
+            routine.ScheduleMaster.Trigger = trigger;
+            routine.ScheduleMaster.NextRunDateTime = DateTime.Now.AddMinutes(-1);
+            routine.ScheduleMaster.Active = true;
+            return routine;
+        }
+
+        private static int Count(string sql, string database)
+        {
+            return Convert.ToInt32(GPQueryHelper.ExecuteSqlDataTable(sql, database).Rows[0][0]);
+        }
+
+        [Fact]
+        public void ImmediateRoutinePostsAndMailsBothBatchesAndClearsTheQueue()
+        {
+            string reportPath = Path.Combine(Path.GetTempPath(), "smartpost-reports-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(reportPath);
+            Setup.Instance.ReportPath = reportPath;
+            Setup.Instance.Save();
+            EntityBase.ExecuteSQLQuery("update SmartPost_Report set Enabled = 1 where ReportName = 'General Posting Journal'");
+            GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'GLDAILY2', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
+            var routine = Routine("CYCLE-IMMEDIATE", "GLDAILY", new ImmediateTrigger());
+            routine.Save();
+            try
+            {
+                Assert.True(GpFixture.WaitFor(() => Mails("GLDAILY2").Length == 1 && EntityBase.GetList<Batch>().Count == 0, 120));
+                Assert.Equal(0, Count("select count(*) from SY00500 where BACHNUMB like 'GLDAILY%'", "TWO"));
+                var mails = Mails("Reports for batch posted GLDAILY");
+                Assert.Equal(2, mails.Length);
+                Assert.All(mails, m => Assert.Contains("General Posting Journal", File.ReadAllText(m)));
+                Assert.Equal(2, EntityBase.Get<PostingRoutine>("CYCLE-IMMEDIATE").NextRunNumber);
+                Assert.Empty(Directory.GetFiles(reportPath));
+            }
+            finally
+            {
+                routine.ScheduleMaster.Active = false;
+                routine.Save();
+                EntityBase.ExecuteSQLQuery("update SmartPost_Report set Enabled = 0");
+                Directory.Delete(reportPath, true);
+            }
+        }
+
+        [Fact]
+        public void StartPostsANewBatchOnGpsThreadAndLeavesItPosting()
+        {
+            var routine = Routine("CYCLE-START", "GLSTART", new ImmediateTrigger());
+            routine.ScheduleMaster.Active = false;
+            routine.EmailAddress = string.Empty;
+            routine.Save();
+            GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'GLSTART', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
+            // GP is still posting: its posting procedures leave the batch marked until it is done.
+            Script glPost = GpSession.Host.Procedures["PostGlMaster"], batchPost = GpSession.Host.Forms["Batch"].Procedures["PostBatch"];
+            Action<Argument[]> glOriginal = glPost.Original, batchOriginal = batchPost.Original;
+            string posted = null;
+            glPost.Original = batchPost.Original = a => posted = Thread.CurrentThread.Name;
+            try
+            {
+                new Batch { Id = "GLSTART", BatchSource = "GL_Normal", Company = "TWO", PostingRoutine = routine, Status = Batch.BatchStatus.NewBatch, StartTime = DateTime.Now }.Save();
+                Assert.True(GpFixture.WaitFor(() => EntityBase.GetList<Batch>().Single().Status == Batch.BatchStatus.Posting, 60));
+                Assert.Equal("GP", posted);
+                Assert.Equal(1, Count("select count(*) from SY00500 where BACHNUMB = 'GLSTART' and MKDTOPST = 1", "TWO"));
+            }
+            finally
+            {
+                glPost.Original = glOriginal;
+                batchPost.Original = batchOriginal;
+                GPQueryHelper.ExecuteSql("delete from SY00500 where BACHNUMB = 'GLSTART'", "TWO");
+            }
+            Assert.True(GpFixture.WaitFor(() => EntityBase.GetList<Batch>().Count == 0, 60));
+        }
+
+        [Fact]
+        public void OnceRoutineIsSwitchedOffAfterItsRun()
+        {
+            var routine = Routine("CYCLE-ONCE", "NOSUCHBATCH", new RunOnceTrigger(DateTime.Now.AddMinutes(-1)));
+            routine.Save();
+            Assert.True(GpFixture.WaitFor(() => !EntityBase.Get<PostingRoutine>("CYCLE-ONCE").Active, 60));
+        }
+
+        [Fact]
+        public void CompanyWhoseQueryFailsIsRecordedAndTheAdminMailed()
+        {
+            var routine = Routine("CYCLE-BADCOMPANY", "GL", new RunOnceTrigger(DateTime.Now.AddMinutes(-1)));
+            routine.Companies.Add(new GpCompany { CompanyId = 9, InterCompanyId = "NOSUCHDB", CompanyName = "Missing Company", Selected = true, PostingRoutine = routine });
+            routine.Save();
+            Assert.True(GpFixture.WaitFor(() => GPQueryHelper.PostingErrorCompanies.Contains("NOSUCHDB") && Mails("Missing Company").Length == 1, 60));
+        }
+
+        [Fact]
+        public void BatchNotPostedWithinMaxPostTimeWarnsTheRecipientsOnce()
+        {
+            var routine = Routine("CYCLE-OVERRUN", "NOSUCHBATCH", new ImmediateTrigger());
+            routine.ScheduleMaster.Active = false;
+            routine.MaxPostTime = 1;
+            routine.Save();
+            var batch = new Batch { Id = "OVERRUN01", BatchSource = "GL_Normal", Company = "TWO", PostingRoutine = routine, Status = Batch.BatchStatus.MarkedToPost, StartTime = DateTime.Now.AddMinutes(-5) };
+            batch.Save();
+            try
+            {
+                Assert.True(GpFixture.WaitFor(() => Mails("Warning: Batch OVERRUN01").Length == 1, 60));
+            }
+            finally
+            {
+                batch.Delete();
+            }
+        }
+    }
+}
