@@ -141,7 +141,7 @@ namespace lanleRa.SmartPost2016
             // No empty-id prompt when focus moves to the lookup, clear or delete button, so those
             // buttons can act without a message box getting in the way. The inner if is the whole
             // body of this one.
-            if (!btnRoutineLookup.Focused && !btnClear.Focused && !btnDelete.Focused)
+            if (ActiveControl != btnRoutineLookup && ActiveControl != btnClear && ActiveControl != btnDelete)
             if (!CheckRoutineId())
             {
                 txtId.Focus();
@@ -677,7 +677,10 @@ namespace lanleRa.SmartPost2016
                 // handle active
                 chkActive.Checked = _postingRoutine.ScheduleMaster.Active;
 
-
+                // The Show methods only tick boxes, so the ticks of the routine shown before go first.
+                foreach (GroupBox group in new[] { groupWeekly, groupMonthly, groupBoxRepeat })
+                    foreach (Control control in group.Controls)
+                        if (control is CheckBox) ((CheckBox)control).Checked = false;
                 // Trigger types are tested one by one, and each Show method sets the schedule
                 // combo by fixed index.
                 if (_postingRoutine.ScheduleMaster.Trigger is ImmediateTrigger)
@@ -902,6 +905,7 @@ namespace lanleRa.SmartPost2016
             HideShowGroups();
             cmbOperator.SelectedIndex = -1;
             _postingRoutine = new PostingRoutine();
+            chkActive.Checked = false;
             postingRoutineSource.DataSource = _postingRoutine;
             // txtId is re-enabled only here. DisplayExisting locks it so the key cannot change
             // while a record is open.
