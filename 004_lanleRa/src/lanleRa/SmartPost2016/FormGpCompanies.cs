@@ -9,7 +9,7 @@ namespace lanleRa.SmartPost2016
     /// Chooses the companies a routine posts in: each of the routine's companies with its Selected
     /// flag. OK keeps the ticks on the routine, which Save stores; Cancel leaves it as it was.
     /// </summary>
-    public class FormGpCompanies : Form
+    public class FormGpCompanies : Microsoft.Dexterity.Shell.DexUIForm
     {
         private readonly PostingRoutine _postingRoutine;
 

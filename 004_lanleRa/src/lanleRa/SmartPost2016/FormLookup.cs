@@ -11,7 +11,7 @@ namespace lanleRa.SmartPost2016
     /// boxes. A return position is the index of a column of the option's data, so it reaches
     /// columns that the list does not show.
     /// </summary>
-    public class FormLookup : Form
+    public class FormLookup : Microsoft.Dexterity.Shell.DexUIForm
     {
         private readonly LookupOption _lookupOption;
 
