@@ -230,6 +230,26 @@ namespace SmartPost.Tests
             }
         }
 
+        [Fact]
+        public void OnceRoutineIsDueOnItsChosenDate()
+        {
+            using (var form = new FormPostingRoutine())
+            try
+            {
+                form.Show();
+                NewRoutine(form, "FORM-ONCE", "Financial", "General Entry", "Equals", "GLDAILY");
+                Choose(form, "cmbScheduleTask", "Once", "cmbScheduleTask_SelectionChangeCommitted");
+                Get<DateTimePicker>(form, "dateTimePickerOnce").Value = DateTime.Today.AddDays(7);
+                Get<DateTimePicker>(form, "dateTimePickerStartTime").Value = new DateTime(1900, 1, 1, 6, 30, 0);
+                Assert.Empty(Click(form, "btnSave_Click"));
+                Assert.Equal(DateTime.Today.AddDays(7).AddHours(6.5), EntityBase.Get<PostingRoutine>("FORM-ONCE").ScheduleMaster.NextRunDateTime);
+            }
+            finally
+            {
+                EntityBase.Get<PostingRoutine>("FORM-ONCE")?.Delete();
+            }
+        }
+
         private static PostingRoutine Routine(string id, PostingSetupBase setup, PostingRoutine.Operators op, string batchNumber)
         {
             var routine = new PostingRoutine { Id = id, PostingSetupBase = setup, Operator = op, BatchNumber = batchNumber };

@@ -751,10 +751,11 @@ namespace lanleRa.SmartPost2016
                 {
                     // Seed is today at the chosen start hour and minute with seconds at zero. A
                     // start time of 14:30 gives today at 14:30:00, and GetNextDateTime works
-                    // forward from that.
+                    // forward from that. A run-once trigger runs at its own date and time.
                     GetNextDateTime nextDateTime = new GetNextDateTime(trigger, true);
                     _postingRoutine.ScheduleMaster.NextRunDateTime =
-                        nextDateTime.CalculateNextRunTime(new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, dateTimePickerStartTime.Value.Hour, dateTimePickerStartTime.Value.Minute, 0));
+                        nextDateTime.CalculateNextRunTime(new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, dateTimePickerStartTime.Value.Hour, dateTimePickerStartTime.Value.Minute, 0),
+                            trigger is RunOnceTrigger ? ((RunOnceTrigger)trigger).RunDateTimeData : DateTime.Now);
                 }
                 _postingRoutine.ScheduleMaster.Trigger = trigger;
 
