@@ -91,9 +91,9 @@ namespace lanleRa.SmartPost2016.GpAddIn
             OdbcConnection connection = new OdbcConnection(string.Format("DSN={0};UID={1};PWD={2}",
                 Dynamics.Globals.SqlDataSourceName.Value, Dynamics.Globals.UserId.Value, Dynamics.Globals.SqlPassword.Value));
             connection.Open();
-            GPQueryHelper.Connection = new DataHelper(connection);
-            GPQueryHelper.Connection.Execute = "USE " + GPQueryHelper.InterCompanyId;
-            GPQueryHelper.Connection.ExecuteNonQuery();
+            DataHelper dataHelper = new DataHelper(connection) { Execute = "USE " + GPQueryHelper.InterCompanyId };
+            dataHelper.ExecuteNonQuery();
+            GPQueryHelper.Connection = dataHelper;
         }
 
         private void OpenDotNetForm(object sender, Microsoft.Dexterity.Applications.SmartPostDictionary.SpOpenDotNetFormForm.OpenDotNetFormProcedure.InvokeEventArgs e)
