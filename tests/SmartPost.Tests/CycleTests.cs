@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -65,6 +66,36 @@ namespace SmartPost.Tests
                 routine.Save();
                 EntityBase.ExecuteSQLQuery("update SmartPost_Report set Enabled = 0");
                 Directory.Delete(reportPath, true);
+            }
+        }
+
+        [Fact]
+        public void PassKeepsWhatTheWindowSavedWhileItRan()
+        {
+            var routine = Routine("CYCLE-EDITED", "NOSUCHBATCH", new ImmediateTrigger());
+            routine.Save();
+            var handler = new PostingHandler();
+            // The window saves the routine once the pass holds its own copy of it.
+            handler.RunStarted += (sender, e) =>
+            {
+                if (e.Message2 != "CYCLE-EDITED" || e.Message3 != "") return;
+                var stored = EntityBase.Get<PostingRoutine>("CYCLE-EDITED");
+                stored.EmailAddress = "edited@example.test";
+                stored.Save();
+            };
+            handler.RunProgressed += (sender, e) => { };
+            var worker = new BackgroundWorker();
+            var args = new DoWorkEventArgs(null);
+            try
+            {
+                handler.StartBackground(ref worker, ref args);
+                Assert.Equal("edited@example.test", EntityBase.Get<PostingRoutine>("CYCLE-EDITED").EmailAddress);
+            }
+            finally
+            {
+                var stored = EntityBase.Get<PostingRoutine>("CYCLE-EDITED");
+                stored.ScheduleMaster.Active = false;
+                stored.Save();
             }
         }
 

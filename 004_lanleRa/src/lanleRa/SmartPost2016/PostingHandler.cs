@@ -450,16 +450,18 @@ namespace lanleRa.SmartPost2016
                   return;
                 }
                 //save batch
-                // Saving the batch saves its routine too, so the run number that the mail thread
-                // moved on for the batch before is taken over first.
-                postingRoutine.NextRunNumber = EntityBase.Get<PostingRoutine>(postingRoutine.Id).NextRunNumber;
+                // Saving the batch saves its routine too, so it takes the routine as it is stored
+                // now: what the window saved and the run number that the mail thread moved on stay.
+                // A routine deleted meanwhile queues nothing and stays deleted.
+                var storedRoutine = EntityBase.Get<PostingRoutine>(postingRoutine.Id);
+                if (storedRoutine == null) return;
                 var batch = new Batch
                               {
                                 Id = dataRow["BACHNUMB"].ToString().Trim(),
                                 BatchSource = dataRow["BCHSOURC"].ToString().Trim(),
                                 Company = company.InterCompanyId,
                                 Status = Batch.BatchStatus.NewBatch,
-                                PostingRoutine = postingRoutine,
+                                PostingRoutine = storedRoutine,
                                 StartTime = DateTime.Now
                               };
                 // Saving as NewBatch queues the batch; IsRoutineBusy then sees it as the first
@@ -475,20 +477,25 @@ namespace lanleRa.SmartPost2016
           }
         }
 
-        // Immediate triggers keep no next run time and would match again every cycle while active.
-        if (postingRoutine.ScheduleMaster.Trigger.GetType() != typeof(lanleRa.SmartPost2016.TaskScheduler.ImmediateTrigger))
-          postingRoutine.ScheduleMaster.SetNextRunDateTime();
-
-        // A run-once routine is switched off after its single run so the due query never selects
-        // it again.
-        if (postingRoutine.ScheduleMaster.Trigger.GetType() == typeof(lanleRa.SmartPost2016.TaskScheduler.RunOnceTrigger))
+        // Immediate triggers keep no next run time and would match again every cycle while active,
+        // so their pass changes nothing and saves nothing. Otherwise the pass's own changes go onto
+        // the routine as it is stored now, which holds what the window saved meanwhile and the run
+        // number that the mail thread moved on; a routine deleted meanwhile stays deleted.
+        var savedRoutine = EntityBase.Get<PostingRoutine>(postingRoutine.Id);
+        if (savedRoutine != null && postingRoutine.ScheduleMaster.Trigger.GetType() != typeof(lanleRa.SmartPost2016.TaskScheduler.ImmediateTrigger))
         {
-          postingRoutine.ScheduleMaster.Active = false;
-        }
+          postingRoutine.ScheduleMaster.SetNextRunDateTime();
+          savedRoutine.ScheduleMaster.NextRunDateTime = postingRoutine.ScheduleMaster.NextRunDateTime;
 
-        // The mail thread has moved the run number on for each batch posted meanwhile.
-        postingRoutine.NextRunNumber = EntityBase.Get<PostingRoutine>(postingRoutine.Id).NextRunNumber;
-        postingRoutine.Save();
+          // A run-once routine is switched off after its single run so the due query never selects
+          // it again.
+          if (postingRoutine.ScheduleMaster.Trigger.GetType() == typeof(lanleRa.SmartPost2016.TaskScheduler.RunOnceTrigger))
+          {
+            savedRoutine.ScheduleMaster.Active = false;
+          }
+
+          savedRoutine.Save();
+        }
 
         // The pause lets schedule changes be saved before the next routine's busy check.
         Thread.Sleep(3000);  //wait 3 seconds before checking for next active batch.  This allows all Schedules to be updated
