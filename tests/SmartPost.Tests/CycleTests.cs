@@ -129,6 +129,21 @@ namespace SmartPost.Tests
         }
 
         [Fact]
+        public void BatchOfAnotherCompanyIsPostedInItsOwnCompanyAndGpComesBack()
+        {
+            var routine = Routine("CYCLE-ONE", "ONEGL0002", new ImmediateTrigger());
+            routine.ScheduleMaster.Active = false;
+            routine.Save();
+            GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'ONEGL0002', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'ONEGL0001'", "ONE");
+            new Batch { Id = "ONEGL0002", BatchSource = "GL_Normal", Company = "ONE", PostingRoutine = routine, Status = Batch.BatchStatus.NewBatch, StartTime = DateTime.Now }.Save();
+            Assert.True(GpFixture.WaitFor(() => EntityBase.GetList<Batch>().Count == 0, 60));
+            Assert.Equal(0, Count("select count(*) from SY00500 where BACHNUMB = 'ONEGL0002'", "ONE"));
+            Assert.Equal("TWO", Microsoft.Dexterity.Applications.Dynamics.Globals.IntercompanyId.Value);
+            Assert.Equal(0, Count("select count(*) from ACTIVITY", "DYNAMICS"));
+            Assert.Empty(Mails("Error posting batch ONEGL0002"));
+        }
+
+        [Fact]
         public void OnceRoutineIsSwitchedOffAfterItsRun()
         {
             var routine = Routine("CYCLE-ONCE", "NOSUCHBATCH", new RunOnceTrigger(DateTime.Now.AddMinutes(-1)));

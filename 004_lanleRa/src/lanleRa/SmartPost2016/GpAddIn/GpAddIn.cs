@@ -153,14 +153,22 @@ namespace lanleRa.SmartPost2016.GpAddIn
 
         /// <summary>
         /// Posts a queued batch and leaves it Posting for the cycle to follow. A failure is mailed
-        /// to the admin and the batch is set Complete so that the queue goes on.
+        /// to the admin and the batch is set Complete so that the queue goes on. A batch of another
+        /// company than the session's is posted in its own company, with an activity record there,
+        /// and GP is brought back to the session's company after.
         /// </summary>
         public void PostBatch(Batch batch)
         {
+            bool otherCompany = batch.Company != GPQueryHelper.CurrentCompanyIntId, activityCreated = false;
             try
             {
                 batch.Status = Batch.BatchStatus.MarkedToPost;
                 batch.Save();
+                if (otherCompany)
+                {
+                    activityCreated = GPQueryHelper.CreateActivityRecord(batch.Company);
+                    GPQueryHelper.ChangeGpCompany(batch.Company);
+                }
                 BatchPost.Post(batch.BatchSource, batch.Id, batch.PostingRoutine);
                 batch.Status = Batch.BatchStatus.Posting;
                 batch.Save();
@@ -176,6 +184,14 @@ namespace lanleRa.SmartPost2016.GpAddIn
                 catch (Exception mailEx)
                 {
                     Setup.CreateEventLogEntry(ex.Message + Environment.NewLine + mailEx.Message, EventLogEntryType.Error);
+                }
+            }
+            finally
+            {
+                if (otherCompany)
+                {
+                    GPQueryHelper.ChangeGpCompany(GPQueryHelper.CurrentCompanyIntId);
+                    if (activityCreated) GPQueryHelper.RemoveActivityRecord(batch.Company);
                 }
             }
         }
