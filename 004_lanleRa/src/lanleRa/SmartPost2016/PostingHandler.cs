@@ -481,8 +481,9 @@ namespace lanleRa.SmartPost2016
         // so their pass changes nothing and saves nothing. Otherwise the pass's own changes go onto
         // the routine as it is stored now, which holds what the window saved meanwhile and the run
         // number that the mail thread moved on; a routine deleted meanwhile stays deleted.
-        var savedRoutine = EntityBase.Get<PostingRoutine>(postingRoutine.Id);
-        if (savedRoutine != null && postingRoutine.ScheduleMaster.Trigger.GetType() != typeof(lanleRa.SmartPost2016.TaskScheduler.ImmediateTrigger))
+        var savedRoutine = postingRoutine.ScheduleMaster.Trigger.GetType() == typeof(lanleRa.SmartPost2016.TaskScheduler.ImmediateTrigger)
+          ? null : EntityBase.Get<PostingRoutine>(postingRoutine.Id);
+        if (savedRoutine != null)
         {
           postingRoutine.ScheduleMaster.SetNextRunDateTime();
           savedRoutine.ScheduleMaster.NextRunDateTime = postingRoutine.ScheduleMaster.NextRunDateTime;
