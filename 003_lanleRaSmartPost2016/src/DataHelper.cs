@@ -96,9 +96,9 @@ namespace lanleRa.SmartPost2016
             }
             else
             {
-                // SqlHelper opens and disposes its own connection for each call. This path does
-                // not fall back when the connection string is empty.
-                ds = SqlHelper.ExecuteDataset(_connectionString, CommandType.Text, _execute);
+                // SqlHelper opens and disposes its own connection for each call. An empty or null
+                // connection string falls back to GPQueryHelper.ConnectionString.
+                ds = SqlHelper.ExecuteDataset(!String.IsNullOrEmpty(_connectionString) ? _connectionString : GPQueryHelper.ConnectionString, CommandType.Text, _execute);
             }
 
             return ds;

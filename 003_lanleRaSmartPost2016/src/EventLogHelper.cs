@@ -36,9 +36,11 @@ namespace lanleRa.SmartPost2016
         {
             try
             {
-                EventLog eventLog = new EventLog();
-                eventLog.Source = _source;
-                eventLog.WriteEntry(message, type);
+                using (EventLog eventLog = new EventLog())
+                {
+                    eventLog.Source = _source;
+                    eventLog.WriteEntry(message, type);
+                }
             }
             catch (Exception)
             {

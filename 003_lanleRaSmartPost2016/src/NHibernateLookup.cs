@@ -39,8 +39,8 @@ namespace lanleRa.SmartPost2016
                 int i = 0;
                 foreach (ColumnOption c in _columnOptions) {
                     // Each property is found by reflection using ColumnName, and its value is
-                    // stored as a string in the column at the same position.
-                    rw[i] = l.GetType().GetProperty(c.ColumnName).GetValue(l, null).ToString();
+                    // stored as a string in the column at the same position; null as empty.
+                    rw[i] = Convert.ToString(l.GetType().GetProperty(c.ColumnName).GetValue(l, null));
                     i++;
                 }
                 dt.Rows.Add(rw);

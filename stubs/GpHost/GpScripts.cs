@@ -57,7 +57,7 @@ namespace Microsoft.Dexterity.Applications.DynamicsDictionary
                     return 0;
                 }, source);
                 foreach (var number in numbers)
-                    Posted(source, number, titles.Where((t, i) => i < destinations.Length && destinations[i] != 0));
+                    Posted(source, number, titles.Where((t, i) => i < destinations.Length && destinations[i] != 0), true);
             };
         }
 
@@ -74,15 +74,18 @@ namespace Microsoft.Dexterity.Applications.DynamicsDictionary
             return Call(GpSession.Host.Procedures[procedure], values);
         }
 
-        /// <summary>The batch is posted: its row leaves SY00500 and each report is written.</summary>
-        private static void Posted(string source, string number, IEnumerable<string> destinations)
+        /// <summary>
+        /// The batch is posted: its row leaves SY00500 and each report is written. A destination is
+        /// "TTFFT  12:<file>", or the file itself where paths is set (GL's report titles).
+        /// </summary>
+        private static void Posted(string source, string number, IEnumerable<string> destinations, bool paths = false)
         {
             Sql(Gbl.IntercompanyId.Value, "DELETE FROM SY00500 WHERE BCHSOURC = @p0 AND BACHNUMB = @p1", cmd => cmd.ExecuteNonQuery(), source, number);
             foreach (var destination in destinations ?? new string[0])
             {
-                // "TTFFT  12:<file>": the file follows the format code's colon. "FTFFF" has none.
-                var colon = destination == null ? -1 : destination.IndexOf(':');
-                if (colon < 0 || colon == destination.Length - 1) continue;
+                // The file follows the format code's colon. "FTFFF" has none.
+                var colon = paths || destination == null ? -1 : destination.IndexOf(':');
+                if (!paths && (colon < 0 || colon == destination.Length - 1)) continue;
                 var file = destination.Substring(colon + 1);
                 var folder = Path.GetDirectoryName(file);
                 if (!string.IsNullOrEmpty(folder)) Directory.CreateDirectory(folder);

@@ -45,6 +45,7 @@ namespace SmartPost.Tests
             string reportPath = Path.Combine(Path.GetTempPath(), "smartpost-reports-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(reportPath);
             Setup.Instance.ReportPath = reportPath;
+            Setup.Instance.DeleteReports = true;
             Setup.Instance.Save();
             EntityBase.ExecuteSQLQuery("update SmartPost_Report set Enabled = 1 where ReportName = 'General Posting Journal'");
             GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'GLDAILY2', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
@@ -64,7 +65,41 @@ namespace SmartPost.Tests
             {
                 routine.ScheduleMaster.Active = false;
                 routine.Save();
+                Setup.Instance.DeleteReports = false;
+                Setup.Instance.Save();
                 EntityBase.ExecuteSQLQuery("update SmartPost_Report set Enabled = 0");
+                Directory.Delete(reportPath, true);
+            }
+        }
+
+        [Fact]
+        public void AnalyticalReportInTheChosenOutputTypeIsMailed()
+        {
+            string reportPath = Path.Combine(Path.GetTempPath(), "smartpost-reports-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(reportPath);
+            File.WriteAllText(Path.Combine(reportPath, "GLJournalEntry.html"), "<html>analysis</html>");
+            Setup.Instance.ReportPath = reportPath;
+            Setup.Instance.Save();
+            var routine = Routine("CYCLE-HTML", "GLHTML", new ImmediateTrigger());
+            routine.ScheduleMaster.Active = false;
+            routine.PostingSetupBase.IncludeAaReport = true;
+            routine.Save();
+            var addIn = lanleRa.SmartPost2016.GpAddIn.GpAddIn.Instance;
+            string outputType = addIn._reportOutputType;
+            addIn._reportOutputType = "html";
+            var batch = new Batch { Id = "GLHTML01", BatchSource = "GL_Normal", Company = "TWO", PostingRoutine = routine, Status = Batch.BatchStatus.Email, StartTime = DateTime.Now };
+            batch.Save();
+            try
+            {
+                new MailThread(batch).Process();
+                Assert.Contains("GLJournalEntry.html", File.ReadAllText(Assert.Single(Mails("GLHTML01"))));
+            }
+            finally
+            {
+                Assert.True(GpFixture.WaitFor(() => EntityBase.GetList<Batch>().Count == 0, 60));
+                addIn._reportOutputType = outputType;
+                routine.PostingSetupBase.IncludeAaReport = false;
+                routine.PostingSetupBase.Save();
                 Directory.Delete(reportPath, true);
             }
         }
@@ -152,12 +187,96 @@ namespace SmartPost.Tests
         }
 
         [Fact]
-        public void CompanyWhoseQueryFailsIsRecordedAndTheAdminMailed()
+        public void CompanyWhoseQueryFailsIsRecordedAndTheAdminMailedAndTheNextOneSearched()
         {
-            var routine = Routine("CYCLE-BADCOMPANY", "GL", new RunOnceTrigger(DateTime.Now.AddMinutes(-1)));
-            routine.Companies.Add(new GpCompany { CompanyId = 9, InterCompanyId = "NOSUCHDB", CompanyName = "Missing Company", Selected = true, PostingRoutine = routine });
+            GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'GLAFTERBAD', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
+            var routine = Routine("CYCLE-BADCOMPANY", "GLAFTERBAD", new RunOnceTrigger(DateTime.Now.AddMinutes(-1)));
+            routine.SyncRegisterCompanies();
+            routine.Companies.Insert(0, new GpCompany { CompanyId = 9, InterCompanyId = "NOSUCHDB", CompanyName = "Missing Company", Selected = true, PostingRoutine = routine });
             routine.Save();
             Assert.True(GpFixture.WaitFor(() => GPQueryHelper.PostingErrorCompanies.Contains("NOSUCHDB") && Mails("Missing Company").Length == 1, 60));
+            Assert.True(GpFixture.WaitFor(() => Count("select count(*) from SY00500 where BACHNUMB = 'GLAFTERBAD'", "TWO") == 0 && EntityBase.GetList<Batch>().Count == 0, 60));
+        }
+
+        [Fact]
+        public void AdminNoticeWithoutAnAdminAddressIsLoggedNotThrown()
+        {
+            Setup.Instance.AdminEmail = string.Empty;
+            try
+            {
+                Assert.Null(Record.Exception(() => Setup.MailAdmin("Report path does not exist", "Report path 'X' does not exist.")));
+            }
+            finally
+            {
+                Setup.Instance.AdminEmail = "admin@example.test";
+            }
+        }
+
+        /// <summary>
+        /// Posts the batch through BatchPost as the start does; the batch must come out unmarked.
+        /// </summary>
+        private static Exception PostUnmarked(string source, string number, PostingRoutine routine)
+        {
+            var error = Record.Exception(() => BatchPost.Post(source, number, routine));
+            Assert.Equal(0, Count(string.Format("select count(*) from SY00500 where BACHNUMB = '{0}' and MKDTOPST = 1", number), "TWO"));
+            return error;
+        }
+
+        [Fact]
+        public void BatchThatCannotBePostedIsUnmarkedAndRefused()
+        {
+            var routine = Routine("CYCLE-REFUSED", "GLREFUSED", new ImmediateTrigger());
+            string copy = "insert SY00500 select BCHSOURC, '{0}', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, {1}, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'";
+            GPQueryHelper.ExecuteSql(string.Format(copy, "GLREFUSED1", 1), "TWO");
+            GPQueryHelper.ExecuteSql(string.Format(copy, "GLREFUSED2", 0), "TWO");
+            GPQueryHelper.ExecuteSql("insert SY00500 select 'Invoice Entry', 'IVCREFUSED', 3, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
+            Script reval = GpSession.Host.Forms["McRevaluation"].Functions["GlRevalInProcess"], multiBin = GpSession.Host.Forms["IvSetupObj"].Functions["GetMultiBinStatus"];
+            Action<Argument[]> revalOriginal = reval.Original, multiBinOriginal = multiBin.Original;
+            try
+            {
+                // Status other than 0; an empty batch is left unposted without an error.
+                Assert.Contains("status", PostUnmarked("GL_Normal", "GLREFUSED1", routine).Message);
+                Assert.Null(PostUnmarked("GL_Normal", "GLEMPTY", routine));
+                // A GL close record, then a revaluation in process.
+                GPQueryHelper.ExecuteSql("insert SY00800 values ('GL Close', 'GL Close', 'sa', 'Lesson Company', 0, 0)", "DYNAMICS");
+                try
+                {
+                    Assert.Contains("GL close", PostUnmarked("GL_Normal", "GLREFUSED2", routine).Message);
+                }
+                finally
+                {
+                    GPQueryHelper.ExecuteSql("delete from SY00800 where BCHSOURC = 'GL Close'", "DYNAMICS");
+                }
+                reval.Original = a => a[0].Value = true;
+                Assert.Contains("revaluation", PostUnmarked("GL_Normal", "GLREFUSED2", routine).Message);
+                multiBin.Original = a => a[0].Value = (short)0;
+                Assert.Contains("multi-bin", PostUnmarked("Invoice Entry", "IVCREFUSED", routine).Message);
+                Assert.Equal(3, Count("select count(*) from SY00500 where BACHNUMB in ('GLREFUSED1', 'GLREFUSED2', 'IVCREFUSED')", "TWO"));
+            }
+            finally
+            {
+                reval.Original = revalOriginal;
+                multiBin.Original = multiBinOriginal;
+                GPQueryHelper.ExecuteSql("delete from SY00500 where BACHNUMB in ('GLREFUSED1', 'GLREFUSED2', 'IVCREFUSED')", "TWO");
+            }
+        }
+
+        [Fact]
+        public void PayablesPostingThatReportsAnErrorIsRefused()
+        {
+            var routine = Routine("CYCLE-PMERROR", "PMTRX00001", new ImmediateTrigger());
+            Script pmPost = GpSession.Host.Procedures["PostPmBatch"];
+            Action<Argument[]> original = pmPost.Original;
+            pmPost.Original = a => a[5].Value = true;
+            try
+            {
+                Assert.Contains("could not be posted", Assert.ThrowsAny<Exception>(() => BatchPost.Post("PM_Trxent", "PMTRX00001", routine)).Message);
+            }
+            finally
+            {
+                pmPost.Original = original;
+                GPQueryHelper.ExecuteSql("update SY00500 set MKDTOPST = 0, USERID = 'sa' where BACHNUMB = 'PMTRX00001'", "TWO");
+            }
         }
 
         [Fact]

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using lanleRa.SmartPost2016;
 using lanleRa.SmartPost2016.TaskScheduler;
@@ -21,6 +23,7 @@ namespace SmartPost.Tests
             Assert.Equal(new[] { "ONE", "TWO" }, companies.OrderBy(c => c));
             Assert.Equal("Lesson Company", GPQueryHelper.GetCompanyNameFromInterId("TWO"));
             Assert.True(GPQueryHelper.IsBatchBusy("GLOPEN", "GL_Normal", "TWO"));
+            Assert.False(GPQueryHelper.IsBatchPosted("GLOPEN", "GL_Normal", "TWO"));
             Assert.False(GPQueryHelper.IsBatchBusy("GLDAILY", "GL_Normal", "TWO"));
             Assert.True(GPQueryHelper.IsBatchActive("RCVG00001", "Rcvg Trx Entry", "TWO"));
             Assert.False(GPQueryHelper.IsBatchActive("RCVG00002", "Rcvg Trx Entry", "TWO"));
@@ -81,7 +84,7 @@ namespace SmartPost.Tests
             weekly.ScheduleMaster.NextRunDateTime = new DateTime(2030, 1, 7, 7, 45, 0);
             weekly.ScheduleMaster.Active = true;
             weekly.Save();
-            var immediate = new PostingRoutine { Id = "DATA-IMMEDIATE", BatchNumber = "X", PostingSetupBase = setup };
+            var immediate = new PostingRoutine { Id = "DATA-IMMEDIATE", BatchNumber = "X", PostingSetupBase = setup, EmailAddress = null };
             immediate.ScheduleMaster.Trigger = new ImmediateTrigger();
             immediate.Save();
             try
@@ -99,6 +102,11 @@ namespace SmartPost.Tests
                 // Unregistered, only the lesson company is offered, ticked as the current company.
                 var company = Assert.Single(read.Companies);
                 Assert.Equal(new object[] { "TWO", (short)-1, true }, new object[] { company.InterCompanyId, company.CompanyId, company.Selected });
+                Assert.Contains(new GpCompany { InterCompanyId = "TWO" }, new HashSet<GpCompany>(read.Companies));
+                // The routine lookup over the stored routines shows a missing e-mail as empty.
+                var lookup = new NHibernateLookup(typeof(PostingRoutine), "Routine Lookup", "Routines", new List<ReturnToTextBoxOption>(),
+                    new List<ColumnOption> { new ColumnOption("Id", "Routine", true, 70), new ColumnOption("EmailAddress", "E-mail", true, 70) });
+                Assert.Equal("", lookup.GetData().Rows.Cast<DataRow>().Single(r => r["Id"].Equals("DATA-IMMEDIATE"))["EmailAddress"]);
                 Assert.IsType<ImmediateTrigger>(EntityBase.Get<PostingRoutine>("DATA-IMMEDIATE").ScheduleMaster.Trigger);
             }
             finally
@@ -106,6 +114,46 @@ namespace SmartPost.Tests
                 weekly.Delete();
                 immediate.Delete();
             }
+        }
+
+        [Fact]
+        public void EachSetupNamesItsReportsForABatch()
+        {
+            var setups = new PostingSetupBase[] { new FinancialPosting { BatchSource = FinancialPosting.FinancialBatchSources.GeneralEntry },
+                new InventoryPosting { BatchSource = InventoryPosting.InventoryBatchSources.TransactionEntry },
+                new PurchasePosting { BatchSource = PurchasePosting.PurchaseBatchSources.ReceivingsTrxEntry },
+                new SalesPosting { BatchSource = SalesPosting.SalesBatchSources.SalesEntry } };
+            foreach (var setup in setups)
+            {
+                setup.SetupReports();
+                string[] names = setup.GetReports("B1");
+                Assert.Equal(setup.Reports.Count, names.Count(n => n != null));
+                Assert.Equal("TTFFT  12:B1 -  - " + setup.Reports[0].ReportName + ".htm", names[0]);
+            }
+        }
+
+        [Fact]
+        public void TablesAreSortedJoinedAndFlattenedOnTheirOwnColumns()
+        {
+            var companies = new DataTable();
+            companies.Columns.Add("CMPNYNAM");
+            foreach (string name in new[] { "Second", "Lesson", "Gone" }) companies.Rows.Add(name);
+            companies.AcceptChanges();
+            companies.Rows[2].Delete();
+            RoutineHelper.SortDataTable(companies, "CMPNYNAM");
+            Assert.Equal(new object[] { "Lesson", "Second" }, companies.Rows.Cast<DataRow>().Select(r => r[0]));
+
+            var first = new DataTable("First");
+            first.Columns.Add("A");
+            first.Rows.Add("1");
+            var second = new DataTable("Second");
+            second.Columns.Add("B");
+            second.Columns.Add("C");
+            second.Rows.Add("1", "x");
+            Assert.Equal("x", RoutineHelper.Join(first, second, "A", "B").Rows.Cast<DataRow>().Single()["C"]);
+
+            var single = RoutineHelper.FillTableFromXML("<Rows><Row><Name>a</Name></Row></Rows>");
+            Assert.Equal(new[] { "Name" }, single.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
         }
 
         [Fact]

@@ -136,6 +136,9 @@ namespace SmartPost.Tests
                 Type(form, "txtEmail", "ops@example.test");
                 Get<NumericUpDown>(form, "numericUpDown1").Value = 30;
                 Run(form, "numericUpDown1_Leave");
+                // Emptied and left, the box keeps its value.
+                Get<NumericUpDown>(form, "numericUpDown1").Text = "";
+                Run(form, "numericUpDown1_Leave");
                 Choose(form, "cmbScheduleTask", "Daily", "cmbScheduleTask_SelectionChangeCommitted");
                 Get<DateTimePicker>(form, "dateTimePickerStartTime").Value = new DateTime(1900, 1, 1, 6, 30, 0);
                 Get<NumericUpDown>(form, "numericUpDownDaily").Value = 2;
@@ -145,10 +148,10 @@ namespace SmartPost.Tests
                 Assert.Equal("Lesson Company True", Tick(form, true));
                 Assert.Empty(Click(form, "btnSave_Click"));
 
-                // Repeat is still ticked from the Daily routine; the lesson company is unticked, then ticked again.
+                // Saving cleared the Daily routine's Repeat tick; the lesson company is unticked, then ticked again.
                 NewRoutine(form, "FORM-WEEKLY", "Purchasing", "Receivings Trx Entry", "Equals", "RCVG00002");
                 Choose(form, "cmbScheduleTask", "Weekly", "cmbScheduleTask_SelectionChangeCommitted");
-                Get<CheckBox>(form, "chkRepeat").Checked = false;
+                Assert.False(Get<CheckBox>(form, "chkRepeat").Checked);
                 Get<CheckBox>(form, "chkMonday").Checked = Get<CheckBox>(form, "chkFriday").Checked = true;
                 Tick(form, false);
                 Assert.Equal("Lesson Company False", Tick(form, true));
@@ -231,9 +234,10 @@ namespace SmartPost.Tests
         }
 
         [Fact]
-        public void OnceRoutineIsDueOnItsChosenDate()
+        public void OnceRoutineIsDueOnItsChosenDateAndListedOnce()
         {
-            using (var form = new FormPostingRoutine())
+            var listed = new List<PostingRoutine>();
+            using (var form = new FormPostingRoutine(listed))
             try
             {
                 form.Show();
@@ -243,6 +247,11 @@ namespace SmartPost.Tests
                 Get<DateTimePicker>(form, "dateTimePickerStartTime").Value = new DateTime(1900, 1, 1, 6, 30, 0);
                 Assert.Empty(Click(form, "btnSave_Click"));
                 Assert.Equal(DateTime.Today.AddDays(7).AddHours(6.5), EntityBase.Get<PostingRoutine>("FORM-ONCE").ScheduleMaster.NextRunDateTime);
+                // Loaded and saved again, it stays listed once.
+                Get<TextBox>(form, "txtId").Text = "FORM-ONCE";
+                Assert.Empty(Click(form, "txtId_Leave"));
+                Assert.Empty(Click(form, "btnSave_Click"));
+                Assert.Equal("FORM-ONCE", Assert.Single(listed).Id);
             }
             finally
             {

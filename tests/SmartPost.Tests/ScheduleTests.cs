@@ -63,6 +63,15 @@ namespace SmartPost.Tests
         }
 
         [Fact]
+        public void NewMonthlyOnTheFirstWeekWhoseDayHasPassedRunsNextMonth()
+        {
+            // Every weekday of the first week: this month's run, the 1st at midnight, is past.
+            var trigger = new MonthlyDOWTrigger(0, 0, (DaysOfTheWeek)0x7F, WhichWeek.FirstWeek, (MonthsOfTheYear)0xFFF);
+            DateTime first = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            Assert.Equal(first.AddMonths(1), new GetNextDateTime(trigger, true).CalculateNextRunTime(DateTime.Now));
+        }
+
+        [Fact]
         public void OnceRunsAtTheChosenTimeAndStaysThere()
         {
             DateTime runAt = new DateTime(2099, 6, 1, 10, 15, 0);

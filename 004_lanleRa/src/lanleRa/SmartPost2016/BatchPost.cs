@@ -45,6 +45,13 @@ namespace lanleRa.SmartPost2016
 				throw new Exception(string.Format("Batch {0} could not be locked to post.", batchNumber));
 			}
 
+			// Change() reads the record again, so a mark set by another process since Get() is seen.
+			if (bth.MarkedToPost.Value)
+			{
+                UnMarkReleaseBatch(bth, false);
+				throw new Exception(string.Format("Batch {0} has been marked to post by another process.", batchNumber));
+			}
+
 			bth.MarkedToPost.Value = true;
 			bth.UserId.Value = Dynamics.Globals.UserId.Value;
 
@@ -61,8 +68,8 @@ namespace lanleRa.SmartPost2016
 			bool activityRecord = false;
 			bool success = true;
 
-			// Only unposted batches (status 0) that were just marked go on; any other status falls
-			// through with the header left marked and not closed.
+			// Only unposted batches (status 0) that were just marked go on; any other status is
+			// unmarked and refused below.
 			if (bth.MarkedToPost.Value && bth.BatchStatus.Value == 0)
 			{
 				#region Seriess & Index
@@ -220,16 +227,15 @@ namespace lanleRa.SmartPost2016
                 //if there are no transactions bail out without posting
 			    if (bth.NumberOfTrx.Value == 0)
 			    {
-			        // An empty batch is closed but stays marked to post, and nothing is posted.
-			        UnMarkReleaseBatch(bth, false);
+			        // An empty batch is unmarked and closed, and nothing is posted.
+			        UnMarkReleaseBatch(bth, true);
 			    }
 			    else
 			    {
 			        #region Activity Record
 
 			        // GL batches are refused while a GL close activity record exists or a
-			        // revaluation is in process. In both cases the header is closed without
-			        // unmarking.
+			        // revaluation is in process. In both cases the batch is unmarked and closed.
 			        if (series == 2)
 			        {
 			            if (activityRecord == false)
@@ -248,14 +254,14 @@ namespace lanleRa.SmartPost2016
                         //RevalInProcess - Process Check
                         if (Microsoft.Dexterity.Applications.Dynamics.Forms.McRevaluation.Functions.GlRevalInProcess.Invoke())
                         {
-                            UnMarkReleaseBatch(bth, false);
-                            success = false;
+                            UnMarkReleaseBatch(bth, true);
+                            throw new Exception(string.Format("Batch {0} cannot be posted while a revaluation is in process.", batchNumber));
                         }
 
 			            if (activityRecord)
 			            {
-			                UnMarkReleaseBatch(bth, false);
-			                success = false;
+			                UnMarkReleaseBatch(bth, true);
+			                throw new Exception(string.Format("Batch {0} cannot be posted while a GL close is in process.", batchNumber));
 			            }
 			        }
 			        
@@ -326,11 +332,15 @@ namespace lanleRa.SmartPost2016
                                 short multibinStatus = ivSetupForm.Functions.GetMultiBinStatus.Invoke();
 
                                 // Invoice entry batches are posted only when multi-bin status is
-                                // non-zero. Otherwise the batch is closed without posting and
-                                // stays marked.
+                                // non-zero. Otherwise the batch is unmarked and refused.
                                 if (multibinStatus != 0)
                                 {
                                     PostIvc(batchSource, batchNumber, reports);
+                                }
+                                else
+                                {
+                                    UnMarkReleaseBatch(bth, true);
+                                    throw new Exception(string.Format("Batch {0} cannot be posted while multi-bin status is 0.", batchNumber));
                                 }
 			                }
 			                else if (bth.BatchSource.Value == "IV_Trans")
@@ -510,6 +520,11 @@ namespace lanleRa.SmartPost2016
 			        #endregion
 			    }
 			}
+			else
+			{
+				UnMarkReleaseBatch(bth, true);
+				throw new Exception(string.Format("Batch {0} cannot be posted because its batch status is not 0.", batchNumber));
+			}
 		}
 
 		/// <summary>
@@ -540,16 +555,16 @@ namespace lanleRa.SmartPost2016
 
         /// <summary>
         /// Only the first of six report slots is used. Its title is the report string after the
-        /// first 9 characters, and the report is turned off when that title is empty.
+        /// first 10 characters, and the report is turned off when that title is empty.
         /// </summary>
         private static void PostGl(string batchSource, string batchNumber, string[] reports)
 		{
 			string title = string.Empty;
 			if (reports[0] != null)
 			{
-				// Remove(0, 9) throws ArgumentOutOfRangeException when the report string is
-				// shorter than 9 characters.
-				title = reports[0].Remove(0, 9);
+				// Remove(0, 10) drops the ten-character flag and code prefix, such as "TTFFT  12:";
+				// it throws ArgumentOutOfRangeException when the report string is shorter.
+				title = reports[0].Remove(0, 10);
 			}
             bool[] shouldPostToSeries = new bool[6];
 			if (string.IsNullOrEmpty(title)) shouldPostToSeries[0] = false; else shouldPostToSeries[0] = true;
@@ -626,6 +641,9 @@ namespace lanleRa.SmartPost2016
 			DateTime calculatedPostingDate = new DateTime(1900, 1, 1);
             var procedure = Dynamics.Procedures.PostPmBatch;
             procedure.Invoke((short)4, batchSource, batchNumber, false, false, ref explicitStatus, pstgDate, calculatedPostingDate, reports);
+            // The procedure sets the status when it could not post the batch.
+            if (explicitStatus)
+                throw new Exception(string.Format("Batch {0} could not be posted.", batchNumber));
 		}
 
         private static void PostIvc(string batchSource, string batchNumber, string[] reports)

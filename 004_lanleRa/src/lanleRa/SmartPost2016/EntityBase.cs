@@ -73,9 +73,10 @@ namespace lanleRa.SmartPost2016
 		public virtual bool Save()
 		{
 			ISession session = Setup.SessionFactory.OpenSession();
-			ITransaction transaction = session.BeginTransaction();
+			ITransaction transaction = null;
 			try
 			{
+				transaction = session.BeginTransaction();
 				session.SaveOrUpdate(this);
 				transaction.Commit();
 			}
@@ -100,9 +101,10 @@ namespace lanleRa.SmartPost2016
         public virtual bool SaveStateless(int insertOrUpdate)
 		{
 			IStatelessSession session = Setup.SessionFactory.OpenStatelessSession();
-			ITransaction transaction = session.BeginTransaction();
+			ITransaction transaction = null;
 			try
 			{
+                transaction = session.BeginTransaction();
                 // Only the value 1 inserts; any other value updates.
                 if (insertOrUpdate == 1)
                     session.Insert(this);
@@ -134,9 +136,10 @@ namespace lanleRa.SmartPost2016
 		public virtual bool Delete()
 		{
 			ISession session = Setup.SessionFactory.OpenSession();
-			ITransaction transaction = session.BeginTransaction();
+			ITransaction transaction = null;
 			try
 			{
+				transaction = session.BeginTransaction();
 				session.Delete(this);
 				transaction.Commit();
 			}
@@ -169,9 +172,10 @@ namespace lanleRa.SmartPost2016
 			// Unlike Get(Type, object), this does not commit the transaction and does not mark the
 			// result as an existing record. The session is closed with the transaction still open.
 			ISession session = Setup.SessionFactory.OpenSession();
-			ITransaction transaction = session.BeginTransaction();
+			ITransaction transaction = null;
 			try
 			{
+				transaction = session.BeginTransaction();
 				return session.Get<T>(id);
 			}
 			catch (Exception ex)
@@ -191,9 +195,10 @@ namespace lanleRa.SmartPost2016
         public static EntityBase Get(Type type, object id)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 EntityBase _entity = session.Get(type, id) as EntityBase;
                 transaction.Commit();
 
@@ -227,9 +232,10 @@ namespace lanleRa.SmartPost2016
 		public static IList<T> GetList<T>(Type t)
 		{
 			ISession session = Setup.SessionFactory.OpenSession();
-			ITransaction transaction = session.BeginTransaction();
+			ITransaction transaction = null;
 			try
 			{
+				transaction = session.BeginTransaction();
 				// The cast assumes NHibernate returns a List<T>; any other IList implementation
 				// throws InvalidCastException.
 				var list = (List<T>)session.CreateCriteria(t).List<T>();
@@ -294,9 +300,10 @@ namespace lanleRa.SmartPost2016
 		public static IList<T> GetByQuery<T>(string query)
 		{
 			ISession session = Setup.SessionFactory.OpenSession();
-			ITransaction transaction = session.BeginTransaction();
+			ITransaction transaction = null;
 			try
 			{
+				transaction = session.BeginTransaction();
 				// The transaction is never committed; closing the session ends it.
 				List<T> list = null;
 
@@ -324,9 +331,10 @@ namespace lanleRa.SmartPost2016
         public static T GetFirstByQuery<T>(string query)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 IList<T> list = null;
 
                 IQuery sessionQuery = session.CreateQuery(query);
@@ -367,9 +375,10 @@ namespace lanleRa.SmartPost2016
         public static void ExecuteSQLQuery(string query)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 // Runs raw SQL exactly as given, with no parameters.
                 ISQLQuery sessionQuery = session.CreateSQLQuery(query);
                 sessionQuery.ExecuteUpdate(); 
@@ -392,9 +401,10 @@ namespace lanleRa.SmartPost2016
         public static IList ReturnSQLResults(string query)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 ISQLQuery sessionQuery = session.CreateSQLQuery(query);
                 var list = sessionQuery.List();
                 transaction.Commit();

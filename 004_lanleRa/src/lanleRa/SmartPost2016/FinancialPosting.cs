@@ -83,13 +83,13 @@ namespace lanleRa.SmartPost2016
 
         public override string[] GetReports(string batchNumber)
         {
-            // Always returns 20 entries and fills each one from Reports by position, with
-            // batchNumber given as the only format argument.
+            // Always returns 20 entries and fills one from each report by position, with
+            // batchNumber in the batch number slot {1} and the other slots empty.
             string[] reportAry = new string[20];
 
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < this.Reports.Count; i++)
             {
-                reportAry[i] = string.Format(this.Reports[i].ReportValue, batchNumber);
+                reportAry[i] = string.Format(this.Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
             return reportAry;
         }

@@ -188,8 +188,9 @@ namespace lanleRa.SmartPost2016
                 // the routine.
                 SaveSchedule();
                 _postingRoutine.Save();
-                // The list passed to the constructor is kept in step with what was saved.
-                if (_postingRoutines != null)
+                // The list passed to the constructor is kept in step with what was saved; a routine
+                // already listed is not added again.
+                if (_postingRoutines != null && !_postingRoutines.Contains(this._postingRoutine))
                     _postingRoutines.Add(this._postingRoutine);
                 Clear();
             }
@@ -867,6 +868,7 @@ namespace lanleRa.SmartPost2016
 
             FormLookup lookup = new FormLookup(option);
             lookup.ShowDialog();
+            lookup.Dispose();
             if (string.IsNullOrEmpty(txtId.Text))
                 txtId.Focus();
 
@@ -907,6 +909,10 @@ namespace lanleRa.SmartPost2016
             cmbOperator.SelectedIndex = -1;
             _postingRoutine = new PostingRoutine();
             chkActive.Checked = false;
+            // The day, month and repeat ticks of the routine shown before go too.
+            foreach (GroupBox group in new[] { groupWeekly, groupMonthly, groupBoxRepeat })
+                foreach (Control control in group.Controls)
+                    if (control is CheckBox) ((CheckBox)control).Checked = false;
             postingRoutineSource.DataSource = _postingRoutine;
             // txtId is re-enabled only here. DisplayExisting locks it so the key cannot change
             // while a record is open.
@@ -955,6 +961,7 @@ namespace lanleRa.SmartPost2016
             _postingRoutine.SyncRegisterCompanies();
             FormGpCompanies fg = new FormGpCompanies(_postingRoutine);
             fg.ShowDialog();
+            fg.Dispose();
         }
 
         private bool Validate()
@@ -1049,8 +1056,8 @@ namespace lanleRa.SmartPost2016
         private void numericUpDown1_Leave(object sender, EventArgs e)
         {
             // Range is 0 to 1440 minutes. This writes the model directly on leave, alongside the
-            // Value binding.
-            this._postingRoutine.MaxPostTime = Convert.ToInt32(numericUpDown1.Text); 
+            // Value binding; Value checks the typed text against the range first.
+            this._postingRoutine.MaxPostTime = Convert.ToInt32(numericUpDown1.Value); 
         }
 
         /// <summary>

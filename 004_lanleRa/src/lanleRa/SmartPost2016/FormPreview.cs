@@ -200,6 +200,7 @@ namespace lanleRa.SmartPost2016
             DataTableLookupOption lookupOption = new DataTableLookupOption(results, "Routine Lookup", "Routines", returnOptions, columnOptions);
             FormLookup formLookup = new FormLookup(lookupOption);
             formLookup.ShowDialog();
+            formLookup.Dispose();
         }
 
         /// <summary>
@@ -226,6 +227,7 @@ namespace lanleRa.SmartPost2016
             DataTableLookupOption lookupOption = new DataTableLookupOption(companies.Tables[0].Copy(), "Company Lookup", "Companies", returnOptions, columnOptions);
             FormLookup formLookup = new FormLookup(lookupOption);
             formLookup.ShowDialog();
+            formLookup.Dispose();
         }
 
         /// <summary>

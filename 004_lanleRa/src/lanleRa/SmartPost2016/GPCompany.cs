@@ -99,13 +99,13 @@ namespace lanleRa.SmartPost2016
         }
 
         /// <summary>
-        /// The hash changes when PostingRoutine or InterCompanyId changes. Don't change them while
-        /// the company is a key in a hashed collection.
+        /// The hash follows InterCompanyId alone, as Equals does. Don't change it while the company
+        /// is a key in a hashed collection.
         /// </summary>
         public override int GetHashCode()
         {
-            // A null PostingRoutine concatenates as an empty string, for example "Type||ID1".
-            return (this.GetType().FullName + "|" + PostingRoutine + "|" + InterCompanyId).GetHashCode();
+            // A null InterCompanyId concatenates as an empty string.
+            return ("" + InterCompanyId).GetHashCode();
         }
         #endregion
     }

@@ -155,7 +155,7 @@ namespace lanleRa.SmartPost2016
             {
                 if (string.IsNullOrEmpty(_intercompanyId)) return string.Empty;
                 return string.Format("data source={0};initial catalog={1};integrated security=SSPI;persist security info=False;packet size=4096", 
-                    InterCompanyId, DynamicsDbName);
+                    Microsoft.Dexterity.Applications.Dynamics.Globals.SqlServerName.Value, DynamicsDbName);
             }
         }
 
@@ -231,13 +231,12 @@ namespace lanleRa.SmartPost2016
 
         /// <summary>
         /// This is the opposite of the busy check. A batch still listed in SY00800 is treated as
-        /// not posted, and no row means posted. Unlike the other checks, it compares the company
-        /// argument to CMPNYNAM directly, so callers must pass a company name here, not an
-        /// inter-company id.
+        /// not posted, and no row means posted. As in the other checks, the inter-company id is
+        /// turned into the company name that CMPNYNAM holds.
         /// </summary>
         public static bool IsBatchPosted(string batchNumber, string batchSource, string company)
         {
-            DataTable dt = ExecuteSqlDataTable(string.Format("Select * from SY00800 where BCHSOURC = '{0}' and BACHNUMB = '{1}' and CMPNYNAM = '{2}'", EscapeSql(batchSource), EscapeSql(batchNumber), EscapeSql(company)), DynamicsDbName);
+            DataTable dt = ExecuteSqlDataTable(string.Format("Select * from SY00800 where BCHSOURC = '{0}' and BACHNUMB = '{1}' and CMPNYNAM = '{2}'", EscapeSql(batchSource), EscapeSql(batchNumber), EscapeSql(GetCompanyNameFromInterId(company))), DynamicsDbName);
             if (dt.Rows.Count > 0)
             {
                 return false;

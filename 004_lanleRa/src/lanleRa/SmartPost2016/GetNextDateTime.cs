@@ -325,7 +325,7 @@ namespace lanleRa.SmartPost2016
                     #region Which Weeks between: 1 and 4
                     // For weeks 1 to 4, the first matching weekday in days 1 to 7 is moved on 0,
                     // 7, 14 or 21 days. The latest possible result is day 28, so it stays in the
-                    // same month.
+                    // same month. A result already past is skipped, as in the last week.
                     if (trigger.WhichWeeksData == 1 ||
                         trigger.WhichWeeksData == 2 ||
                         trigger.WhichWeeksData == 3 ||
@@ -340,6 +340,8 @@ namespace lanleRa.SmartPost2016
                             }
                         }
                         if (!trigger.MonthsData.ToString().Contains(dt.ToString("MMMM")))
+                            continue;
+                        if (dt.AddDays(7 * (trigger.WhichWeeksData - 1)) < DateTime.Now)
                             continue;
 
                         if (trigger.WhichWeeksData == 1)

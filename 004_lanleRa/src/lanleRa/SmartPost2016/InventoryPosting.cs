@@ -124,13 +124,13 @@ namespace lanleRa.SmartPost2016
 
         public override string[] GetReports(string batchNumber)
         {
-            // Reports are read by position from 0 to 19, whatever their Sequence values are, with
-            // batchNumber given as the only format argument.
+            // Reports are read by position, whatever their Sequence values are, with batchNumber
+            // in the batch number slot {1} and the other slots empty.
             string[] reportAry = new string[20];
 
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < this.Reports.Count; i++)
             {
-                reportAry[i] = string.Format(this.Reports[i].ReportValue, batchNumber);
+                reportAry[i] = string.Format(this.Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
             return reportAry;
         }

@@ -202,7 +202,7 @@ namespace lanleRa.SmartPost2016
                 {
                     if (!string.IsNullOrEmpty(glReport))
                     {
-                        glReport = glReport.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
+                        glReport = Path.ChangeExtension(glReport, GpAddIn.GpAddIn.Instance._reportOutputType);
 
                         if (File.Exists(glReport))
                         {
@@ -264,8 +264,10 @@ namespace lanleRa.SmartPost2016
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Setup.CreateEventLogEntry(string.Format("Error emailing reports for batch : {0} in company : {1} to : {2}",
+                        this._batch.Id, this._batch.Company, this._batch.PostingRoutine.EmailAddress) + Environment.NewLine + ex.Message, EventLogEntryType.Error);
                 }
 
 

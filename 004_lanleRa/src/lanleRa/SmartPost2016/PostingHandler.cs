@@ -337,7 +337,7 @@ namespace lanleRa.SmartPost2016
           {
             // Any other SQL failure is treated as a permissions problem; the company is recorded
             // in PostingErrorCompanies and the admin is mailed, falling back to the event log if
-            // mail fails.
+            // mail fails. The routine's other companies are still searched.
             GPQueryHelper.PostingErrorCompanies.Add(company.InterCompanyId);
             
             // email admin that credentials are wrong
@@ -358,7 +358,7 @@ namespace lanleRa.SmartPost2016
               msg += "\n \n" + sqlEx.StackTrace;
               Setup.CreateEventLogEntry(msg, EventLogEntryType.Error);
             }
-            break;
+            continue;
           }
 
           postingTable.TableName = postingRoutine.Id;
@@ -414,13 +414,15 @@ namespace lanleRa.SmartPost2016
 
             foreach (DataTable table in ds.Tables)
             {
-              // Unlike the other waits this one ignores ForceClose, so a close request is only
-              // seen at the row loop below.
               while (IsRoutineBusy())
               {
                 //pause for 1 seconds before checking again
                 // This allows the grid to give updates on the 
                 // routines scheduled times until one is active
+                if (ForceClose)
+                {
+                  return;
+                }
                 Thread.Sleep(1000);
               }
 
@@ -607,8 +609,9 @@ namespace lanleRa.SmartPost2016
                   Setup.AdminMailClient.Send(message);
                 }
               }
-              catch (Exception)
+              catch (Exception ex)
               {
+                Setup.CreateEventLogEntry("Could not send the warning for batch : " + batch.Id + Environment.NewLine + ex.Message, EventLogEntryType.Error);
               }
               finally
               {
@@ -693,8 +696,8 @@ namespace lanleRa.SmartPost2016
     {
       try
       {
-        // Files are deleted only when the DeleteReports setting is false.
-        if (!Setup.Instance.DeleteReports)
+        // Files are deleted only when the DeleteReports setting is true.
+        if (Setup.Instance.DeleteReports)
         {
           foreach (Report report in batch.PostingRoutine.PostingSetupBase.Reports)
           {

@@ -163,12 +163,12 @@ namespace lanleRa.SmartPost2016
 
         public override string[] GetReports(string batchNumber)
         {
-            // Reads Reports[0] to Reports[19] by position and formats each one with batchNumber as
-            // the only argument.
+            // Reads the reports by position and formats each one with batchNumber in the batch
+            // number slot {1} and the other slots empty.
             string[] reportAry = new string[20];
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < this.Reports.Count; i++)
             {
-                reportAry[i] = string.Format(this.Reports[i].ReportValue, batchNumber);
+                reportAry[i] = string.Format(this.Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
             return reportAry;
         }

@@ -244,11 +244,11 @@ namespace lanleRa.SmartPost2016
         public static void SortDataTable(DataTable dataTable, string sortColumn)
         {
             DataTable newDataTable = dataTable.Clone();
-            int rowCount = dataTable.Rows.Count;
             int colCount = dataTable.Columns.Count;
             // sortColumn is a DataView sort expression such as "Name" or "Name DESC". An unknown
-            // column makes Select throw.
+            // column makes Select throw. Rows marked deleted are not selected.
             DataRow[] dataRows = dataTable.Select(null, sortColumn);
+            int rowCount = dataRows.Length;
 
             for (int i = 0; i < rowCount; i++)
             {
@@ -282,9 +282,9 @@ namespace lanleRa.SmartPost2016
         public static void SortDataTable(DataTable dataTable, string sortColumn, bool asc)
         {
             DataTable newDataTable = dataTable.Clone();
-            int rowCount = dataTable.Rows.Count;
             int colCount = dataTable.Columns.Count;
             DataRow[] dataRows = dataTable.Select(null, sortColumn);
+            int rowCount = dataRows.Length;
 
             if (asc)
             {
@@ -551,8 +551,7 @@ namespace lanleRa.SmartPost2016
                 }
             }
             // A single-table set never enters the join, so SecondDataTable keeps zero columns and
-            // the copy of table 0 at the end is returned. That copy still has the added key
-            // column.
+            // a copy of table 0 without the added key column is returned at the end.
             DataTable FirstDataTable = ds.Tables[0].Copy();
             DataTable SecondDataTable = new DataTable();
             ArrayList pkRemoveList = new ArrayList();
@@ -594,7 +593,11 @@ namespace lanleRa.SmartPost2016
             if (SecondDataTable.Columns.Count != 0)
                 return SecondDataTable;
             else
-                return ds.Tables[0].Copy();
+            {
+                SecondDataTable = ds.Tables[0].Copy();
+                SecondDataTable.Columns.Remove(dc.ColumnName);
+                return SecondDataTable;
+            }
         }
 
         /// <summary>
@@ -819,7 +822,7 @@ namespace lanleRa.SmartPost2016
         {
             return Join(First, Second,
                 new DataColumn[] { First.Columns[FJC] },
-                new DataColumn[] { First.Columns[SJC] });
+                new DataColumn[] { Second.Columns[SJC] });
         }
 
         //Join using column names
@@ -827,20 +830,20 @@ namespace lanleRa.SmartPost2016
         {
             return Join(First, Second,
                 new DataColumn[] { First.Columns[FJC] },
-                new DataColumn[] { First.Columns[SJC] },keyColumnName);
+                new DataColumn[] { Second.Columns[SJC] },keyColumnName);
         }
 
         /// <summary>
-        /// Centres using the screen's width and height and the form's client size, so the border
-        /// and title bar aren't counted. For a 1920x1080 screen and an 800x600 client area, the
-        /// form is placed at (560, 240).
+        /// Centres on the form's own screen using its bounds and the form's client size, so the
+        /// border and title bar aren't counted. For a 1920x1080 screen at the origin and an 800x600
+        /// client area, the form is placed at (560, 240).
         /// </summary>
         public static void CentreWindowsForm(Form form)
         {
             System.Drawing.Rectangle screen = Screen.GetBounds(form.Bounds);
             form.Location = new System.Drawing.Point(
-            screen.Width / 2 - form.ClientSize.Width / 2,
-            screen.Height / 2 - form.ClientSize.Height / 2);
+            screen.X + screen.Width / 2 - form.ClientSize.Width / 2,
+            screen.Y + screen.Height / 2 - form.ClientSize.Height / 2);
         }
 
         /// <summary>

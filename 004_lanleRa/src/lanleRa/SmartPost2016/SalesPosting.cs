@@ -150,16 +150,16 @@ namespace lanleRa.SmartPost2016
         }
 
         /// <summary>
-        /// Each ReportValue is formatted with the batch number as argument {0}.
+        /// Each ReportValue is formatted with the batch number in its batch number slot {1}.
         /// </summary>
         public override string[] GetReports(string batchNumber)
         {
             string[] r = new string[20];
 
 
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Reports.Count; i++)
             {
-                r[i] =  string.Format(Reports[i].ReportValue, batchNumber);
+                r[i] =  string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
             return r;
         }

@@ -198,11 +198,11 @@ namespace lanleRa.SmartPost2016
 
         public static void MailAdmin(string subject, string errorMessage)
         {
-            // MailMessage rejects empty addresses, so unset emails throw here, outside the try,
-            // and are not logged.
-            MailMessage message = new MailMessage(Instance.ServiceEmail, Instance.AdminEmail, subject, errorMessage);
+            // MailMessage rejects empty addresses, so unset emails throw inside the try and are
+            // logged like a failed send.
             try
             {
+                MailMessage message = new MailMessage(Instance.ServiceEmail, Instance.AdminEmail, subject, errorMessage);
                 AdminMailClient.Send(message);
             }
             catch (Exception ex)

@@ -39,7 +39,7 @@ public class CollectionUtils {
 
 	/// <summary>
 	/// Formats as "{k=v, ...}" in the dictionary's own enumeration order, nesting lists and
-	/// dictionaries recursively.
+	/// dictionaries recursively; a null value prints as "null", as in ListToString.
 	/// </summary>
 	public static string DictionaryToString(IDictionary dict) {
 		StringBuilder buf = new StringBuilder();
@@ -64,7 +64,7 @@ public class CollectionUtils {
                 }
                 else
                 {
-                    buf.AppendFormat("{0}={1}", entryKey.ToString(), entryValue.ToString());
+                    buf.AppendFormat("{0}={1}", entryKey.ToString(), entryValue ?? "null");
                 }
 
                 i++;
