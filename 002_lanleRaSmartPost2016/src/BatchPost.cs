@@ -15,8 +15,8 @@ namespace lanleRa.SmartPost2016
     {
         /// <summary>
         /// Exceptions leave this method when the batch is already marked, cannot be locked or
-        /// saved, the user lacks permission, or the batch has activity. Some other stops return
-        /// without throwing.
+        /// saved, cannot be posted in its state, the user lacks permission, or the batch has
+        /// activity. An empty batch is unmarked and returns without throwing.
         /// </summary>
         public static void Post(string batchSource, string batchNumber, PostingRoutine routine)
         {
@@ -53,6 +53,14 @@ namespace lanleRa.SmartPost2016
                 throw new Exception(string.Format("Batch {0} could not be locked to post.", batchNumber));
             }
 
+            // Change re-reads the locked record, so a mark set by another process since the first
+            // check is seen here and left as it is.
+            if (batchHeaders.MarkedToPost.Value)
+            {
+                UnMarkReleaseBatch(batchHeaders, false);
+                throw new Exception(string.Format("Batch {0} has been marked to post by another process.", batchNumber));
+            }
+
             batchHeaders.MarkedToPost.Value = true;
             batchHeaders.UserId.Value = Microsoft.Dexterity.Applications.Dynamics.Globals.UserId.Value;
 
@@ -70,7 +78,11 @@ namespace lanleRa.SmartPost2016
             bool trxToPost = true;
 
             if (!batchHeaders.MarkedToPost.Value) { return; }
-            if (batchHeaders.BatchStatus.Value != 0) { return; }
+            if (batchHeaders.BatchStatus.Value != 0)
+            {
+                UnMarkReleaseBatch(batchHeaders, true);
+                throw new Exception(string.Format("Batch {0} has a batch status other than 0 and cannot be posted.", batchNumber));
+            }
 
             // The pair set here is passed to CheckPostingPermission as series and permission code.
             // The branches also decide which posting procedure runs below.
@@ -221,11 +233,11 @@ namespace lanleRa.SmartPost2016
                 }
             }
 
-            // An empty batch is closed and left without posting, after the report paths have
-            // already been built.
+            // An empty batch is unmarked, closed and left without posting, after the report paths
+            // have already been built.
             if (batchHeaders.NumberOfTrx.Value == 0)
             {
-                UnMarkReleaseBatch(batchHeaders, false);
+                UnMarkReleaseBatch(batchHeaders, true);
                 return;
             }
 
@@ -246,18 +258,20 @@ namespace lanleRa.SmartPost2016
                     batchActivity.Close();
                 }
 
-                // A revaluation in progress also blocks GL posting. Both stops return quietly
-                // rather than throwing.
+                // A revaluation in progress also blocks GL posting. Both stops unmark the batch
+                // and throw.
                 if (Microsoft.Dexterity.Applications.Dynamics.Forms.McRevaluation.Functions.GlRevalInProcess.Invoke())
                 {
-                    UnMarkReleaseBatch(batchHeaders, false);
+                    UnMarkReleaseBatch(batchHeaders, true);
                     trxToPost = false;
+                    throw new Exception(string.Format("Batch {0} cannot be posted while a revaluation is in process.", batchNumber));
                 }
 
                 if (batchZero)
                 {
-                    UnMarkReleaseBatch(batchHeaders, false);
+                    UnMarkReleaseBatch(batchHeaders, true);
                     trxToPost = false;
+                    throw new Exception(string.Format("Batch {0} cannot be posted while a GL close is in process.", batchNumber));
                 }
             }
 
@@ -322,10 +336,15 @@ namespace lanleRa.SmartPost2016
                     else if (batchHeaders.BatchSource.Value == "Invoice Entry")
                     {
                         // Invoice Entry posts only when the multi-bin status is non-zero.
-                        // Otherwise nothing is posted and the table is still closed below.
+                        // Otherwise the batch is unmarked and the post fails.
                         if (Microsoft.Dexterity.Applications.Dynamics.Forms.IvSetupObj.Functions.GetMultiBinStatus.Invoke() != 0)
                         {
                             PostIvc(batchSource, batchNumber, reports);
+                        }
+                        else
+                        {
+                            UnMarkReleaseBatch(batchHeaders, true);
+                            throw new Exception(string.Format("Batch {0} cannot be posted while the multi-bin status is 0.", batchNumber));
                         }
                     }
                     else if (batchHeaders.BatchSource.Value == "IV_Trans")
@@ -517,11 +536,11 @@ namespace lanleRa.SmartPost2016
         {
             string temp = string.Empty;
 
-            // Only slot 0 is used for GL. Its first nine characters are dropped before it is
-            // passed as the path.
+            // Only slot 0 is used for GL. Its ten-character flag and code prefix is dropped before
+            // it is passed as the path.
             if (reports[0] != null)
             {
-                temp = reports[0].Remove(0, 9);
+                temp = reports[0].Remove(0, 10);
             }
 
             bool[] bGenPreEditListing = new bool[6];
@@ -611,6 +630,10 @@ namespace lanleRa.SmartPost2016
             DateTime pd_summary_date = new DateTime(1900, 1, 1);
 
             Microsoft.Dexterity.Applications.Dynamics.Procedures.PostPmBatch.Invoke(4, batchSource, batchNumber, false, false, ref pv_error, pd_gl_posting_date, pd_summary_date, reports, null);
+            if (pv_error)
+            {
+                throw new Exception(string.Format("Batch {0} could not be posted by the payables posting procedure.", batchNumber));
+            }
         }
 
         private static void PostIvc(string batchSource, string batchNumber, string[] reports)

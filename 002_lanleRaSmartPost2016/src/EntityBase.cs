@@ -74,9 +74,10 @@ namespace lanleRa.SmartPost2016
             // Each call opens its own session and transaction, so the object is detached again
             // once the call returns.
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 session.SaveOrUpdate(this);
                 transaction.Commit();
                 return true;
@@ -103,9 +104,10 @@ namespace lanleRa.SmartPost2016
         public virtual bool SaveStateless(int insertOrUpdate)
         {
             IStatelessSession session = Setup.SessionFactory.OpenStatelessSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 if (insertOrUpdate == 1)
                     session.Insert(this);
                 else
@@ -137,9 +139,10 @@ namespace lanleRa.SmartPost2016
             // Deletes in a fresh session; cascades set by the mapping conventions also remove
             // owned child records.
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 session.Delete(this);
                 transaction.Commit();
                 return true;
@@ -170,9 +173,10 @@ namespace lanleRa.SmartPost2016
             // Returns null when no row has the key. The transaction is never committed and
             // DisplayingExistingRecord is left false.
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 return session.Get<T>(id);
             }
             catch (Exception ex)
@@ -198,9 +202,10 @@ namespace lanleRa.SmartPost2016
         public static EntityBase Get(Type type, object id)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 // The as cast yields null both for a missing row and for a type that is not an
                 // EntityBase.
                 EntityBase eb = session.Get(type, id) as EntityBase;
@@ -237,9 +242,10 @@ namespace lanleRa.SmartPost2016
         public static IList<T> GetList<T>(Type t)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 // The as cast yields null if NHibernate returns a list that is not a List<T>.
                 List<T> results = session.CreateCriteria(t).List<T>() as List<T>;
                 transaction.Commit();
@@ -306,9 +312,10 @@ namespace lanleRa.SmartPost2016
         public static IList<T> GetByQuery<T>(String query)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 // Cast throws if any row is not a T, for example when the query selects scalar
                 // columns.
                 List<T> entities = (from object myEntity in session.CreateQuery(query).List()
@@ -340,9 +347,10 @@ namespace lanleRa.SmartPost2016
         public static T GetFirstByQuery<T>(String query)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 IList<T> entities = null;
 
                 // Because ToList never returns null, only the empty check can ever apply.
@@ -391,9 +399,10 @@ namespace lanleRa.SmartPost2016
         public static void ExecuteSQLQuery(string query)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 // Native SQL bypasses the mapping conventions, so use the prefixed table names
                 // directly.
                 IQuery q = session.CreateSQLQuery(query);
@@ -419,9 +428,10 @@ namespace lanleRa.SmartPost2016
         public static IList ReturnSQLResults(string query)
         {
             ISession session = Setup.SessionFactory.OpenSession();
-            ITransaction transaction = session.BeginTransaction();
+            ITransaction transaction = null;
             try
             {
+                transaction = session.BeginTransaction();
                 IQuery q = session.CreateSQLQuery(query);
                 IList lst = q.List();
                 transaction.Commit();

@@ -99,9 +99,9 @@ namespace lanleRa.SmartPost2016
         public override string[] GetReports(string batchNumber)
         {
             string[] reportNames = new string[20];
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Reports.Count; i++)
             {
-                reportNames[i] = string.Format(Reports[i].ReportValue, batchNumber);
+                reportNames[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
             return reportNames;
         }

@@ -150,7 +150,7 @@ namespace lanleRa.SmartPost2016
 
         /// <summary>
         /// An empty InterCompanyId yields an empty string instead of a malformed connection string.
-        /// InterCompanyId is placed in "data source" and DynamicsDbName in "initial catalog".
+        /// GP's SQL server name is placed in "data source" and DynamicsDbName in "initial catalog".
         /// </summary>
         public static string ConnectionString
         {
@@ -163,7 +163,7 @@ namespace lanleRa.SmartPost2016
                 return
                     string.Format(
                         "data source={0};initial catalog={1};integrated security=SSPI;persist security info=False;packet size=4096",
-                        InterCompanyId, DynamicsDbName);
+                        Microsoft.Dexterity.Applications.Dynamics.Globals.SqlServerName.Value, DynamicsDbName);
             }
         }
 
@@ -259,13 +259,13 @@ namespace lanleRa.SmartPost2016
         /// <param name="company">Company interId of batch</param>
         public static bool IsBatchPosted(string batchNumber, string batchSource, string company)
         {
-            // Unlike IsBatchBusy, the company argument goes straight into CMPNYNAM without
-            // InterId-to-name lookup, so callers must pass a company name here. Any SY00800 row
-            // means not posted yet, so an absent row reads as posted.
+            // As in IsBatchBusy, the InterId is resolved to the company name SY00800 is keyed by.
+            // Any SY00800 row means not posted yet, so an absent row reads as posted.
+            string companyName = GetCompanyNameFromInterId(company);
             string sqlQuery =
                 string.Format(
                     "Select * from SY00800 where BCHSOURC = '{0}' and BACHNUMB = '{1}' and CMPNYNAM = '{2}'",
-                    batchSource.Replace("'","''"), batchNumber.Replace("'","''"), company.Replace("'","''"));
+                    batchSource.Replace("'","''"), batchNumber.Replace("'","''"), companyName.Replace("'","''"));
 
             //Batch not posted yet.
             if (ExecuteSqlDataTable(sqlQuery, DynamicsDbName).Rows.Count > 0)

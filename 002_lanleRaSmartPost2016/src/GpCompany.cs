@@ -100,9 +100,8 @@ namespace lanleRa.SmartPost2016
 
         public override int GetHashCode()
         {
-            // The hash combines the runtime type name, the routine's ToString text and
-            // InterCompanyId. For example, "X|R1|TWO" is hashed as one string.
-            return string.Concat(GetType().FullName, "|", this.PostingRoutine?.ToString(), "|", InterCompanyId).GetHashCode();
+            // The hash follows InterCompanyId alone, as Equals does. A null id hashes as empty.
+            return ("" + InterCompanyId).GetHashCode();
         }
     }
 }

@@ -192,18 +192,16 @@ namespace lanleRa.SmartPost2016
             Reports = reports;
         }
         /// <summary>
-        /// Expects at least 20 entries in Reports; with the three or four built by SetupReports,
-        /// Reports[i] throws ArgumentOutOfRangeException. Only {0} receives batchNumber, and
-        /// string.Format throws FormatException when a template uses {1} or {2} with only one
-        /// argument supplied.
+        /// Fills one of the 20 entries from each report in Reports, by position, with batchNumber
+        /// in the batch number slot {1} and the other slots empty.
         /// </summary>
         public override string[] GetReports(string batchNumber)
         {
             var reports = new string[20];
 
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Reports.Count; i++)
             {
-                reports[i] = string.Format(Reports[i].ReportValue, batchNumber);
+                reports[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
 
             return reports;

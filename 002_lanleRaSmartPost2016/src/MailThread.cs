@@ -75,14 +75,15 @@ namespace lanleRa.SmartPost2016
             {
                 while (!aaGLfileExists && DateTime.Now < dteTimeStart.AddMinutes(iMax))
                 {
-                    filePath = Setup.Instance.ReportPath + "\\GLJournalEntry.htm";
-                    filePath = filePath.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
+                    // A path of its own, so filePath keeps the analytical report path.
+                    var filePathGl = Setup.Instance.ReportPath + "\\GLJournalEntry.htm";
+                    filePathGl = filePathGl.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
 
-                    if (File.Exists(filePath))
+                    if (File.Exists(filePathGl))
                     {
                         try
                         {
-                            FileStream stream = File.OpenWrite(filePath);
+                            FileStream stream = File.OpenWrite(filePathGl);
                             stream.Close();
                             aaGLfileExists = true;
                         }
@@ -192,10 +193,10 @@ namespace lanleRa.SmartPost2016
                 {
                     // filePath still holds the last analytical report path tried by the wait loop,
                     // even when that file never became available. It stays empty only when the
-                    // wait was skipped.
+                    // wait was skipped. The extension the wait loop set is kept, not replaced twice.
                     if (!string.IsNullOrEmpty(filePath))
                     {
-                        filePath = filePath.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
+                        filePath = Path.ChangeExtension(filePath, GpAddIn.GpAddIn.Instance._reportOutputType);
 
                         if (File.Exists(filePath))
                         {
@@ -287,14 +288,14 @@ namespace lanleRa.SmartPost2016
             }
             catch (Exception mailError)
             {
-                // The placeholders are filled after the exception text is appended. Braces in the
-                // exception message could therefore make string.Format throw inside this catch.
-                var sMessage = "Error emailing reports for batch : {0} in company : {1} to : {2}" + Environment.NewLine + mailError.Message;
+                // The placeholders are filled before the exception text is appended, so braces in
+                // the exception message are logged as they are.
+                var sMessage = string.Format("Error emailing reports for batch : {0} in company : {1} to : {2}",
+                    _batch.Id, _batch.Company, _batch.PostingRoutine.EmailAddress) + Environment.NewLine + mailError.Message;
                 if (mailError.InnerException != null)
                     sMessage += Environment.NewLine + mailError.InnerException.ToString();
                 Setup.CreateEventLogEntry(
-                    string.Format(sMessage,
-                    _batch.Id, _batch.Company, _batch.PostingRoutine.EmailAddress),
+                    sMessage,
                     System.Diagnostics.EventLogEntryType.Error);
 
                 try

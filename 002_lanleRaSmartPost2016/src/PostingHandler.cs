@@ -34,8 +34,7 @@ namespace lanleRa.SmartPost2016
         private IList<string> _completedCompanies = new List<string>();
 
         /// <summary>
-        /// When set, the busy-wait loops return. The wait between tables in a company does not
-        /// check it.
+        /// When set, the busy-wait loops return.
         /// </summary>
         public bool ForceClose { get; set; }
         #endregion
@@ -150,7 +149,8 @@ namespace lanleRa.SmartPost2016
                         {
                             // Any other query failure marks the company as failing. The admin is
                             // told it is a privilege problem, and if that mail fails, the details
-                            // go to the event log instead.
+                            // go to the event log instead. The remaining companies are still
+                            // searched.
                             GPQueryHelper.PostingErrorCompanies.Add(company.InterCompanyId);
                             try
                             {
@@ -170,7 +170,7 @@ namespace lanleRa.SmartPost2016
                                 errorMessage += "\n \n" + ex.StackTrace;
                                 Setup.CreateEventLogEntry(errorMessage, System.Diagnostics.EventLogEntryType.Error);
                             }
-                            break;
+                            continue;
                         }
                         // The table is named after the routine id, so the copy added to the
                         // DataSet keeps that identity.
@@ -222,6 +222,8 @@ namespace lanleRa.SmartPost2016
                             {
                                 while (IsRoutineBusy())
                                 {
+                                    if (ForceClose)
+                                        return;
                                     Thread.Sleep(1000);
                                 }
 
@@ -378,7 +380,7 @@ namespace lanleRa.SmartPost2016
                             }
                             catch (Exception mailEx)
                             {
-                                
+                                Setup.CreateEventLogEntry(string.Format("Could not send the run time warning for batch : {0} in company : {1}", batch.Id, batch.Company) + Environment.NewLine + mailEx.Message, System.Diagnostics.EventLogEntryType.Error);
                             }
                             finally
                             {
@@ -459,8 +461,8 @@ namespace lanleRa.SmartPost2016
         {
             try
             {
-                // Report files are deleted only when the DeleteReports setting is false.
-                if (!Setup.Instance.DeleteReports)
+                // Report files are deleted only when the DeleteReports setting is true.
+                if (Setup.Instance.DeleteReports)
                 {
                     foreach (var report in batch.PostingRoutine.PostingSetupBase.Reports)
                     {

@@ -297,17 +297,16 @@ namespace lanleRa.SmartPost2016
             Reports = reports;
         }
         /// <summary>
-        /// Needs at least 20 entries in Reports; the lists built above have at most five, so
-        /// Reports[i] throws. Only {0} is supplied, so templates that use {1} or {2} make
-        /// string.Format throw FormatException.
+        /// Fills one of the 20 entries from each report in Reports, by position, with batchNumber
+        /// in the batch number slot {1} and the other slots empty.
         /// </summary>
         public override string[] GetReports(string batchNumber)
         {
             var reports = new string[20];
 
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Reports.Count; i++)
             {
-                reports[i] = string.Format(Reports[i].ReportValue, batchNumber);
+                reports[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
 
             return reports;

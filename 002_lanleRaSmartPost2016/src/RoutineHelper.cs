@@ -245,11 +245,11 @@ namespace lanleRa.SmartPost2016
             // The sort goes through a schema copy, then the original is cleared and refilled, so
             // the caller's table object keeps its identity with rows in sorted order.
             System.Data.DataTable tempTable = dataTable.Clone();
-            int RowCount = dataTable.Rows.Count;
             int ColCount = dataTable.Columns.Count;
             // Select copies out row references; the values are read into arrays before Rows.Clear
-            // detaches those rows.
+            // detaches those rows. Rows marked deleted are not selected.
             DataRow[] OrderedRows = dataTable.Select(null, sortColumn);
+            int RowCount = OrderedRows.Length;
 
             for (int CurrentRow = 0; CurrentRow < RowCount; CurrentRow++)
             {
@@ -289,11 +289,11 @@ namespace lanleRa.SmartPost2016
         public static void SortDataTable(DataTable dataTable, string sortColumn, bool asc)
         {
             System.Data.DataTable tempTable = dataTable.Clone();
-            int RowCount = dataTable.Rows.Count;
             int ColCount = dataTable.Columns.Count;
             // The ascending order from Select is reused in both directions; descending just walks
-            // it from the end.
+            // it from the end. Rows marked deleted are not selected.
             DataRow[] OrderedRows = dataTable.Select(null, sortColumn);
+            int RowCount = OrderedRows.Length;
 
             if(asc)
             {
@@ -608,7 +608,8 @@ namespace lanleRa.SmartPost2016
             // Get the first table in the dataset
             DataTable result = ds.Tables[0].Copy();
             // If the set has only one table, no join runs and tempTable stays empty with no
-            // columns, so the fallback below returns a copy of the first table.
+            // columns, so the fallback below returns a copy of the first table without the
+            // dummy column.
             DataTable tempTable = new DataTable();
 
             // Hang on to the key columns so they can be removed later if need be.
@@ -669,7 +670,9 @@ namespace lanleRa.SmartPost2016
             }
             else
             {
-                return ds.Tables[0].Copy();
+                tempTable = ds.Tables[0].Copy();
+                tempTable.Columns.Remove(smartPostJoinKey.ColumnName);
+                return tempTable;
             }
         }
 
@@ -993,9 +996,8 @@ namespace lanleRa.SmartPost2016
         /// <returns>The final result, joined</returns>
         public static DataTable Join(DataTable First, DataTable Second, string FJC, string SJC)
         {
-            // Both columns are looked up in First; they can be matched by name in Second because
-            // Join resolves columns by ColumnName.
-            return Join(First, Second, new DataColumn[] { First.Columns[FJC] }, new DataColumn[] { First.Columns[SJC] });
+            // Each column is looked up in its own table.
+            return Join(First, Second, new DataColumn[] { First.Columns[FJC] }, new DataColumn[] { Second.Columns[SJC] });
         }
 
         /// <summary>
@@ -1008,7 +1010,7 @@ namespace lanleRa.SmartPost2016
         /// <returns>The final result, joined</returns>
         public static DataTable Join(DataTable First, DataTable Second, string FJC, string SJC, string keyColumnName)
         {
-            return Join(First, Second, new DataColumn[] { First.Columns[FJC] }, new DataColumn[] { First.Columns[SJC] }, keyColumnName);
+            return Join(First, Second, new DataColumn[] { First.Columns[FJC] }, new DataColumn[] { Second.Columns[SJC] }, keyColumnName);
         }
 
         /// <summary>
@@ -1017,10 +1019,10 @@ namespace lanleRa.SmartPost2016
         /// <param name="form">the form to centre on the screen</param>
         public static void CentreWindowsForm(System.Windows.Forms.Form form)
         {
-            // Uses only width and height of the screen, not its origin, so on a secondary monitor
-            // the form is centred as if the screen began at 0,0.
+            // Adds the screen's origin, so on a secondary monitor the form is centred on that
+            // screen.
             Rectangle r = Screen.GetBounds(form.Bounds);
-            form.Location = new Point((r.Width / 2) - (form.ClientSize.Width / 2), (r.Height / 2) - (form.ClientSize.Height / 2)); 
+            form.Location = new Point(r.X + (r.Width / 2) - (form.ClientSize.Width / 2), r.Y + (r.Height / 2) - (form.ClientSize.Height / 2)); 
         }
 
         /// <summary>
@@ -1043,8 +1045,11 @@ namespace lanleRa.SmartPost2016
                     string buildTip = string.Empty;
 
                     // Takes the first custom attribute and reads its public field "Description"; a
-                    // method without one throws, and the catch returns the nodes gathered so far.
-                    object o = method.GetCustomAttributes(false)[0];
+                    // method without one is skipped, and the other methods are still listed.
+                    object[] attributes = method.GetCustomAttributes(false);
+                    if (attributes.Length == 0 || attributes[0].GetType().GetField("Description") == null)
+                        continue;
+                    object o = attributes[0];
 
                     buildTip = buildTip + "Description : "
                     + (string)o.GetType().InvokeMember("Description", BindingFlags.GetField, null, o, null)

@@ -311,17 +311,16 @@ namespace lanleRa.SmartPost2016
             Reports = reports;
         }
         /// <summary>
-        /// Reads 20 entries from Reports, but SetupReports builds seven at most, so Reports[i]
-        /// throws. A template that uses {1} or {2} makes string.Format throw FormatException, since
-        /// only {0} is supplied.
+        /// Fills one of the 20 entries from each report in Reports, by position, with batchNumber
+        /// in the batch number slot {1} and the other slots empty.
         /// </summary>
         public override string[] GetReports(string batchNumber)
         {
             var reports = new string[20];
 
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Reports.Count; i++)
             {
-                reports[i] = string.Format(Reports[i].ReportValue, batchNumber);
+                reports[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
 
             return reports;

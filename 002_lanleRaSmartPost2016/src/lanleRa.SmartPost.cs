@@ -430,7 +430,8 @@ namespace lanleRa.SmartPost2016
                         {
                             // This finds the first selected weekday among days 1 to 7. The second
                             // to fourth occurrences are 7, 14 and 21 days later, e.g. a first
-                            // Tuesday on day 3 gives a third Tuesday on day 17.
+                            // Tuesday on day 3 gives a third Tuesday on day 17. A result already
+                            // past is skipped, as in the last week.
                             monthdow = new DateTime(year, month, iter, trigger.StartHourData, trigger.StartMinuteData, 0);
                             if (trigger.WeekDaysData.ToString().Contains(monthdow.DayOfWeek.ToString()))
                             {
@@ -439,6 +440,8 @@ namespace lanleRa.SmartPost2016
                         }
                         if (trigger.MonthsData.ToString().Contains(monthdow.ToString("MMMM")) == true)
                         {
+                            if (monthdow.AddDays(7 * (trigger.WhichWeeksData - 1)) < DateTime.Now)
+                                continue;
 
                             if (trigger.WhichWeeksData == 1)
                                 return monthdow;
