@@ -60,6 +60,13 @@ namespace lanleRa.SmartPost2016
                 throw new Exception(String.Format("Batch {0} could not be locked to post.", batchNumber));
             }
 
+            // Change() reads the record again, so a mark set by another process since Get() is seen.
+            if (yourBatchHeaders.MarkedToPost.Value == true)
+            {
+                UnMarkReleaseBatch(yourBatchHeaders, false);
+                throw new Exception(String.Format("Batch {0} has been marked to post by another process.", batchNumber));
+            }
+
             // Once this is saved, other callers of Post stop at the MarkedToPost check above.
             yourBatchHeaders.MarkedToPost.Value = true;
             yourBatchHeaders.UserId.Value = Dynamics.Globals.UserId.Value;
@@ -75,13 +82,12 @@ namespace lanleRa.SmartPost2016
             var posting = Dynamics.Tables.SyBatchActivityMstr;
 
             var glCloseContinue = false;
-            // Cleared once the batch has been unmarked. Later steps then skip posting, and the
-            // method returns without an exception.
+            // Cleared once the batch has been unmarked, just before the method throws.
             var batchFlagged = true;
 
-            // Only status 0 goes on. The series and function set below are passed to
-            // CheckPostingPermission, and at most one block applies because the names are
-            // distinct.
+            // Only status 0 goes on; any other status is unmarked and refused below. The series and
+            // function set below are passed to CheckPostingPermission, and at most one block
+            // applies because the names are distinct.
             if (yourBatchHeaders.MarkedToPost.Value == true && yourBatchHeaders.BatchStatus.Value == 0)
             {
                 // we can post
@@ -234,10 +240,11 @@ namespace lanleRa.SmartPost2016
                     }
                 }
 
-                // Reports are built first, but an empty batch returns here without posting.
+                // Reports are built first, but an empty batch is unmarked and returns here without
+                // posting.
                 if (yourBatchHeaders.NumberOfTrx.Value == 0)
                 {
-                    UnMarkReleaseBatch(yourBatchHeaders, false);
+                    UnMarkReleaseBatch(yourBatchHeaders, true);
                     return;
                 }
 
@@ -258,19 +265,21 @@ namespace lanleRa.SmartPost2016
                         posting.Close();
                     }
                     // A revaluation in progress also holds back GL batches. In both cases the
-                    // table is only closed and the method returns quietly.
+                    // batch is unmarked and closed, and the method throws.
                     var glFoo = Dynamics.Forms.McRevaluation;
                     var revalueResult = glFoo.Functions.GlRevalInProcess.Invoke();
                     if (revalueResult)
                     {
-                        UnMarkReleaseBatch(yourBatchHeaders, false);
+                        UnMarkReleaseBatch(yourBatchHeaders, true);
                         batchFlagged = false;
+                        throw new Exception(String.Format("Batch {0} cannot be posted while a revaluation is in process.", batchNumber));
                     }
 
                     if (glCloseContinue)
                     {
-                        UnMarkReleaseBatch(yourBatchHeaders, false);
+                        UnMarkReleaseBatch(yourBatchHeaders, true);
                         batchFlagged = false;
+                        throw new Exception(String.Format("Batch {0} cannot be posted while a GL close is in process.", batchNumber));
                     }
                 }
                 if (batchFlagged)
@@ -283,8 +292,8 @@ namespace lanleRa.SmartPost2016
 
                     if (pasgPostingApproved == false)
                     {
-                        // Unlike the quiet skips above, missing permission clears the mark and
-                        // throws so the caller can report it.
+                        // As above, missing permission clears the mark and throws so the caller
+                        // can report it.
                         UnMarkReleaseBatch(yourBatchHeaders, true);
                         batchFlagged = false;
                         throw new Exception(Environment.NewLine + String.Format("User {0} does not have permission to post series {1} batch {2}.", Dynamics.Globals.UserId.Value, batchSource, batchNumber));
@@ -330,12 +339,17 @@ namespace lanleRa.SmartPost2016
                         else if (yourBatchHeaders.BatchSource.Value == "Invoice Entry")
                         {
                         	// Invoice Entry posts only when GetMultiBinStatus returns non-zero.
-                        	// Otherwise nothing is posted and the header is just closed.
+                        	// Otherwise the batch is unmarked and refused.
                         	var ivSetup = Dynamics.Forms.IvSetupObj;
                         	var multibinStatus = ivSetup.Functions.GetMultiBinStatus.Invoke();
                             if (multibinStatus != 0)
                             {
                                 PostIvc(batchSource, batchNumber, reports);
+                            }
+                            else
+                            {
+                                UnMarkReleaseBatch(yourBatchHeaders, true);
+                                throw new Exception(String.Format("Batch {0} cannot be posted while multi-bin status is 0.", batchNumber));
                             }
                         }
                         else if (yourBatchHeaders.BatchSource.Value == "IV_Trans")
@@ -512,6 +526,11 @@ namespace lanleRa.SmartPost2016
                     }
                 }
 			}
+            else
+            {
+                UnMarkReleaseBatch(yourBatchHeaders, true);
+                throw new Exception(String.Format("Batch {0} cannot be posted because its batch status is not 0.", batchNumber));
+            }
         }
 
         /// <summary>
@@ -544,14 +563,14 @@ namespace lanleRa.SmartPost2016
 
         private static void PostGl(String batchSource, String batchNumber, string[] reports)
         {
-            // the +9 removes the return values from the report name unfortunately
+            // the +10 removes the return values from the report name unfortunately
             var destFile = String.Empty;
             // Without a first report, posting runs with no report file.
             if (reports[0] != null)
             {
-                // A value shorter than nine characters makes Remove throw
-                // ArgumentOutOfRangeException.
-                destFile = reports[0].Remove(0, 9);
+                // Remove(0, 10) drops the ten-character flag and code prefix, such as "TTFFT  12:";
+                // a shorter value makes Remove throw ArgumentOutOfRangeException.
+                destFile = reports[0].Remove(0, 10);
             }
 
             // Only index 0 is ever switched on, and only when a file name exists.
@@ -625,6 +644,9 @@ namespace lanleRa.SmartPost2016
 
             var pmFoo = Dynamics.Procedures.PostPmBatch;
             pmFoo.Invoke((short)4, batchSource, batchNumber, false, false, ref errorState, pgGlPostingDate, pgMinDocumentDate, reports);
+            // The procedure sets the status when it could not post the batch.
+            if (errorState)
+                throw new Exception(String.Format("Batch {0} could not be posted.", batchNumber));
         }
 
         private static void PostIvc(String batchSource, String batchNumber, string[] reports)

@@ -105,9 +105,9 @@ namespace lanleRa.SmartPost2016
 		public override string[] GetReports(string batchNumber)
 		{
 			var reports = new string[20];
-			for (var i = 0; i < 20; i++)
+			for (var i = 0; i < Reports.Count; i++)
 			{
-				reports[i] = string.Format(Reports[i].ReportValue, batchNumber);
+				reports[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
 			}
 			return reports;
 		}

@@ -228,9 +228,12 @@ namespace lanleRa.SmartPost2016
                 _postingRoutine.Save();
 
                 // The routine is added to the caller's list only after Save returns without
-                // throwing.
+                // throwing. One already listed under the same id is replaced, not added again.
                 if (_postingRoutines != null)
+                {
+                    _postingRoutines.Remove(_postingRoutine);
                     _postingRoutines.Add(_postingRoutine);
+                }
 
                 // After Clear the form edits a new object; the saved instance stays in
                 // _postingRoutines.
@@ -800,6 +803,13 @@ namespace lanleRa.SmartPost2016
             {
                 chkActive.Checked = _postingRoutine.ScheduleMaster.Active;
 
+                // The Show methods below only tick boxes, so those of a routine shown earlier are
+                // cleared first.
+                chkMonday.Checked = chkTuesday.Checked = chkWednesday.Checked = chkThursday.Checked = chkFriday.Checked = chkSaturday.Checked = chkSunday.Checked = false;
+                chkJanuary.Checked = chkFebuary.Checked = chkMarch.Checked = chkApril.Checked = chkMay.Checked = chkJune.Checked = false;
+                chkJuly.Checked = chkAugust.Checked = chkSeptember.Checked = chkOctober.Checked = chkNovember.Checked = chkDecember.Checked = false;
+                chkRepeat.Checked = false;
+
                 if (_postingRoutine.ScheduleMaster.Trigger is ImmediateTrigger)
                 {
                     ShowImmidiateTrigger();
@@ -1001,6 +1011,7 @@ namespace lanleRa.SmartPost2016
             var lkup = new FormLookup(options);
             
             lkup.ShowDialog();
+            lkup.Dispose();
 
             // If the lookup closes without a choice, focus returns to the empty id.
             if (string.IsNullOrEmpty(txtId.Text))
@@ -1047,6 +1058,10 @@ namespace lanleRa.SmartPost2016
 
             postingRoutineSource.DataSource = _postingRoutine;
 
+            // The new routine's empty schedule is shown, so no day, month, repeat or active box of
+            // the previous routine stays ticked.
+            ShowSchedule();
+
             txtId.Enabled = true;
 
             txtId.Focus();
@@ -1087,6 +1102,7 @@ namespace lanleRa.SmartPost2016
             var fc = new FormGpCompanies(_postingRoutine);
             
             fc.ShowDialog();
+            fc.Dispose();
         }
 
        private bool Validate()
@@ -1192,10 +1208,10 @@ namespace lanleRa.SmartPost2016
 
         private void numericUpDown1_Leave(object sender, EventArgs e)
         {
-            // MaxPostTime is read from the control's text when focus leaves it. The control allows
-            // 0–1440 minutes.
+            // MaxPostTime is read from the control's value when focus leaves it. Reading Value
+            // validates the typed text first, so the stored value stays within 0–1440 minutes.
             _postingRoutine.MaxPostTime =
-                System.Convert.ToInt32(numericUpDown1.Text);
+                System.Convert.ToInt32(numericUpDown1.Value);
         }
     }
 }

@@ -158,6 +158,7 @@ namespace lanleRa.SmartPost2016
 
             FormLookup flookuproutine2 = new FormLookup(option);
             flookuproutine2.ShowDialog();
+            flookuproutine2.Dispose();
         }
 
         private void btnCompanyLookup_Click(object sender, EventArgs e)
@@ -177,6 +178,7 @@ namespace lanleRa.SmartPost2016
 
             FormLookup lookup = new FormLookup(option);
             lookup.ShowDialog();
+            lookup.Dispose();
         }
 
         /// <summary>

@@ -386,7 +386,7 @@ namespace lanleRa.SmartPost2016
 
                     // For weeks 1 to 4, this finds the first selected weekday among days 1 to 7
                     // and then adds whole weeks. If the first Monday is the 3rd, week 3 gives the
-                    // 17th.
+                    // 17th. A result already past is skipped, as in the last week.
                     if ((trigger.WhichWeeksData == 1 || trigger.WhichWeeksData == 2 || trigger.WhichWeeksData == 3) || trigger.WhichWeeksData == 4)
                     {
 
@@ -401,6 +401,8 @@ namespace lanleRa.SmartPost2016
                         }
                         if (trigger.MonthsData.ToString().Contains(dt.ToString("MMMM")))
                         {
+                            if (dt.AddDays(7 * (trigger.WhichWeeksData - 1)) < DateTime.Now)
+                                continue;
                             if (trigger.WhichWeeksData == 1)
                             {
                                 return dt;

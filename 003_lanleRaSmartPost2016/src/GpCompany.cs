@@ -91,9 +91,8 @@ namespace lanleRa.SmartPost2016
         #region GetHashCode
         public override int GetHashCode()
         {
-            // The hash also mixes in the type name and PostingRoutine, so objects that Equals
-            // calls equal can hash differently when their routines differ.
-            return (this.GetType().FullName + "|" + this.PostingRoutine?.ToString() + "|" + this.InterCompanyId).GetHashCode();
+            // The hash follows InterCompanyId alone, as Equals does. A null id hashes as empty.
+            return ("" + this.InterCompanyId).GetHashCode();
         }
         #endregion
 

@@ -202,7 +202,7 @@ namespace lanleRa.SmartPost2016
                 {
                     if (!string.IsNullOrEmpty(aaReportName))
                     {
-                        aaReportName = aaReportName.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
+                        aaReportName = Path.ChangeExtension(aaReportName, GpAddIn.GpAddIn.Instance._reportOutputType);
 
                         if (File.Exists(aaReportName))
                         {
@@ -268,8 +268,11 @@ namespace lanleRa.SmartPost2016
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception exp)
                 {
+                    Setup.CreateEventLogEntry(string.Format("Error emailing reports for batch : {0} in company : {1} to : {2}", _batch.Id,
+                        _batch.Company, _batch.PostingRoutine.EmailAddress) +
+                        Environment.NewLine + exp.Message, EventLogEntryType.Error);
                 }
                 // With no recipients the method returns before sending, yet finally still
                 // completes the batch.

@@ -155,7 +155,7 @@ namespace lanleRa.SmartPost2016
                         {
                             // Any other query failure is treated as a permissions problem. The
                             // company is recorded, the admin is told, and the remaining companies
-                            // are skipped.
+                            // are still searched.
                             GPQueryHelper.PostingErrorCompanies.Add(selectedCompany.InterCompanyId);
                             try
                             {
@@ -173,7 +173,7 @@ namespace lanleRa.SmartPost2016
                                 body += "\n \n" + exp.StackTrace;
                                 Setup.CreateEventLogEntry(body, EventLogEntryType.Error);
                             }
-                            break;
+                            continue;
                         }
                         driver.TableName = activeRoutine.Id;
                         if (driver.Rows.Count > 0)
@@ -228,9 +228,11 @@ namespace lanleRa.SmartPost2016
                         OnRunStarted(new StartRunEventArgs(string.Format("Posting Routine found"), activeRoutine.Id, string.Format("Batches found in company {0}.", selectedCompany.CompanyName), true, 0, 0, outputTable));
                         foreach (DataTable batchOne in batches.Tables)
                         {
-                            // Unlike the other wait loops, this one does not check ForceClose.
+                            // Like the other wait loops, this one stops when ForceClose is set.
                             while (IsRoutineBusy())
                             {
+                                if (ForceClose)
+                                    return;
                                 Thread.Sleep(1000);
                             }
                             if (_worker.CancellationPending)
@@ -366,7 +368,8 @@ namespace lanleRa.SmartPost2016
                             }
                             catch (Exception e)
                             {
-                                // Admin not entered yet
+                                Setup.CreateEventLogEntry(string.Format("Could not send the run time warning for batch : {0} in company : {1}", batch.Id, batch.Company) +
+                                    Environment.NewLine + e.Message, EventLogEntryType.Error);
                             }
                             finally
                             {
@@ -446,14 +449,13 @@ namespace lanleRa.SmartPost2016
         }
 
         /// <summary>
-        /// Report files are removed here only when the DeleteReports setting is false, so the
-        /// branch runs opposite to what the setting's name suggests.
+        /// Report files are removed here only when the DeleteReports setting is true.
         /// </summary>
         private static void DeleteReports(Batch batch)
         {
             try
             {
-                if (!Setup.Instance.DeleteReports)
+                if (Setup.Instance.DeleteReports)
                 {
                     foreach (Report report in batch.PostingRoutine.PostingSetupBase.Reports)
                     {

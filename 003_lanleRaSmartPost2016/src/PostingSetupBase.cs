@@ -59,8 +59,9 @@ namespace lanleRa.SmartPost2016
         }
 
         /// <summary>
-        /// Resets the shared state to defaults. Subclasses set their own fields and then call this
-        /// method, so nothing here may overwrite subclass values.
+        /// Resets the shared state (series, name, reports, AA flags) to defaults when the entity is
+        /// constructed. Subclasses set only their own fields and then call this method, which
+        /// touches none of them.
         /// </summary>
         public override void HandleDerivedSetup()
         {

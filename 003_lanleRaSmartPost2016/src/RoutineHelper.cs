@@ -262,7 +262,7 @@ namespace lanleRa.SmartPost2016
             // rows are the originals, so their values are read before Rows.Clear removes them.
             DataRow[] rows = dataTable.Select(null, sortColumn);
 
-            for (int r = 0; r < recordCount; r++)
+            for (int r = 0; r < rows.Length; r++)
             {
                 object[] values = new object[columnCount];
                 for (int c = 0; c < columnCount; c++)
@@ -313,7 +313,7 @@ namespace lanleRa.SmartPost2016
 
             if (asc)
             {
-                for (int r = 0; r < recordCount; r++)
+                for (int r = 0; r < rows.Length; r++)
                 {
                     object[] values = new object[columnCount];
                     for (int c = 0; c < columnCount; c++)
@@ -328,9 +328,9 @@ namespace lanleRa.SmartPost2016
             }
             else
             {
-                // Runs from recordCount down to 1 and reads r-1, so for 3 rows it reads indexes 2,
+                // Runs from rows.Length down to 1 and reads r-1, so for 3 rows it reads indexes 2,
                 // 1, 0. An empty table skips the loop.
-                for (int r = recordCount; r > 0; r--)
+                for (int r = rows.Length; r > 0; r--)
                 {
                     object[] values = new object[columnCount];
                     for (int c = 0; c < columnCount; c++)
@@ -682,11 +682,15 @@ namespace lanleRa.SmartPost2016
             }
 
             // A set with only one table never runs a join, so resultTable has no columns and a
-            // copy of the first table is returned.
+            // copy of the first table is returned, without the key column added above.
             if (resultTable.Columns.Count > 0)
                 return resultTable;
             else
-                return ds.Tables[0].Copy();
+            {
+                resultTable = ds.Tables[0].Copy();
+                resultTable.Columns.Remove("SmartConnectKey");
+                return resultTable;
+            }
         }
 
 
@@ -953,11 +957,10 @@ namespace lanleRa.SmartPost2016
         /// <returns></returns>
         public static System.Data.DataTable Join(DataTable First, DataTable Second, string FJC, string SJC)
         {
-            // Both lookups use First; only the column names are used later, and the second name is
-            // resolved against Second's copy. A name not found in First gives null and the call
-            // fails.
+            // FJC is looked up in First and SJC in Second; only the column names are used later. A
+            // name not found in its table gives null and the call fails.
             return Join(First, Second,
-                new DataColumn[] { First.Columns[FJC] }, new DataColumn[] { First.Columns[SJC] });
+                new DataColumn[] { First.Columns[FJC] }, new DataColumn[] { Second.Columns[SJC] });
         }
 
         /// <summary>
@@ -970,8 +973,8 @@ namespace lanleRa.SmartPost2016
         /// <returns></returns>
         public static DataTable Join(System.Data.DataTable First, System.Data.DataTable Second, string FJC, string SJC, string keyColumnName)
         {
-            // As above, both names are looked up in First, and the key must exist there.
-            return Join(First, Second, new DataColumn[] { First.Columns[FJC] }, new DataColumn[] { First.Columns[SJC] }, keyColumnName);
+            // As above, FJC is looked up in First and SJC in Second.
+            return Join(First, Second, new DataColumn[] { First.Columns[FJC] }, new DataColumn[] { Second.Columns[SJC] }, keyColumnName);
         }
 
         /// <summary>
@@ -984,10 +987,11 @@ namespace lanleRa.SmartPost2016
             // the form.
             Rectangle screenDimensions = Screen.GetBounds(form.Bounds);
 
-            // The offset uses the client size, not the outer size. Integer division drops the
-            // halves, so an 801-wide form on a 1920-wide screen gets x = 960 - 400 = 560.
-            form.Location = new Point(screenDimensions.Width / 2 - form.ClientSize.Width / 2,
-                screenDimensions.Height / 2 - form.ClientSize.Height / 2);
+            // The offset uses the client size, not the outer size, from the screen's own origin.
+            // Integer division drops the halves, so an 801-wide form on a 1920-wide screen at x 0
+            // gets x = 960 - 400 = 560.
+            form.Location = new Point(screenDimensions.X + screenDimensions.Width / 2 - form.ClientSize.Width / 2,
+                screenDimensions.Y + screenDimensions.Height / 2 - form.ClientSize.Height / 2);
         }
 
         /// <summary>

@@ -176,14 +176,15 @@ namespace lanleRa.SmartPost2016
         }
 
         /// <summary>
-        /// Each ReportValue is formatted with only the batch number as the argument.
+        /// Each ReportValue is formatted with the batch number in its batch-number slot {1};
+        /// slots past the existing reports stay null.
         /// </summary>
         public override string[] GetReports(string batchNumber)
         {
             string[] sors = new string[20];
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Reports.Count; i++)
             {
-                sors[i] = string.Format(Reports[i].ReportValue, batchNumber);
+                sors[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
             return sors;
         }
