@@ -909,11 +909,10 @@ namespace lanleRa.SmartPost2016
             cmbOperator.SelectedIndex = -1;
             _postingRoutine = new PostingRoutine();
             chkActive.Checked = false;
-            // The day, month and repeat ticks of the routine shown before go too.
-            foreach (GroupBox group in new[] { groupWeekly, groupMonthly, groupBoxRepeat })
-                foreach (Control control in group.Controls)
-                    if (control is CheckBox) ((CheckBox)control).Checked = false;
             postingRoutineSource.DataSource = _postingRoutine;
+            // The new routine's schedule is shown, so no day, month or repeat tick of the routine
+            // shown before stays.
+            ShowSchedule();
             // txtId is re-enabled only here. DisplayExisting locks it so the key cannot change
             // while a record is open.
             txtId.Enabled = true;
