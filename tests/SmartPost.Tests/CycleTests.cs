@@ -34,11 +34,6 @@ namespace SmartPost.Tests
             return routine;
         }
 
-        private static int Count(string sql, string database)
-        {
-            return Convert.ToInt32(GPQueryHelper.ExecuteSqlDataTable(sql, database).Rows[0][0]);
-        }
-
         [Fact]
         public void ImmediateRoutinePostsAndMailsBothBatchesAndClearsTheQueue()
         {
@@ -48,13 +43,13 @@ namespace SmartPost.Tests
             Setup.Instance.DeleteReports = true;
             Setup.Instance.Save();
             EntityBase.ExecuteSQLQuery("update SmartPost_Report set Enabled = 1 where ReportName = 'General Posting Journal'");
-            GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'GLDAILY2', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
+            GpFixture.Sql("insert SY00500 select BCHSOURC, 'GLDAILY2', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
             var routine = Routine("CYCLE-IMMEDIATE", "GLDAILY", new ImmediateTrigger());
             routine.Save();
             try
             {
                 Assert.True(GpFixture.WaitFor(() => Mails("GLDAILY2").Length == 1 && EntityBase.GetList<Batch>().Count == 0, 120));
-                Assert.Equal(0, Count("select count(*) from SY00500 where BACHNUMB like 'GLDAILY%'", "TWO"));
+                Assert.Equal(0, GpFixture.Count("select count(*) from SY00500 where BACHNUMB like 'GLDAILY%'", "TWO"));
                 var mails = Mails("Reports for batch posted GLDAILY");
                 Assert.Equal(2, mails.Length);
                 Assert.All(mails, m => Assert.Contains("General Posting Journal", File.ReadAllText(m)));
@@ -141,7 +136,7 @@ namespace SmartPost.Tests
             routine.ScheduleMaster.Active = false;
             routine.EmailAddress = string.Empty;
             routine.Save();
-            GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'GLSTART', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
+            GpFixture.Sql("insert SY00500 select BCHSOURC, 'GLSTART', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
             // GP is still posting: its posting procedures leave the batch marked until it is done.
             Script glPost = GpSession.Host.Procedures["PostGlMaster"], batchPost = GpSession.Host.Forms["Batch"].Procedures["PostBatch"];
             Action<Argument[]> glOriginal = glPost.Original, batchOriginal = batchPost.Original;
@@ -152,13 +147,13 @@ namespace SmartPost.Tests
                 new Batch { Id = "GLSTART", BatchSource = "GL_Normal", Company = "TWO", PostingRoutine = routine, Status = Batch.BatchStatus.NewBatch, StartTime = DateTime.Now }.Save();
                 Assert.True(GpFixture.WaitFor(() => EntityBase.GetList<Batch>().Single().Status == Batch.BatchStatus.Posting, 60));
                 Assert.Equal("GP", posted);
-                Assert.Equal(1, Count("select count(*) from SY00500 where BACHNUMB = 'GLSTART' and MKDTOPST = 1", "TWO"));
+                Assert.Equal(1, GpFixture.Count("select count(*) from SY00500 where BACHNUMB = 'GLSTART' and MKDTOPST = 1", "TWO"));
             }
             finally
             {
                 glPost.Original = glOriginal;
                 batchPost.Original = batchOriginal;
-                GPQueryHelper.ExecuteSql("delete from SY00500 where BACHNUMB = 'GLSTART'", "TWO");
+                GpFixture.Sql("delete from SY00500 where BACHNUMB = 'GLSTART'", "TWO");
             }
             Assert.True(GpFixture.WaitFor(() => EntityBase.GetList<Batch>().Count == 0, 60));
         }
@@ -169,12 +164,12 @@ namespace SmartPost.Tests
             var routine = Routine("CYCLE-ONE", "ONEGL0002", new ImmediateTrigger());
             routine.ScheduleMaster.Active = false;
             routine.Save();
-            GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'ONEGL0002', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'ONEGL0001'", "ONE");
+            GpFixture.Sql("insert SY00500 select BCHSOURC, 'ONEGL0002', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'ONEGL0001'", "ONE");
             new Batch { Id = "ONEGL0002", BatchSource = "GL_Normal", Company = "ONE", PostingRoutine = routine, Status = Batch.BatchStatus.NewBatch, StartTime = DateTime.Now }.Save();
             Assert.True(GpFixture.WaitFor(() => EntityBase.GetList<Batch>().Count == 0, 60));
-            Assert.Equal(0, Count("select count(*) from SY00500 where BACHNUMB = 'ONEGL0002'", "ONE"));
+            Assert.Equal(0, GpFixture.Count("select count(*) from SY00500 where BACHNUMB = 'ONEGL0002'", "ONE"));
             Assert.Equal("TWO", Microsoft.Dexterity.Applications.Dynamics.Globals.IntercompanyId.Value);
-            Assert.Equal(0, Count("select count(*) from ACTIVITY", "DYNAMICS"));
+            Assert.Equal(0, GpFixture.Count("select count(*) from ACTIVITY", "DYNAMICS"));
             Assert.Empty(Mails("Error posting batch ONEGL0002"));
         }
 
@@ -189,13 +184,13 @@ namespace SmartPost.Tests
         [Fact]
         public void CompanyWhoseQueryFailsIsRecordedAndTheAdminMailedAndTheNextOneSearched()
         {
-            GPQueryHelper.ExecuteSql("insert SY00500 select BCHSOURC, 'GLAFTERBAD', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
+            GpFixture.Sql("insert SY00500 select BCHSOURC, 'GLAFTERBAD', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
             var routine = Routine("CYCLE-BADCOMPANY", "GLAFTERBAD", new RunOnceTrigger(DateTime.Now.AddMinutes(-1)));
             routine.SyncRegisterCompanies();
             routine.Companies.Insert(0, new GpCompany { CompanyId = 9, InterCompanyId = "NOSUCHDB", CompanyName = "Missing Company", Selected = true, PostingRoutine = routine });
             routine.Save();
             Assert.True(GpFixture.WaitFor(() => GPQueryHelper.PostingErrorCompanies.Contains("NOSUCHDB") && Mails("Missing Company").Length == 1, 60));
-            Assert.True(GpFixture.WaitFor(() => Count("select count(*) from SY00500 where BACHNUMB = 'GLAFTERBAD'", "TWO") == 0 && EntityBase.GetList<Batch>().Count == 0, 60));
+            Assert.True(GpFixture.WaitFor(() => GpFixture.Count("select count(*) from SY00500 where BACHNUMB = 'GLAFTERBAD'", "TWO") == 0 && EntityBase.GetList<Batch>().Count == 0, 60));
         }
 
         [Fact]
@@ -218,7 +213,7 @@ namespace SmartPost.Tests
         private static Exception PostUnmarked(string source, string number, PostingRoutine routine)
         {
             var error = Record.Exception(() => BatchPost.Post(source, number, routine));
-            Assert.Equal(0, Count(string.Format("select count(*) from SY00500 where BACHNUMB = '{0}' and MKDTOPST = 1", number), "TWO"));
+            Assert.Equal(0, GpFixture.Count(string.Format("select count(*) from SY00500 where BACHNUMB = '{0}' and MKDTOPST = 1", number), "TWO"));
             return error;
         }
 
@@ -227,9 +222,9 @@ namespace SmartPost.Tests
         {
             var routine = Routine("CYCLE-REFUSED", "GLREFUSED", new ImmediateTrigger());
             string copy = "insert SY00500 select BCHSOURC, '{0}', SERIES, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, {1}, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'";
-            GPQueryHelper.ExecuteSql(string.Format(copy, "GLREFUSED1", 1), "TWO");
-            GPQueryHelper.ExecuteSql(string.Format(copy, "GLREFUSED2", 0), "TWO");
-            GPQueryHelper.ExecuteSql("insert SY00500 select 'Invoice Entry', 'IVCREFUSED', 3, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
+            GpFixture.Sql(string.Format(copy, "GLREFUSED1", 1), "TWO");
+            GpFixture.Sql(string.Format(copy, "GLREFUSED2", 0), "TWO");
+            GpFixture.Sql("insert SY00500 select 'Invoice Entry', 'IVCREFUSED', 3, GLPOSTDT, BCHCOMNT, NUMOFTRX, BCHTOTAL, CNTRLTRX, CNTRLTOT, MKDTOPST, BCHSTTUS, USERID, APPROVL, APPRVLDT, Workflow_Status, POSTTOGL from SY00500 where BACHNUMB = 'GLDAILY'", "TWO");
             Script reval = GpSession.Host.Forms["McRevaluation"].Functions["GlRevalInProcess"], multiBin = GpSession.Host.Forms["IvSetupObj"].Functions["GetMultiBinStatus"];
             Action<Argument[]> revalOriginal = reval.Original, multiBinOriginal = multiBin.Original;
             try
@@ -238,26 +233,26 @@ namespace SmartPost.Tests
                 Assert.Contains("status", PostUnmarked("GL_Normal", "GLREFUSED1", routine).Message);
                 Assert.Null(PostUnmarked("GL_Normal", "GLEMPTY", routine));
                 // A GL close record, then a revaluation in process.
-                GPQueryHelper.ExecuteSql("insert SY00800 values ('GL Close', 'GL Close', 'sa', 'Lesson Company', 0, 0)", "DYNAMICS");
+                GpFixture.Sql("insert SY00800 values ('GL Close', 'GL Close', 'sa', 'Lesson Company', 0, 0)", "DYNAMICS");
                 try
                 {
                     Assert.Contains("GL close", PostUnmarked("GL_Normal", "GLREFUSED2", routine).Message);
                 }
                 finally
                 {
-                    GPQueryHelper.ExecuteSql("delete from SY00800 where BCHSOURC = 'GL Close'", "DYNAMICS");
+                    GpFixture.Sql("delete from SY00800 where BCHSOURC = 'GL Close'", "DYNAMICS");
                 }
                 reval.Original = a => a[0].Value = true;
                 Assert.Contains("revaluation", PostUnmarked("GL_Normal", "GLREFUSED2", routine).Message);
                 multiBin.Original = a => a[0].Value = (short)0;
                 Assert.Contains("multi-bin", PostUnmarked("Invoice Entry", "IVCREFUSED", routine).Message);
-                Assert.Equal(3, Count("select count(*) from SY00500 where BACHNUMB in ('GLREFUSED1', 'GLREFUSED2', 'IVCREFUSED')", "TWO"));
+                Assert.Equal(3, GpFixture.Count("select count(*) from SY00500 where BACHNUMB in ('GLREFUSED1', 'GLREFUSED2', 'IVCREFUSED')", "TWO"));
             }
             finally
             {
                 reval.Original = revalOriginal;
                 multiBin.Original = multiBinOriginal;
-                GPQueryHelper.ExecuteSql("delete from SY00500 where BACHNUMB in ('GLREFUSED1', 'GLREFUSED2', 'IVCREFUSED')", "TWO");
+                GpFixture.Sql("delete from SY00500 where BACHNUMB in ('GLREFUSED1', 'GLREFUSED2', 'IVCREFUSED')", "TWO");
             }
         }
 
@@ -275,7 +270,7 @@ namespace SmartPost.Tests
             finally
             {
                 pmPost.Original = original;
-                GPQueryHelper.ExecuteSql("update SY00500 set MKDTOPST = 0, USERID = 'sa' where BACHNUMB = 'PMTRX00001'", "TWO");
+                GpFixture.Sql("update SY00500 set MKDTOPST = 0, USERID = 'sa' where BACHNUMB = 'PMTRX00001'", "TWO");
             }
         }
 

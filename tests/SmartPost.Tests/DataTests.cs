@@ -47,9 +47,9 @@ namespace SmartPost.Tests
             string count = "select count(*) as N from ACTIVITY where USERID = 'sa'";
             Assert.True(GPQueryHelper.CreateActivityRecord("TWO"));
             Assert.False(GPQueryHelper.CreateActivityRecord("TWO"));
-            Assert.Equal(1, Convert.ToInt32(GPQueryHelper.ExecuteSqlDataTable(count, "DYNAMICS").Rows[0][0]));
+            Assert.Equal(1, GpFixture.Count(count, "DYNAMICS"));
             GPQueryHelper.RemoveActivityRecord("TWO");
-            Assert.Equal(0, Convert.ToInt32(GPQueryHelper.ExecuteSqlDataTable(count, "DYNAMICS").Rows[0][0]));
+            Assert.Equal(0, GpFixture.Count(count, "DYNAMICS"));
         }
 
         [Fact]

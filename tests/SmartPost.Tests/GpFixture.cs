@@ -1,8 +1,11 @@
 using System;
+using System.Data;
+using System.Data.Odbc;
 using System.Threading;
 using System.Windows.Forms;
 using lanleRa.SmartPost2016;
 using lanleRa.SmartPost2016.GpAddIn;
+using Microsoft.Dexterity.Applications.Dynamics;
 using Microsoft.Dexterity.Bridge;
 using Xunit;
 
@@ -59,6 +62,25 @@ namespace SmartPost.Tests
                 if (condition()) return true;
             }
             return condition();
+        }
+
+        /// <summary>
+        /// Runs the tests' own SQL in a GP database over a connection of their own to the GP
+        /// session's data source and login: while the posting cycle runs, only the add-in uses
+        /// GPQueryHelper's connection.
+        /// </summary>
+        public static DataSet Sql(string sql, string database)
+        {
+            using (var connection = new OdbcConnection(string.Format("DSN={0};UID={1};PWD={2}",
+                Globals.SqlDataSourceName.Value, Globals.UserId.Value, Globals.SqlPassword.Value)))
+            {
+                return new DataHelper(connection) { Execute = "USE " + database + Environment.NewLine + sql }.FillDataSet();
+            }
+        }
+
+        public static int Count(string sql, string database)
+        {
+            return Convert.ToInt32(Sql(sql, database).Tables[0].Rows[0][0]);
         }
 
         public void Dispose()
