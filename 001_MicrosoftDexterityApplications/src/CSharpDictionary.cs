@@ -583,7 +583,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
         {
             get
             {
-                return (Microsoft.Dexterity.Bridge.Script)(((BaseNamedCollection<Microsoft.Dexterity.Bridge.Script>)(root.Dictionary.Procedures))["Startup"]);
+                return root.Dictionary.Procedures["Startup"];
             }
         }
                 
@@ -697,7 +697,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
         {
             get
             {
-                return (Microsoft.Dexterity.Bridge.Script)(((BaseNamedCollection<Microsoft.Dexterity.Bridge.Script>)(root.Dictionary.Procedures))["CommandFormOpen"]);
+                return root.Dictionary.Procedures["CommandFormOpen"];
             }
         }
                 
@@ -790,7 +790,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
         {
             get
             {
-                return (Microsoft.Dexterity.Bridge.Script)(((BaseNamedCollection<Microsoft.Dexterity.Bridge.Script>)(root.Dictionary.Procedures))["CommandFormClose"]);
+                return root.Dictionary.Procedures["CommandFormClose"];
             }
         }
                 
@@ -883,7 +883,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
         {
             get
             {
-                return (Microsoft.Dexterity.Bridge.Script)(((BaseNamedCollection<Microsoft.Dexterity.Bridge.Script>)(root.Dictionary.Procedures))["CommandAdd"]);
+                return root.Dictionary.Procedures["CommandAdd"];
             }
         }
                 
@@ -1014,7 +1014,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
         {
             get
             {
-                return (Microsoft.Dexterity.Bridge.Script)(((BaseNamedCollection<Microsoft.Dexterity.Bridge.Script>)(root.Dictionary.Procedures))["AutoInstall"]);
+                return root.Dictionary.Procedures["AutoInstall"];
             }
         }
                 
