@@ -612,8 +612,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
             {
                 if (userProperties == null)
                 {
-                    Dictionary<string, string> dict = new Dictionary<string, string>();
-                    userProperties = dict;
+                    userProperties = new Dictionary<string, string>();
                 }
                 return userProperties; 
             }
@@ -721,8 +720,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
             {
                 if (userProperties == null)
                 {
-                    Dictionary<string, string> dict = new Dictionary<string, string>();
-                    userProperties = dict;
+                    userProperties = new Dictionary<string, string>();
                 }
                 return userProperties; 
             }
@@ -814,8 +812,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
             {
                 if (userProperties == null)
                 {
-                    Dictionary<string, string> dict = new Dictionary<string, string>();
-                    userProperties = dict;
+                    userProperties = new Dictionary<string, string>();
                 }
                 return userProperties; 
             }
@@ -907,8 +904,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
             {
                 if (userProperties == null)
                 {
-                    Dictionary<string, string> dict = new Dictionary<string, string>();
-                    userProperties = dict;
+                    userProperties = new Dictionary<string, string>();
                 }
                 return userProperties; 
             }
@@ -1038,8 +1034,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
             {
                 if (userProperties == null)
                 {
-                    Dictionary<string, string> dict = new Dictionary<string, string>();
-                    userProperties = dict;
+                    userProperties = new Dictionary<string, string>();
                 }
                 return userProperties; 
             }

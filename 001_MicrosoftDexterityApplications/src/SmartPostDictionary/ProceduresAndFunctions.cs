@@ -89,8 +89,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary {
             get {
                 // The dictionary is created on first access, so the property never returns null.
                 if ((userProperties == null)) {
-                    System.Collections.Generic.Dictionary<string, string> _value = new System.Collections.Generic.Dictionary<string, string>();
-                    userProperties = _value;
+                    userProperties = new System.Collections.Generic.Dictionary<string, string>();
                 }
                 return userProperties;
             }
@@ -225,8 +224,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary {
         public System.Collections.Generic.Dictionary<string, string> UserProperties {
             get {
                 if ((userProperties == null)) {
-                    System.Collections.Generic.Dictionary<string, string> _value = new System.Collections.Generic.Dictionary<string, string>();
-                    userProperties = _value;
+                    userProperties = new System.Collections.Generic.Dictionary<string, string>();
                 }
                 return userProperties;
             }
@@ -663,8 +661,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary {
         public System.Collections.Generic.Dictionary<string, string> UserProperties {
             get {
                 if ((userProperties == null)) {
-                    System.Collections.Generic.Dictionary<string, string> _value = new System.Collections.Generic.Dictionary<string, string>();
-                    userProperties = _value;
+                    userProperties = new System.Collections.Generic.Dictionary<string, string>();
                 }
                 return userProperties;
             }
@@ -829,8 +826,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary {
         public System.Collections.Generic.Dictionary<string, string> UserProperties {
             get {
                 if ((userProperties == null)) {
-                    System.Collections.Generic.Dictionary<string, string> _value = new System.Collections.Generic.Dictionary<string, string>();
-                    userProperties = _value;
+                    userProperties = new System.Collections.Generic.Dictionary<string, string>();
                 }
                 return userProperties;
             }
@@ -1011,8 +1007,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary {
         public System.Collections.Generic.Dictionary<string, string> UserProperties {
             get {
                 if ((userProperties == null)) {
-                    System.Collections.Generic.Dictionary<string, string> _value = new System.Collections.Generic.Dictionary<string, string>();
-                    userProperties = _value;
+                    userProperties = new System.Collections.Generic.Dictionary<string, string>();
                 }
                 return userProperties;
             }
@@ -1269,8 +1264,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary {
         public System.Collections.Generic.Dictionary<string, string> UserProperties {
             get {
                 if ((userProperties == null)) {
-                    System.Collections.Generic.Dictionary<string, string> _value = new System.Collections.Generic.Dictionary<string, string>();
-                    userProperties = _value;
+                    userProperties = new System.Collections.Generic.Dictionary<string, string>();
                 }
                 return userProperties;
             }
