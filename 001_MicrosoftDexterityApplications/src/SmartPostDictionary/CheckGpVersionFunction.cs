@@ -87,7 +87,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary {
                         Argument[] args = new Argument[1];
                         // The result comes back through argument slot 0 and starts at 0, so 0 is
                         // returned if the script leaves it untouched.
-                        Field<short> returnValue = (Field<short>)(short)0;
+                        Field<short> returnValue = 0;
                         args[0] = base.PrimitiveToArgument<short>(returnValue);
                         WrappedScript.Invoke(args, InvokeOptions.None);
                         // An anchored field already holds the script's result, so the copy back is
@@ -95,7 +95,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary {
                         if(!returnValue.IsAnchored) {
                                 returnValue.Value = (short)args[0].Value;
                         } // end if
-                        return (short)returnValue;
+                        return returnValue;
                 }
 
                 public class InvokeEventArgs : FunctionEventArgs {
