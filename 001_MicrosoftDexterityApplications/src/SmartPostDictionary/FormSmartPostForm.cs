@@ -70,7 +70,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
 		/// <summary>
 		/// Creates a new FormSmartPostForm
 		/// </summary>
-		protected FormSmartPostForm() : base((DictionaryForm)root.Dictionary.Forms["FormSmartPost"])
+		protected FormSmartPostForm() : base(root.Dictionary.Forms["FormSmartPost"])
 		{
 		}
 
@@ -115,7 +115,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
 		[OriginalName("FormSmartPost")]
 		public class FormSmartPostWindow : WindowProxy
 		{
-			protected internal FormSmartPostWindow() : base((Window)root.Dictionary.Forms["FormSmartPost"].Windows["FormSmartPost"])
+			protected internal FormSmartPostWindow() : base(root.Dictionary.Forms["FormSmartPost"].Windows["FormSmartPost"])
 			{
 			}
 		}

@@ -68,7 +68,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
 		/// <summary>
 		/// Creates a new ResourcesObjectForm
 		/// </summary>
-		protected ResourcesObjectForm() : base((DictionaryForm)root.Dictionary.Forms["ResourcesObject"])
+		protected ResourcesObjectForm() : base(root.Dictionary.Forms["ResourcesObject"])
 		{
 		}
 

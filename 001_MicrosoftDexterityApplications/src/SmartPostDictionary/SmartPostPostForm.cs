@@ -70,7 +70,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
 		/// <summary>
 		/// Creates a new SmartPostPostForm
 		/// </summary>
-		protected SmartPostPostForm() : base((DictionaryForm)root.Dictionary.Forms["SmartPostPost"])
+		protected SmartPostPostForm() : base(root.Dictionary.Forms["SmartPostPost"])
 		{
 		}
 
@@ -115,7 +115,7 @@ namespace Microsoft.Dexterity.Applications.SmartPostDictionary
 		[OriginalName("SmartPostPost")]
 		public class SmartPostPostWindow : WindowProxy
 		{
-			protected internal SmartPostPostWindow() : base((Window)root.Dictionary.Forms["SmartPostPost"].Windows["SmartPostPost"])
+			protected internal SmartPostPostWindow() : base(root.Dictionary.Forms["SmartPostPost"].Windows["SmartPostPost"])
 			{
 			}
 
