@@ -985,7 +985,7 @@ namespace lanleRa.SmartPost2016
         }
 
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnRoutineLookup_Click(object sender, EventArgs e)
         {
             // The lookup's column 0 goes into the hidden txtTempControl, whose TextChanged handler
             // loads the routine.

@@ -169,12 +169,12 @@ namespace SmartPost.Tests
                     new object[] { weekly.BatchNumber, weekly.Operator, weekly.Companies.Single().Selected, weeklyTrigger.WeekDaysData, weeklyTrigger.DurationMinutesData });
                 Assert.Equal(PurchasePosting.PurchaseBatchSources.ReceivingsTrxEntry, Assert.IsType<PurchasePosting>(weekly.PostingSetupBase).BatchSource);
 
-                Assert.Empty(Click(form, "button1_Click", Pick("FORM-DAILY")));
+                Assert.Empty(Click(form, "btnRoutineLookup_Click", Pick("FORM-DAILY")));
                 Assert.Equal(new object[] { "FORM-DAILY", "Financial", "General Entry", "Begins With", "GL", "ops@example.test", 30m, "Daily", "06:30", 2m, true, 15m, 60m, false },
                     Shown(form, "txtId", "cmbSeries", "cmbBatchSource", "cmbOperator", "txtBatchNumber", "txtEmail", "numericUpDown1", "cmbScheduleTask",
                         "dateTimePickerStartTime", "numericUpDownDaily", "chkRepeat", "numericUpDownRepeatMinutes", "numericUpDownRepeatDuration", "chkActive"));
                 // Shown over the Daily routine, the Weekly one keeps none of its ticks.
-                Assert.Empty(Click(form, "button1_Click", Pick("FORM-WEEKLY")));
+                Assert.Empty(Click(form, "btnRoutineLookup_Click", Pick("FORM-WEEKLY")));
                 Assert.Equal(new object[] { "FORM-WEEKLY", "Purchasing", "Receivings Trx Entry", "Equals", "RCVG00002", "Weekly", true, false, true, false },
                     Shown(form, "txtId", "cmbSeries", "cmbBatchSource", "cmbOperator", "txtBatchNumber", "cmbScheduleTask", "chkMonday", "chkTuesday", "chkFriday", "chkRepeat"));
 
@@ -194,7 +194,7 @@ namespace SmartPost.Tests
                 Assert.Null(EntityBase.Get<PostingRoutine>("FORM-WEEKLY"));
                 Assert.Equal(new object[] { "", true }, new object[] { Get<TextBox>(form, "txtId").Text, Get<TextBox>(form, "txtId").Enabled });
 
-                Assert.Empty(Click(form, "button1_Click", Pick("FORM-DAILY")));
+                Assert.Empty(Click(form, "btnRoutineLookup_Click", Pick("FORM-DAILY")));
                 Get<CheckBox>(form, "chkActive").Checked = true;
                 Run(form, "btnClear_Click");
                 Assert.Equal(new object[] { "", true, "", "", "Immediate", false }, new object[] { Get<TextBox>(form, "txtId").Text, Get<TextBox>(form, "txtId").Enabled }

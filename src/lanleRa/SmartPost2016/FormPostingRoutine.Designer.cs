@@ -942,7 +942,7 @@ namespace lanleRa.SmartPost2016
             this.btnRoutineLookup.TabIndex = 52;
             this.btnRoutineLookup.TabStop = false;
             this.btnRoutineLookup.UseVisualStyleBackColor = false;
-            this.btnRoutineLookup.Click += new System.EventHandler(this.button1_Click);
+            this.btnRoutineLookup.Click += new System.EventHandler(this.btnRoutineLookup_Click);
             // 
             // txtTempControl
             // 

@@ -843,7 +843,7 @@ namespace lanleRa.SmartPost2016
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnRoutineLookup_Click(object sender, EventArgs e)
         {
             List<ReturnToTextBoxOption> returnToTextboxOptions = 
                 new List<ReturnToTextBoxOption> 
