@@ -94,7 +94,7 @@ namespace lanleRa.SmartPost2016
             this.btnCompanies = new System.Windows.Forms.Button();
             this.chkActive = new System.Windows.Forms.CheckBox();
             this.label20 = new System.Windows.Forms.Label();
-            this.numericUpDown1 = new System.Windows.Forms.NumericUpDown();
+            this.numericUpDownMaxPostTime = new System.Windows.Forms.NumericUpDown();
             this.label21 = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.postingRoutineSource)).BeginInit();
             this.groupOnce.SuspendLayout();
@@ -110,7 +110,7 @@ namespace lanleRa.SmartPost2016
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownIdle)).BeginInit();
             this.groupDaily.SuspendLayout();
             this.panel1.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numericUpDownMaxPostTime)).BeginInit();
             this.SuspendLayout();
             // 
             // txtId
@@ -1011,30 +1011,30 @@ namespace lanleRa.SmartPost2016
             // 
             // label20
             // 
-            this.dexLabelProvider.SetLinkField(this.label20, "numericUpDown1");
+            this.dexLabelProvider.SetLinkField(this.label20, "numericUpDownMaxPostTime");
             this.label20.Location = new System.Drawing.Point(12, 161);
             this.label20.Name = "label20";
             this.label20.Size = new System.Drawing.Size(182, 13);
             this.label20.TabIndex = 57;
             this.label20.Text = "Maximum batch posting time";
             // 
-            // numericUpDown1
+            // numericUpDownMaxPostTime
             // 
-            this.numericUpDown1.DataBindings.Add(new System.Windows.Forms.Binding("Value", this.postingRoutineSource, "MaxPostTime", true));
-            this.numericUpDown1.Location = new System.Drawing.Point(191, 157);
-            this.numericUpDown1.Maximum = new decimal(new int[] {
+            this.numericUpDownMaxPostTime.DataBindings.Add(new System.Windows.Forms.Binding("Value", this.postingRoutineSource, "MaxPostTime", true));
+            this.numericUpDownMaxPostTime.Location = new System.Drawing.Point(191, 157);
+            this.numericUpDownMaxPostTime.Maximum = new decimal(new int[] {
             1440,
             0,
             0,
             0});
-            this.numericUpDown1.Name = "numericUpDown1";
-            this.numericUpDown1.Size = new System.Drawing.Size(120, 20);
-            this.numericUpDown1.TabIndex = 6;
-            this.numericUpDown1.Leave += new System.EventHandler(this.numericUpDown1_Leave);
+            this.numericUpDownMaxPostTime.Name = "numericUpDownMaxPostTime";
+            this.numericUpDownMaxPostTime.Size = new System.Drawing.Size(120, 20);
+            this.numericUpDownMaxPostTime.TabIndex = 6;
+            this.numericUpDownMaxPostTime.Leave += new System.EventHandler(this.numericUpDownMaxPostTime_Leave);
             // 
             // label21
             // 
-            this.dexLabelProvider.SetLinkField(this.label21, "numericUpDown1");
+            this.dexLabelProvider.SetLinkField(this.label21, "numericUpDownMaxPostTime");
             this.label21.Location = new System.Drawing.Point(316, 161);
             this.label21.Name = "label21";
             this.label21.Size = new System.Drawing.Size(149, 13);
@@ -1047,7 +1047,7 @@ namespace lanleRa.SmartPost2016
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(488, 558);
             this.Controls.Add(this.label21);
-            this.Controls.Add(this.numericUpDown1);
+            this.Controls.Add(this.numericUpDownMaxPostTime);
             this.Controls.Add(this.chkActive);
             this.Controls.Add(this.btnCompanies);
             this.Controls.Add(this.btnClear);
@@ -1103,7 +1103,7 @@ namespace lanleRa.SmartPost2016
             this.groupDaily.PerformLayout();
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numericUpDownMaxPostTime)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -1186,7 +1186,7 @@ namespace lanleRa.SmartPost2016
         private System.Windows.Forms.Button btnCompanies;
         private System.Windows.Forms.CheckBox chkActive;
         private System.Windows.Forms.Label label20;
-        private System.Windows.Forms.NumericUpDown numericUpDown1;
+        private System.Windows.Forms.NumericUpDown numericUpDownMaxPostTime;
         private System.Windows.Forms.Label label21;
     }
 }

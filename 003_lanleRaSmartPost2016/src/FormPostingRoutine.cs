@@ -1206,12 +1206,12 @@ namespace lanleRa.SmartPost2016
             _postingRoutine.ScheduleMaster.Active = chkActive.Checked;
         }
 
-        private void numericUpDown1_Leave(object sender, EventArgs e)
+        private void numericUpDownMaxPostTime_Leave(object sender, EventArgs e)
         {
             // MaxPostTime is read from the control's value when focus leaves it. Reading Value
             // validates the typed text first, so the stored value stays within 0–1440 minutes.
             _postingRoutine.MaxPostTime =
-                System.Convert.ToInt32(numericUpDown1.Value);
+                System.Convert.ToInt32(numericUpDownMaxPostTime.Value);
         }
     }
 }

@@ -134,11 +134,11 @@ namespace SmartPost.Tests
                 form.Show();
                 NewRoutine(form, "FORM-DAILY", "Financial", "General Entry", "Begins With", "GL");
                 Type(form, "txtEmail", "ops@example.test");
-                Get<NumericUpDown>(form, "numericUpDown1").Value = 30;
-                Run(form, "numericUpDown1_Leave");
+                Get<NumericUpDown>(form, "numericUpDownMaxPostTime").Value = 30;
+                Run(form, "numericUpDownMaxPostTime_Leave");
                 // Emptied and left, the box keeps its value.
-                Get<NumericUpDown>(form, "numericUpDown1").Text = "";
-                Run(form, "numericUpDown1_Leave");
+                Get<NumericUpDown>(form, "numericUpDownMaxPostTime").Text = "";
+                Run(form, "numericUpDownMaxPostTime_Leave");
                 Choose(form, "cmbScheduleTask", "Daily", "cmbScheduleTask_SelectionChangeCommitted");
                 Get<DateTimePicker>(form, "dateTimePickerStartTime").Value = new DateTime(1900, 1, 1, 6, 30, 0);
                 Get<NumericUpDown>(form, "numericUpDownDaily").Value = 2;
@@ -171,7 +171,7 @@ namespace SmartPost.Tests
 
                 Assert.Empty(Click(form, "btnRoutineLookup_Click", Pick("FORM-DAILY")));
                 Assert.Equal(new object[] { "FORM-DAILY", "Financial", "General Entry", "Begins With", "GL", "ops@example.test", 30m, "Daily", "06:30", 2m, true, 15m, 60m, false },
-                    Shown(form, "txtId", "cmbSeries", "cmbBatchSource", "cmbOperator", "txtBatchNumber", "txtEmail", "numericUpDown1", "cmbScheduleTask",
+                    Shown(form, "txtId", "cmbSeries", "cmbBatchSource", "cmbOperator", "txtBatchNumber", "txtEmail", "numericUpDownMaxPostTime", "cmbScheduleTask",
                         "dateTimePickerStartTime", "numericUpDownDaily", "chkRepeat", "numericUpDownRepeatMinutes", "numericUpDownRepeatDuration", "chkActive"));
                 // Shown over the Daily routine, the Weekly one keeps none of its ticks.
                 Assert.Empty(Click(form, "btnRoutineLookup_Click", Pick("FORM-WEEKLY")));

@@ -1052,11 +1052,11 @@ namespace lanleRa.SmartPost2016
             this._postingRoutine.ScheduleMaster.Active = chkActive.Checked;
         }
 
-        private void numericUpDown1_Leave(object sender, EventArgs e)
+        private void numericUpDownMaxPostTime_Leave(object sender, EventArgs e)
         {
             // Range is 0 to 1440 minutes. This writes the model directly on leave, alongside the
             // Value binding; Value checks the typed text against the range first.
-            this._postingRoutine.MaxPostTime = Convert.ToInt32(numericUpDown1.Value); 
+            this._postingRoutine.MaxPostTime = Convert.ToInt32(numericUpDownMaxPostTime.Value); 
         }
 
         /// <summary>
