@@ -49,7 +49,7 @@ namespace lanleRa.SmartPost2016
             this.grpCompany = new System.Windows.Forms.GroupBox();
             this.btnCompanyLookup = new System.Windows.Forms.Button();
             this.txtCompany = new System.Windows.Forms.TextBox();
-            this.radioButton2 = new System.Windows.Forms.RadioButton();
+            this.rbtnCompanySelect = new System.Windows.Forms.RadioButton();
             this.rbtnCompanyAll = new System.Windows.Forms.RadioButton();
             this.txtCompanyTemp = new System.Windows.Forms.TextBox();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
@@ -258,7 +258,7 @@ namespace lanleRa.SmartPost2016
             // 
             this.grpCompany.Controls.Add(this.btnCompanyLookup);
             this.grpCompany.Controls.Add(this.txtCompany);
-            this.grpCompany.Controls.Add(this.radioButton2);
+            this.grpCompany.Controls.Add(this.rbtnCompanySelect);
             this.grpCompany.Controls.Add(this.rbtnCompanyAll);
             this.grpCompany.Controls.Add(this.txtCompanyTemp);
             this.grpCompany.Location = new System.Drawing.Point(391, 44);
@@ -293,15 +293,15 @@ namespace lanleRa.SmartPost2016
             this.txtCompany.Size = new System.Drawing.Size(200, 20);
             this.txtCompany.TabIndex = 3;
             // 
-            // radioButton2
+            // rbtnCompanySelect
             // 
-            this.radioButton2.AutoSize = true;
-            this.radioButton2.Location = new System.Drawing.Point(48, 20);
-            this.radioButton2.Name = "radioButton2";
-            this.radioButton2.Size = new System.Drawing.Size(69, 17);
-            this.radioButton2.TabIndex = 9;
-            this.radioButton2.Text = "Company";
-            this.radioButton2.UseVisualStyleBackColor = true;
+            this.rbtnCompanySelect.AutoSize = true;
+            this.rbtnCompanySelect.Location = new System.Drawing.Point(48, 20);
+            this.rbtnCompanySelect.Name = "rbtnCompanySelect";
+            this.rbtnCompanySelect.Size = new System.Drawing.Size(69, 17);
+            this.rbtnCompanySelect.TabIndex = 9;
+            this.rbtnCompanySelect.Text = "Company";
+            this.rbtnCompanySelect.UseVisualStyleBackColor = true;
             // 
             // rbtnCompanyAll
             // 
@@ -371,7 +371,7 @@ namespace lanleRa.SmartPost2016
         private System.Windows.Forms.DateTimePicker dtDateTo;
         private System.Windows.Forms.GroupBox grpCompany;
         private System.Windows.Forms.TextBox txtCompany;
-        private System.Windows.Forms.RadioButton radioButton2;
+        private System.Windows.Forms.RadioButton rbtnCompanySelect;
         private System.Windows.Forms.RadioButton rbtnCompanyAll;
         private System.Windows.Forms.Button btnRoutineLookup;
         private System.Windows.Forms.Button btnCompanyLookup;

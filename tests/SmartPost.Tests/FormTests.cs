@@ -299,7 +299,7 @@ namespace SmartPost.Tests
                     Assert.Equal(new[] { "RCVG00001 PREVIEW-RCVG Lesson Company", "RCVG00002 PREVIEW-RCVG Lesson Company" }, Rows(form));
 
                     Get<RadioButton>(form, "rbtnRoutineAll").Checked = true;
-                    Get<RadioButton>(form, "radioButton2").Checked = true;
+                    Get<RadioButton>(form, "rbtnCompanySelect").Checked = true;
                     Assert.Empty(Click(form, "btnCompanyLookup_Click", Pick("TWO")));
                     Assert.Equal("Lesson Company", Get<TextBox>(form, "txtCompany").Text);
                     Assert.Empty(Click(form, "btnDisplay_Click"));

@@ -92,7 +92,7 @@ namespace lanleRa.SmartPost2016
             }
 
 
-                DataTable pernaTable = BuildMainTable();
+                DataTable previewTable = BuildMainTable();
 
 
              
@@ -134,7 +134,7 @@ namespace lanleRa.SmartPost2016
                     {
                         // Batch number, source and transaction count are trimmed because the query
                         // returns padded values; the column order here must match BuildMainTable.
-                        pernaTable.Rows.Add(row["BACHNUMB"].ToString().Trim(),
+                        previewTable.Rows.Add(row["BACHNUMB"].ToString().Trim(),
                             row["BCHSOURC"].ToString().Trim(),
                             row["NUMOFTRX"].ToString().Trim(),
                             postingRoutine.Id,
@@ -164,7 +164,7 @@ namespace lanleRa.SmartPost2016
 
             // Binding happens after all companies are read, so the grid shows nothing partial
             // while queries run.
-            dataGridView1.DataSource = pernaTable;
+            dataGridView1.DataSource = previewTable;
         }
 
         private void rbtnRoutineAll_CheckedChanged(object sender, EventArgs e)
@@ -339,7 +339,7 @@ namespace lanleRa.SmartPost2016
             this.grpCompany = new GroupBox();
             this.btnCompanyLookup = new Button();
             this.txtCompany = new TextBox();
-            this.radioButton2 = new RadioButton();
+            this.rbtnCompanySelect = new RadioButton();
             this.rbtnCompanyAll = new RadioButton();
             this.txtCompanyTemp = new TextBox();
             ((ISupportInitialize)(this.dataGridView1)).BeginInit();
@@ -546,7 +546,7 @@ namespace lanleRa.SmartPost2016
             // 
             this.grpCompany.Controls.Add(this.btnCompanyLookup);
             this.grpCompany.Controls.Add(this.txtCompany);
-            this.grpCompany.Controls.Add(this.radioButton2);
+            this.grpCompany.Controls.Add(this.rbtnCompanySelect);
             this.grpCompany.Controls.Add(this.rbtnCompanyAll);
             this.grpCompany.Controls.Add(this.txtCompanyTemp);
             this.grpCompany.Location = new Point(391, 44);
@@ -581,15 +581,15 @@ namespace lanleRa.SmartPost2016
             this.txtCompany.Size = new Size(200, 20);
             this.txtCompany.TabIndex = 3;
             // 
-            // radioButton2
+            // rbtnCompanySelect
             // 
-            this.radioButton2.AutoSize = true;
-            this.radioButton2.Location = new Point(48, 20);
-            this.radioButton2.Name = "radioButton2";
-            this.radioButton2.Size = new Size(69, 17);
-            this.radioButton2.TabIndex = 9;
-            this.radioButton2.Text = "Company";
-            this.radioButton2.UseVisualStyleBackColor = true;
+            this.rbtnCompanySelect.AutoSize = true;
+            this.rbtnCompanySelect.Location = new Point(48, 20);
+            this.rbtnCompanySelect.Name = "rbtnCompanySelect";
+            this.rbtnCompanySelect.Size = new Size(69, 17);
+            this.rbtnCompanySelect.TabIndex = 9;
+            this.rbtnCompanySelect.Text = "Company";
+            this.rbtnCompanySelect.UseVisualStyleBackColor = true;
             // 
             // rbtnCompanyAll
             // 
@@ -656,7 +656,7 @@ namespace lanleRa.SmartPost2016
         private DateTimePicker dtDateTo;
         private GroupBox grpCompany;
         private TextBox txtCompany;
-        private RadioButton radioButton2;
+        private RadioButton rbtnCompanySelect;
         private RadioButton rbtnCompanyAll;
         private Button btnRoutineLookup;
         private Button btnCompanyLookup;
