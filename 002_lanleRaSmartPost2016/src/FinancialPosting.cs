@@ -109,17 +109,17 @@ namespace lanleRa.SmartPost2016
         /// <summary>
         /// The argument is compared with enum names. An unknown name returns an empty string.
         /// </summary>
-        public override string GetBatchSourceDisplayName(string salesBatchSources)
+        public override string GetBatchSourceDisplayName(string financialBatchSources)
         {
-            if (salesBatchSources == FinancialBatchSources.GeneralEntry.ToString())
+            if (financialBatchSources == FinancialBatchSources.GeneralEntry.ToString())
             {
                 return "General Entry";
             }
-            if (salesBatchSources == FinancialBatchSources.ClearingEntry.ToString())
+            if (financialBatchSources == FinancialBatchSources.ClearingEntry.ToString())
             {
                 return "Clearing Entry";
             }
-            if (salesBatchSources == FinancialBatchSources.BudgetTransactions.ToString())
+            if (financialBatchSources == FinancialBatchSources.BudgetTransactions.ToString())
             {
                 return "Budget Transaction";
             }

@@ -62,7 +62,7 @@ namespace lanleRa.SmartPost2016
         #region Methods
         public abstract void SetupReports();
         public abstract string[] GetReports(string batchNumber);
-        public abstract string GetBatchSourceDisplayName(string inventoryBatchSources);
+        public abstract string GetBatchSourceDisplayName(string batchSource);
         public abstract string GetBatchSourceTableName();
         public abstract string[] GetBacthSources();
         public abstract PostingSetupBase GetByBatchSource(string source);

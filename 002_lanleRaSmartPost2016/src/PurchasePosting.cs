@@ -312,28 +312,27 @@ namespace lanleRa.SmartPost2016
             return reports;
         }
         /// <summary>
-        /// The parameter takes a purchasing enum member name despite being called
-        /// salesBatchSources; unknown names return an empty string.
+        /// The parameter takes a purchasing enum member name; unknown names return an empty string.
         /// </summary>
-        public override string GetBatchSourceDisplayName(string salesBatchSources)
+        public override string GetBatchSourceDisplayName(string purchaseBatchSources)
         {
-            if (salesBatchSources == PurchaseBatchSources.ManualPayment.ToString())
+            if (purchaseBatchSources == PurchaseBatchSources.ManualPayment.ToString())
             {
                 return "Manual Payment";
             }
-            if (salesBatchSources == PurchaseBatchSources.PayablesTransactionEntry.ToString())
+            if (purchaseBatchSources == PurchaseBatchSources.PayablesTransactionEntry.ToString())
             {
                 return "Payables Transaction Entry";
             }
-            if (salesBatchSources == PurchaseBatchSources.PurchasingInvoiceEntry.ToString())
+            if (purchaseBatchSources == PurchaseBatchSources.PurchasingInvoiceEntry.ToString())
             {
                 return "Purchasing Invoice Entry";
             }
-            if (salesBatchSources == PurchaseBatchSources.ReceivingsTrxEntry.ToString())
+            if (purchaseBatchSources == PurchaseBatchSources.ReceivingsTrxEntry.ToString())
             {
                 return "Receivings Trx Entry";
             }
-            if (salesBatchSources == PurchaseBatchSources.ReturnsTrxEntry.ToString())
+            if (purchaseBatchSources == PurchaseBatchSources.ReturnsTrxEntry.ToString())
             {
                 return "Returns Trx Entry";
             }

@@ -112,11 +112,11 @@ namespace lanleRa.SmartPost2016
 			return reports;
 		}
 
-		public override string GetBatchSourceDisplayName(string salesBatchSources)
+		public override string GetBatchSourceDisplayName(string financialBatchSources)
 		{
-			if (salesBatchSources == FinancialBatchSources.GeneralEntry.ToString()) return "General Entry";
-			if (salesBatchSources == FinancialBatchSources.ClearingEntry.ToString()) return "Clearing Entry";
-			if (salesBatchSources == FinancialBatchSources.BudgetTransactions.ToString()) return "Budget Transaction";
+			if (financialBatchSources == FinancialBatchSources.GeneralEntry.ToString()) return "General Entry";
+			if (financialBatchSources == FinancialBatchSources.ClearingEntry.ToString()) return "Clearing Entry";
+			if (financialBatchSources == FinancialBatchSources.BudgetTransactions.ToString()) return "Budget Transaction";
 			return string.Empty;
 		}
 

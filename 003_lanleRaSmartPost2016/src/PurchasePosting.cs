@@ -191,17 +191,17 @@ namespace lanleRa.SmartPost2016
         /// The parameter name says "sales", but it takes PurchaseBatchSources member names. The
         /// match is exact and case-sensitive, and unknown text gives an empty string.
         /// </summary>
-        public override string GetBatchSourceDisplayName(string salesBatchSources)
+        public override string GetBatchSourceDisplayName(string purchaseBatchSources)
         {
-            if (salesBatchSources == PurchaseBatchSources.ManualPayment.ToString())
+            if (purchaseBatchSources == PurchaseBatchSources.ManualPayment.ToString())
                 return "Manual Payment";
-            else if (salesBatchSources == PurchaseBatchSources.PayablesTransactionEntry.ToString())
+            else if (purchaseBatchSources == PurchaseBatchSources.PayablesTransactionEntry.ToString())
                 return "Payables Transaction Entry";
-            else if (salesBatchSources == PurchaseBatchSources.PurchasingInvoiceEntry.ToString())
+            else if (purchaseBatchSources == PurchaseBatchSources.PurchasingInvoiceEntry.ToString())
                 return "Purchasing Invoice Entry";
-            else if (salesBatchSources == PurchaseBatchSources.ReceivingsTrxEntry.ToString())
+            else if (purchaseBatchSources == PurchaseBatchSources.ReceivingsTrxEntry.ToString())
                 return "Receivings Trx Entry";
-            else if (salesBatchSources == PurchaseBatchSources.ReturnsTrxEntry.ToString())
+            else if (purchaseBatchSources == PurchaseBatchSources.ReturnsTrxEntry.ToString())
                 return "Returns Trx Entry";
             return string.Empty;
         }
@@ -237,14 +237,14 @@ namespace lanleRa.SmartPost2016
         {
             PurchaseBatchSources batchSource = (PurchaseBatchSources)Enum.Parse(typeof(PurchaseBatchSources), source);
             //check if exists
-            PurchasePosting sp = GetFirstByQuery<PurchasePosting>(string.Format("from PurchasePosting where BatchSource = '{0}'", batchSource));
-            if (sp == null)
+            PurchasePosting pp = GetFirstByQuery<PurchasePosting>(string.Format("from PurchasePosting where BatchSource = '{0}'", batchSource));
+            if (pp == null)
             {
                 PurchasePosting n = new PurchasePosting();
                 n.BatchSource = batchSource;
-                sp = n;
+                pp = n;
             }
-            return sp;
+            return pp;
         }
 
         /// <summary>

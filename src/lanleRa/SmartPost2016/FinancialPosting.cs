@@ -94,13 +94,13 @@ namespace lanleRa.SmartPost2016
             return reportAry;
         }
 
-        public override string GetBatchSourceDisplayName(string salesBatchSources)
+        public override string GetBatchSourceDisplayName(string financialBatchSources)
         {
             // Compares against enum names, so the input must match a name exactly, for example
             // "GeneralEntry"; any other text returns an empty string.
-            if (salesBatchSources == FinancialBatchSources.GeneralEntry.ToString()) return "General Entry";
-            if (salesBatchSources == FinancialBatchSources.ClearingEntry.ToString()) return "Clearing Entry";
-            if (salesBatchSources == FinancialBatchSources.BudgetTransactions.ToString()) return "Budget Transaction";
+            if (financialBatchSources == FinancialBatchSources.GeneralEntry.ToString()) return "General Entry";
+            if (financialBatchSources == FinancialBatchSources.ClearingEntry.ToString()) return "Clearing Entry";
+            if (financialBatchSources == FinancialBatchSources.BudgetTransactions.ToString()) return "Budget Transaction";
             return string.Empty;
         }
 

@@ -166,16 +166,16 @@ namespace lanleRa.SmartPost2016
         {
             // Single quotes in source are doubled before it is put into the query, and a null
             // source is queried as an empty string.
-            lanleRa.SmartPost2016.InventoryPosting fp = EntityBase.GetFirstByQuery<InventoryPosting>(string.Format("from InventoryPosting where BatchSource = '{0}'", (source ?? string.Empty).Replace("'", "''")));
+            lanleRa.SmartPost2016.InventoryPosting ip = EntityBase.GetFirstByQuery<InventoryPosting>(string.Format("from InventoryPosting where BatchSource = '{0}'", (source ?? string.Empty).Replace("'", "''")));
 
-            if (fp == null)
+            if (ip == null)
             {
                 // Enum.Parse is case-sensitive and throws for null or for a name outside
                 // InventoryBatchSources.
-                fp = new InventoryPosting { BatchSource = (InventoryBatchSources)Enum.Parse(typeof(InventoryBatchSources), source) };
+                ip = new InventoryPosting { BatchSource = (InventoryBatchSources)Enum.Parse(typeof(InventoryBatchSources), source) };
             }
 
-            return fp;
+            return ip;
         }
 
         public override bool AllowAa()

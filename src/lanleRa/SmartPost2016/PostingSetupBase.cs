@@ -42,7 +42,7 @@ namespace lanleRa.SmartPost2016
 
         public abstract string[] GetReports(string batchNumber);
 
-        public abstract string GetBatchSourceDisplayName(string inventoryBatchSources);
+        public abstract string GetBatchSourceDisplayName(string batchSource);
 
         public abstract string GetBatchSourceTableName();
 

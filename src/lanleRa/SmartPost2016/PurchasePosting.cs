@@ -177,13 +177,13 @@ namespace lanleRa.SmartPost2016
         /// Matches raw enum names such as "ReceivingsTrxEntry"; the check order does not matter
         /// because the names are distinct.
         /// </summary>
-        public override string GetBatchSourceDisplayName(string salesBatchSources)
+        public override string GetBatchSourceDisplayName(string purchaseBatchSources)
         {
-            if (salesBatchSources == PurchaseBatchSources.ManualPayment.ToString()) return "Manual Payment";
-            if (salesBatchSources == PurchaseBatchSources.PayablesTransactionEntry.ToString()) return "Payables Transaction Entry";
-            if (salesBatchSources == PurchaseBatchSources.PurchasingInvoiceEntry.ToString()) return "Purchasing Invoice Entry";
-            if (salesBatchSources == PurchaseBatchSources.ReceivingsTrxEntry.ToString()) return "Receivings Trx Entry";
-            if (salesBatchSources == PurchaseBatchSources.ReturnsTrxEntry.ToString()) return "Returns Trx Entry";
+            if (purchaseBatchSources == PurchaseBatchSources.ManualPayment.ToString()) return "Manual Payment";
+            if (purchaseBatchSources == PurchaseBatchSources.PayablesTransactionEntry.ToString()) return "Payables Transaction Entry";
+            if (purchaseBatchSources == PurchaseBatchSources.PurchasingInvoiceEntry.ToString()) return "Purchasing Invoice Entry";
+            if (purchaseBatchSources == PurchaseBatchSources.ReceivingsTrxEntry.ToString()) return "Receivings Trx Entry";
+            if (purchaseBatchSources == PurchaseBatchSources.ReturnsTrxEntry.ToString()) return "Returns Trx Entry";
             return string.Empty;
         }
 
@@ -210,16 +210,16 @@ namespace lanleRa.SmartPost2016
         {
             // Single quotes in source are doubled before it is put into the query, and a null
             // source is queried as an empty string.
-            lanleRa.SmartPost2016.PurchasePosting sp = EntityBase.GetFirstByQuery<PurchasePosting>(string.Format("from PurchasePosting where BatchSource = '{0}'", (source ?? string.Empty).Replace("'", "''")));
+            lanleRa.SmartPost2016.PurchasePosting pp = EntityBase.GetFirstByQuery<PurchasePosting>(string.Format("from PurchasePosting where BatchSource = '{0}'", (source ?? string.Empty).Replace("'", "''")));
 
-            if (sp == null)
+            if (pp == null)
             {
                 // Enum.Parse is case-sensitive and throws for null or for a name outside
                 // PurchaseBatchSources.
-                sp = new PurchasePosting { BatchSource = (PurchaseBatchSources)Enum.Parse(typeof(PurchaseBatchSources), source) };
+                pp = new PurchasePosting { BatchSource = (PurchaseBatchSources)Enum.Parse(typeof(PurchaseBatchSources), source) };
             }
 
-            return sp;
+            return pp;
         }
 
         public override bool AllowAa()
