@@ -341,29 +341,29 @@ namespace lanleRa.SmartPost2016
                 trxsource = "Budget Transaction Entry";
             }
             // SY02300 holds the posting setup for each series and transaction source.
-            DataTable dt1 = ExecuteSqlDataTable(string.Format("Select * from SY02300 where SERIES = {0}  and TRXSOURC = '{1}'", series, trxsource), company);
-            DataTable dt3 = ExecuteSqlDataTable(string.Format("Select * from SY00500 where BCHSOURC = '{0}' and  BACHNUMB = '{1}'", EscapeSql(batchSource), EscapeSql(batchNumber)), company);
+            DataTable postingSetup = ExecuteSqlDataTable(string.Format("Select * from SY02300 where SERIES = {0}  and TRXSOURC = '{1}'", series, trxsource), company);
+            DataTable batchHeader = ExecuteSqlDataTable(string.Format("Select * from SY00500 where BCHSOURC = '{0}' and  BACHNUMB = '{1}'", EscapeSql(batchSource), EscapeSql(batchNumber)), company);
             // The setup checks run only when both the batch header and the posting setup rows
             // exist.
-            if (dt3.Rows.Count > 0)
+            if (batchHeader.Rows.Count > 0)
             {
                 // Convert.ToInt16 throws if Workflow_Status is blank or not numeric.
-                workflow_status = Convert.ToInt16(dt3.Rows[0]["Workflow_Status"].ToString().Trim());
-                if (dt1.Rows.Count > 0)
+                workflow_status = Convert.ToInt16(batchHeader.Rows[0]["Workflow_Status"].ToString().Trim());
+                if (postingSetup.Rows.Count > 0)
                 {
                     // Batch approval is required but the batch has not been approved.
-                    if (dt1.Rows[0]["REQBAPRV"].ToString().Trim() == "1" && dt3.Rows[0]["APPROVL"].ToString().Trim() != "1")
+                    if (postingSetup.Rows[0]["REQBAPRV"].ToString().Trim() == "1" && batchHeader.Rows[0]["APPROVL"].ToString().Trim() != "1")
                         return false;
 
                     // The controlled transaction count must equal the actual count. The values are
                     // compared as trimmed text, not as numbers.
-                    if (dt1.Rows[0]["VERTRX"].ToString().Trim() == "1" && dt3.Rows[0]["CNTRLTRX"].ToString().Trim() != dt3.Rows[0]["NUMOFTRX"].ToString().Trim())
+                    if (postingSetup.Rows[0]["VERTRX"].ToString().Trim() == "1" && batchHeader.Rows[0]["CNTRLTRX"].ToString().Trim() != batchHeader.Rows[0]["NUMOFTRX"].ToString().Trim())
                         return false;
 
                     // The batch total must equal the control total. Because this is a string
                     // compare, two equal amounts written with different formatting would not
                     // match.
-                    if (dt1.Rows[0]["VERBATOT"].ToString().Trim() == "1" && dt3.Rows[0]["BCHTOTAL"].ToString().Trim() != dt3.Rows[0]["CNTRLTOT"].ToString().Trim())
+                    if (postingSetup.Rows[0]["VERBATOT"].ToString().Trim() == "1" && batchHeader.Rows[0]["BCHTOTAL"].ToString().Trim() != batchHeader.Rows[0]["CNTRLTOT"].ToString().Trim())
                         return false;
                 }
             }
