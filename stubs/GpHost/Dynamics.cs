@@ -17,7 +17,6 @@ namespace Microsoft.Dexterity.Applications.Dynamics
         public static FieldReadOnly<string> SystemDatabaseName { get { return Get<string>("System Database Name"); } }
         public static FieldReadOnly<string> SqlDataSourceName { get { return Get<string>("SQL Data Source Name"); } }
         public static FieldReadOnly<string> SqlPassword { get { return Get<string>("SQL Password"); } }
-        public static FieldReadOnly<short> SqlServer { get { return Get<short>("SQL Server"); } }
         /// <summary>The server behind the session's data source, as SqlClient names it.</summary>
         public static FieldReadOnly<string> SqlServerName { get { return Get<string>("SQL Server Name"); } }
 

@@ -63,7 +63,7 @@ namespace lanleRa.SmartPost2016
 				throw new Exception(string.Format("Batch {0} could not be marked to post.", batchNumber));
 			}
 
-			var b = Microsoft.Dexterity.Applications.Dynamics.Tables.SyBatchActivityMstr;
+			var batchActivity = Microsoft.Dexterity.Applications.Dynamics.Tables.SyBatchActivityMstr;
 
 			bool activityRecord = false;
 			bool success = true;
@@ -240,15 +240,15 @@ namespace lanleRa.SmartPost2016
 			        {
 			            if (activityRecord == false)
 			            {
-			                b.BatchSource.Value = "GL Close";
-                            b.BatchNumber.Value = "GL Close";
-			                b.CompanyName.Value = Dynamics.Globals.CompanyName;
+			                batchActivity.BatchSource.Value = "GL Close";
+                            batchActivity.BatchNumber.Value = "GL Close";
+			                batchActivity.CompanyName.Value = Dynamics.Globals.CompanyName;
                             //ActivityHeaderRecord GL Close
-			                if (b.Get() == Microsoft.Dexterity.Bridge.TableError.NoErrors)
+			                if (batchActivity.Get() == Microsoft.Dexterity.Bridge.TableError.NoErrors)
 			                {
 			                    activityRecord = true;
 			                }
-			                b.Close();
+			                batchActivity.Close();
 			            }
 
                         //RevalInProcess - Process Check
@@ -269,11 +269,10 @@ namespace lanleRa.SmartPost2016
 			        if (success)
 			        {
                         //PERMISSION CHECK
-			            short s = (short)series;
 			            var access = false;
 			            // series is narrowed to short for the permission call, so an unlisted
 			            // source passes -1.
-			            proc.CheckPostingPermission.Invoke(s, seriesIndex, out access);
+			            proc.CheckPostingPermission.Invoke((short)series, seriesIndex, out access);
 			            if (!access)
 			            {
                             // Denied permission unmarks the batch before throwing so it can be
@@ -285,24 +284,24 @@ namespace lanleRa.SmartPost2016
 
 			        if (success)
 			        {
-			            b.Clear(); //must be cleared before assigned 
+			            batchActivity.Clear(); //must be cleared before assigned 
 			            // Key 2 looks up activity by company, source and number. Any existing
 			            // record means another user is working in the batch.
-			            b.Key = 2;
+			            batchActivity.Key = 2;
 
-			            b.CompanyName.Value = Dynamics.Globals.CompanyName;
-			            b.BatchSource.Value = bth.BatchSource.Value;
-			            b.BatchNumber.Value = bth.BatchNumber.Value;
+			            batchActivity.CompanyName.Value = Dynamics.Globals.CompanyName;
+			            batchActivity.BatchSource.Value = bth.BatchSource.Value;
+			            batchActivity.BatchNumber.Value = bth.BatchNumber.Value;
 
-			            if (b.Get() == Microsoft.Dexterity.Bridge.TableError.NoErrors)
+			            if (batchActivity.Get() == Microsoft.Dexterity.Bridge.TableError.NoErrors)
 			            {
-			                b.Close();
+			                batchActivity.Close();
 			                UnMarkReleaseBatch(bth, true);
 			                throw new Exception(string.Format("Batch {0} has activity and cannot be posted.", batchNumber));
 			            }
 			            else
 			            {
-			                b.Close();
+			                batchActivity.Close();
 			            }
 			        }
 
@@ -397,9 +396,8 @@ namespace lanleRa.SmartPost2016
 			                            }
 			                            else
 			                            {
-			                                bool ivr = false;
-			                                ivr = Dynamics.Functions.IsCompanyOptionActive.Invoke(gbl.CompanyId.Value, 24);
-			                                if (ivr)
+			                                bool optionActive = Dynamics.Functions.IsCompanyOptionActive.Invoke(gbl.CompanyId.Value, 24);
+			                                if (optionActive)
 			                                {
 			                                    r[i] = reports[i];
 			                                }
@@ -550,7 +548,7 @@ namespace lanleRa.SmartPost2016
             short status = 0;
 
             var batchForm = Dynamics.Forms.Batch;
-            batchForm.Procedures.PostBatch.Invoke(batchSource, batchNumber, (short)4, (short)2, reports, ref status);
+            batchForm.Procedures.PostBatch.Invoke(batchSource, batchNumber, 4, 2, reports, ref status);
         }
 
         /// <summary>
@@ -629,18 +627,16 @@ namespace lanleRa.SmartPost2016
             reportTitle[3] = "";
             reportTitle[4] = "";
             reportTitle[5] = "";
-            int interID = Microsoft.Dexterity.Applications.Dynamics.Globals.SqlServer.Value;
             proc.PostGlMaster.Invoke(batchSource, shouldPostToSeries, reportGroupingOnNewPages, skipAllReports, postReportDestination, reportTitle);
         }
 
         private static void PostPm(string batchSource, string batchNumber, string[] reports, DateTime postingDate)
 		{
 			bool explicitStatus = false;
-			DateTime pstgDate = postingDate;
 			// The calculated posting date is passed as 1900-01-01.
 			DateTime calculatedPostingDate = new DateTime(1900, 1, 1);
             var procedure = Dynamics.Procedures.PostPmBatch;
-            procedure.Invoke((short)4, batchSource, batchNumber, false, false, ref explicitStatus, pstgDate, calculatedPostingDate, reports);
+            procedure.Invoke(4, batchSource, batchNumber, false, false, ref explicitStatus, postingDate, calculatedPostingDate, reports);
             // The procedure sets the status when it could not post the batch.
             if (explicitStatus)
                 throw new Exception(string.Format("Batch {0} could not be posted.", batchNumber));
@@ -662,7 +658,7 @@ namespace lanleRa.SmartPost2016
             // value is never read.
             short seriesIndex = 3;
 			var procedure = Dynamics.Procedures.RmPostMaster;
-            procedure.Invoke(ref seriesIndex, (short)4, batchSource, batchNumber, reports, callerid);
+            procedure.Invoke(ref seriesIndex, 4, batchSource, batchNumber, reports, callerid);
 		}
 
         private static void PostIv(string batchSource, string batchNumber, bool postToGl, string[] reports)
