@@ -109,24 +109,24 @@ namespace lanleRa.SmartPost2016
       add
       {
         RunEndedEventHandler handler2;
-        var _RunEnded = this._RunEnded;
+        var runEnded = _RunEnded;
         do
         {
-          handler2 = _RunEnded;
+          handler2 = runEnded;
           var handler3 = (RunEndedEventHandler)Delegate.Combine(handler2, value);
-          _RunEnded = Interlocked.CompareExchange(ref this._RunEnded, handler3, handler2);
-        } while ((object)_RunEnded != (object)handler2);
+          runEnded = Interlocked.CompareExchange(ref _RunEnded, handler3, handler2);
+        } while ((object)runEnded != (object)handler2);
       }
       remove
       {
         RunEndedEventHandler handler2;
-        var _RunEnded = this._RunEnded;
+        var runEnded = _RunEnded;
         do
         {
-          handler2 = _RunEnded;
+          handler2 = runEnded;
           var handler3 = (RunEndedEventHandler)Delegate.Remove(handler2, value);
-          _RunEnded = Interlocked.CompareExchange(ref this._RunEnded, handler3, handler2);
-        } while ((object)_RunEnded != (object)handler2);
+          runEnded = Interlocked.CompareExchange(ref _RunEnded, handler3, handler2);
+        } while ((object)runEnded != (object)handler2);
       }
     }
 
@@ -137,24 +137,24 @@ namespace lanleRa.SmartPost2016
       add
       {
         RunErrorEventHandler handler2;
-        var _RunErrored = this._RunErrored;
+        var runErrored = _RunErrored;
         do
         {
-          handler2 = _RunErrored;
+          handler2 = runErrored;
           var handler3 = (RunErrorEventHandler)Delegate.Combine(handler2, value);
-          _RunErrored = Interlocked.CompareExchange(ref this._RunErrored, handler3, handler2);
-        } while ((object)_RunErrored != (object)handler2);
+          runErrored = Interlocked.CompareExchange(ref _RunErrored, handler3, handler2);
+        } while ((object)runErrored != (object)handler2);
       }
       remove
       {
         RunErrorEventHandler handler2;
-        var _RunErrored = this._RunErrored;
+        var runErrored = _RunErrored;
         do
         {
-          handler2 = _RunErrored;
+          handler2 = runErrored;
           var handler3 = (RunErrorEventHandler)Delegate.Remove(handler2, value);
-          _RunErrored = Interlocked.CompareExchange(ref this._RunErrored, handler3, handler2);
-        } while ((object)_RunErrored != (object)handler2);
+          runErrored = Interlocked.CompareExchange(ref _RunErrored, handler3, handler2);
+        } while ((object)runErrored != (object)handler2);
       }
     }
 
@@ -368,9 +368,8 @@ namespace lanleRa.SmartPost2016
           if (postingTable.Rows.Count > 0)
           {
             var rowsToRemove = new List<DataRow>();
-            foreach (Object o in postingTable.Rows)
+            foreach (DataRow workRow in postingTable.Rows)
             {
-              var workRow = (DataRow) o;
               var source = workRow["BCHSOURC"].ToString().Trim();
               var bachnumb = workRow["BACHNUMB"].ToString().Trim();
               if (GPQueryHelper.IsBatchBusy(bachnumb, source, company.InterCompanyId) ||
@@ -389,8 +388,7 @@ namespace lanleRa.SmartPost2016
             // would throw.
             foreach (var row in rowsToRemove)
             {
-              var workRow = row;
-              postingTable.Rows.Remove(workRow);
+              postingTable.Rows.Remove(row);
             } 
 
             if (postingTable.Rows.Count > 0)
