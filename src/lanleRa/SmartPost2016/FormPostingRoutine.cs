@@ -59,7 +59,7 @@ namespace lanleRa.SmartPost2016
             cmbOperator.DataSource = PostingRoutine.GetOperatorDescriptions();
             cmbOperator.SelectedIndex = -1;
 
-            cmbScheduleTask.SelectedIndex = 0;
+            cmbScheduleTask.SelectedIndex = (int)TaskScheduleType.Immediate;
             cmbDays.SelectedIndex = 0;
             cmbWeek.SelectedIndex = 0;
             HideShowGroups();
@@ -266,7 +266,7 @@ namespace lanleRa.SmartPost2016
             panel1.Visible = true;
             switch (cmbScheduleTask.SelectedIndex)
             {
-                case 0: panel1.Visible = false;
+                case (int)TaskScheduleType.Immediate: panel1.Visible = false;
                         break;
                 case (int)TaskScheduleType.Daily:   groupDaily.Visible = true;
                                                     groupWeekly.Visible = false;
@@ -523,12 +523,12 @@ namespace lanleRa.SmartPost2016
 
         private void ShowImmidiateTrigger()
         {
-            cmbScheduleTask.SelectedIndex = 0;
+            cmbScheduleTask.SelectedIndex = (int)TaskScheduleType.Immediate;
         }
 
         private void ShowDailyTrigger(DailyTrigger trigger)
         {
-            cmbScheduleTask.SelectedIndex = 1;
+            cmbScheduleTask.SelectedIndex = (int)TaskScheduleType.Daily;
             numericUpDownDaily.Value = trigger.DaysIntervalData;
             // Only the time part matters. The date is 1900-01-01 because that is the start-time
             // picker's MinDate.
@@ -546,7 +546,7 @@ namespace lanleRa.SmartPost2016
 
         private void ShowWeeklyTrigger(WeeklyTrigger trigger)
         {
-            cmbScheduleTask.SelectedIndex = 2;
+            cmbScheduleTask.SelectedIndex = (int)TaskScheduleType.Weekly;
             numericUpDownWeekly.Value = trigger.WeeksIntervalData;
             DateTime startTime = new DateTime(1900, 1, 1, trigger.StartHourData, trigger.StartMinuteData, 0);
             dateTimePickerStartTime.Value = startTime;
@@ -588,7 +588,7 @@ namespace lanleRa.SmartPost2016
 
         private void ShowMonthlyTrigger(MonthlyTrigger mTrigger)
         {
-            cmbScheduleTask.SelectedIndex = 3;
+            cmbScheduleTask.SelectedIndex = (int)TaskScheduleType.Monthly;
             // This sets the radio buttons, which raises CheckedChanged and updates which monthly
             // controls are enabled.
             radioButtonDay.Checked = true;
@@ -619,7 +619,7 @@ namespace lanleRa.SmartPost2016
 
         private void ShowMonthlyDowTrigger(MonthlyDOWTrigger mTrigger)
         {
-            cmbScheduleTask.SelectedIndex = 3;
+            cmbScheduleTask.SelectedIndex = (int)TaskScheduleType.Monthly;
             radioButtonThe.Checked = true;
             // This reverses the +1 applied when the trigger was built from cmbWeek.
             cmbWeek.SelectedIndex = mTrigger.WhichWeeksData - 1;
@@ -656,7 +656,7 @@ namespace lanleRa.SmartPost2016
 
         private void ShowOnceTrigger(RunOnceTrigger oTrigger)
         {
-            cmbScheduleTask.SelectedIndex = 4;
+            cmbScheduleTask.SelectedIndex = (int)TaskScheduleType.Once;
             DateTime startTime = new DateTime(1900, 1, 1, oTrigger.StartHourData, oTrigger.StartMinuteData, 0);
             dateTimePickerStartTime.Value = startTime;
             // The Once picker shows the stored date. The time shown comes from the start-time
@@ -683,7 +683,7 @@ namespace lanleRa.SmartPost2016
                     foreach (Control control in group.Controls)
                         if (control is CheckBox) ((CheckBox)control).Checked = false;
                 // Trigger types are tested one by one, and each Show method sets the schedule
-                // combo by fixed index.
+                // combo to its type's index.
                 if (_postingRoutine.ScheduleMaster.Trigger is ImmediateTrigger)
                 {
                     ShowImmidiateTrigger();
@@ -719,7 +719,6 @@ namespace lanleRa.SmartPost2016
 
         private void SaveSchedule()
         {
-            Task t = new Task();
             Trigger trigger = null;
 
             switch (cmbScheduleTask.SelectedIndex)
@@ -826,7 +825,7 @@ namespace lanleRa.SmartPost2016
             {
                 // 282 is the height with the schedule panel hidden, and 580 shows panel1, which
                 // ends at y 506. Both values must change if the panel's layout changes.
-                case 0: this.Height = 282;
+                case (int)TaskScheduleType.Immediate: this.Height = 282;
                     this.Refresh();
                     break;
                 case (int)TaskScheduleType.Daily:
@@ -904,7 +903,7 @@ namespace lanleRa.SmartPost2016
             cmbBatchSource.DataSource = null;
             cmbBatchSource.Items.Clear();
             cmbBatchSource.SelectedIndex = -1;
-            cmbScheduleTask.SelectedIndex = 0;
+            cmbScheduleTask.SelectedIndex = (int)TaskScheduleType.Immediate;
             HideShowGroups();
             cmbOperator.SelectedIndex = -1;
             _postingRoutine = new PostingRoutine();
@@ -1061,8 +1060,8 @@ namespace lanleRa.SmartPost2016
 
         /// <summary>
         /// Each value must equal the index of the matching item in cmbScheduleTask, because the
-        /// form casts these values to compare against SelectedIndex and the Show methods set fixed
-        /// indices 1 to 4. The combo lists five items, Immediate to Once, in this order.
+        /// form casts these values to compare against SelectedIndex and to set it. The combo lists
+        /// five items, Immediate to Once, in this order.
         /// </summary>
         private enum TaskScheduleType
         {

@@ -12,11 +12,4 @@ namespace lanleRa.SmartPost2016.TaskScheduler
         /// </summary>
         public String TargetComputer { get; set; }
     }
-
-    /// <summary>
-    /// A scheduled task.
-    /// </summary>
-    public class Task
-    {
-    }
 }
