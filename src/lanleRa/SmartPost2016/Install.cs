@@ -76,12 +76,12 @@ namespace lanleRa.SmartPost2016
                  * Add the Bank Deposit Posting Journal report to an existing cash receipt setup.
                  */
                 var crQry = string.Format(qry, "where A_Posting.BatchSource = 'CashReceipt'");
-                var result2 = EntityBase.ReturnSQLResults(crQry);
+                var cashReceiptRows = EntityBase.ReturnSQLResults(crQry);
                 // The left join gives one row per report, so a cash receipt setup with exactly 4
                 // reports gets the deposit journal added; once it has 5 rows, later runs skip it.
-                if (result2.Count == cashReceiptReportCount)
+                if (cashReceiptRows.Count == cashReceiptReportCount)
                 {
-                    var row = (IList)result2[0];
+                    var row = (IList)cashReceiptRows[0];
                     // Single quotes are doubled because the id is placed inside a SQL string
                     // literal.
                     string postingSetupBaseId = row[0].ToString().Replace("'", "''");
@@ -100,8 +100,8 @@ namespace lanleRa.SmartPost2016
             // Journal.htm' becomes 'TTFFT  12:{0}{3}-{1} - {2} - Bank Deposit Posting
             // Journal.htm'. Rewritten values no longer match the like, so a repeat run changes
             // nothing.
-            var sqLreplace = @"update SmartPost_Report set ReportValue = replace(ReportValue,'TTFFT  12:{0}{1}','TTFFT  12:{0}{3}-{1}') where ReportValue like 'TTFFT  12:{0}{1}%'";
-            EntityBase.ReturnSQLResults(sqLreplace);
+            var sqlReplace = @"update SmartPost_Report set ReportValue = replace(ReportValue,'TTFFT  12:{0}{1}','TTFFT  12:{0}{3}-{1}') where ReportValue like 'TTFFT  12:{0}{1}%'";
+            EntityBase.ReturnSQLResults(sqlReplace);
         }
 
         /// <summary>
