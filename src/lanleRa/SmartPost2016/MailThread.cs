@@ -27,8 +27,8 @@ namespace lanleRa.SmartPost2016
         public void Process()
         {
             string glReport = string.Empty;
-            bool waitingReport = false;
-            bool waitingGLJE = false;
+            bool reportReady = false;
+            bool glJournalReady = false;
 
             string reportName = this._batch.PostingRoutine.PostingSetupBase.GetAaReportName();
 
@@ -46,7 +46,7 @@ namespace lanleRa.SmartPost2016
                 {
                     // Both wait loops measure from the same startTime, so the second loop only
                     // gets whatever time the first one left.
-                    while (!waitingReport && DateTime.Now < startTime.AddMinutes(maxMinutes))
+                    while (!reportReady && DateTime.Now < startTime.AddMinutes(maxMinutes))
                     {
                         //C:\SmartPost Reports\GLTransactionTypeSummaryForJournalEntry000001.htm
                         glReport = Setup.Instance.ReportPath + "\\" + reportName;
@@ -71,7 +71,7 @@ namespace lanleRa.SmartPost2016
 
                             // If the window expires first, glReport keeps its path. The file is
                             // attached later only if it exists by then.
-                            waitingReport = true;
+                            reportReady = true;
                         }
                         else
                         {
@@ -87,11 +87,11 @@ namespace lanleRa.SmartPost2016
                 if (GPQueryHelper.PostThroughGl(this._batch.Id, this._batch.BatchSource, this._batch.Company))
                 {
                     // When the main report is already the journal entry report, there is no second
-                    // wait. waitingGLJE then stays false, so that report is not attached a second
+                    // wait. glJournalReady then stays false, so that report is not attached a second
                     // time.
                     if (reportName != "GLJournalEntry.htm")
                     {
-                        while (!waitingGLJE && DateTime.Now < startTime.AddMinutes(maxMinutes))
+                        while (!glJournalReady && DateTime.Now < startTime.AddMinutes(maxMinutes))
                         {
                             string glJournalReport = Setup.Instance.ReportPath + "\\GLJournalEntry.htm";
                             glJournalReport = glJournalReport.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
@@ -108,7 +108,7 @@ namespace lanleRa.SmartPost2016
                                     continue;
                                 }
 
-                                waitingGLJE = true;
+                                glJournalReady = true;
                             }
                             else
                             {
@@ -233,7 +233,7 @@ namespace lanleRa.SmartPost2016
 
                     // The journal entry report is attached only if its wait loop saw the file and
                     // was able to open it.
-                    if (waitingGLJE)
+                    if (glJournalReady)
                     {
                         glReport = Setup.Instance.ReportPath + "\\GLJournalEntry.htm";
                         glReport = glReport.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
