@@ -36,8 +36,7 @@ namespace lanleRa.SmartPost2016
 			// given to the setter is stored but never returned.
 			get
 			{
-				Assembly _asmbly = this.GetType().Assembly;
-				return _asmbly.GetName().Version;
+				return this.GetType().Assembly.GetName().Version;
 			}
 			set { _version = value; }
 		}

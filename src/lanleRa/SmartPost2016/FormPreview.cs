@@ -85,8 +85,8 @@ namespace lanleRa.SmartPost2016
                 routinesByDate = routines.Where(
                     x =>
                         x.NextRunDateString == "Immediate" ||
-                        ((Convert.ToDateTime(x.ScheduleMaster.NextRunDateTime) >= fromDate) &&
-                         (Convert.ToDateTime(x.ScheduleMaster.NextRunDateTime) <= toDate))).ToList();
+                        ((x.ScheduleMaster.NextRunDateTime >= fromDate) &&
+                         (x.ScheduleMaster.NextRunDateTime <= toDate))).ToList();
 
                 
             }

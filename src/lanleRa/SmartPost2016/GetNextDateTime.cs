@@ -252,7 +252,7 @@ namespace lanleRa.SmartPost2016
                 // then keeps its default value and that month is skipped.
                 try
                 {
-                    Int32 day = Convert.ToInt32(trigger.DaysData[0]);
+                    Int32 day = trigger.DaysData[0];
                     dtCheck = new DateTime(yr, mo, day, trigger.StartHourData, trigger.StartMinuteData, 0);
 
                 }
@@ -292,7 +292,7 @@ namespace lanleRa.SmartPost2016
                 // configured occurrence of that weekday.
                 if ((dateTimeToIncrement.AddMinutes(trigger.IntervalMinutesData).Day == start.Day
                     && trigger.WeekDaysData.ToString().Contains(dateTimeToIncrement.AddMinutes(trigger.IntervalMinutesData).DayOfWeek.ToString()))
-                    && (trigger.MonthsData.ToString().Contains(((DateTime)dateTimeToIncrement.AddMinutes(trigger.IntervalMinutesData)).ToString("MMMM"))))
+                    && (trigger.MonthsData.ToString().Contains(dateTimeToIncrement.AddMinutes(trigger.IntervalMinutesData).ToString("MMMM"))))
                 {
                     if (_isNew)
                         return GetNextMonthDowDateNew(trigger, dateTimeToIncrement.AddMinutes(trigger.IntervalMinutesData));
@@ -365,7 +365,6 @@ namespace lanleRa.SmartPost2016
                         DateTime temp = dt.AddMonths(1).AddDays(-x);
                         if (weeks.Contains(temp.DayOfWeek.ToString()))
                         {
-                            temp = dt.AddMonths(1).AddDays(-x);
                             dt = temp;
                             break;
                         }
@@ -447,7 +446,6 @@ namespace lanleRa.SmartPost2016
                     DateTime temp = dtCheck.AddMonths(1).AddDays(-x);
                     if (weeks.Contains(temp.DayOfWeek.ToString()))
                     {
-                        temp = dtCheck.AddMonths(1).AddDays(-x);
                         dtCheck = temp;
                         break;
                     }

@@ -111,7 +111,6 @@ namespace lanleRa.SmartPost2016
         /// <returns>Setup dialog for this setup.</returns>
         public virtual System.Windows.Forms.Form GetSetupUI(Assembly uiAssembly)
         {
-            string className = this.GetType().Name;
             // The form type is found by naming convention: a setup class FinancialPosting needs a
             // form class "lanleRa.SmartPost2016.Forms.FormFinancialPosting" in uiAssembly, whose
             // constructor takes that setup type.
@@ -173,10 +172,8 @@ namespace lanleRa.SmartPost2016
             dt.Columns.Add("DisplayName");
 
             string[] enumList = GetBacthSources();
-            string batchSource;
-            foreach (string s in enumList)
+            foreach (string batchSource in enumList)
             {
-                batchSource = s;
                 dt.Rows.Add(new object[] { batchSource, GetBatchSourceDisplayName(batchSource) });
             }
 

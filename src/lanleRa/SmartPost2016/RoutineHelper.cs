@@ -537,9 +537,8 @@ namespace lanleRa.SmartPost2016
             DataColumn dc = new DataColumn("SmartConnectKey");
             dc.DataType = System.Type.GetType("System.String");
 
-            foreach (DataTable dt in ds.Tables)
+            foreach (DataTable tmpTable in ds.Tables)
             {
-                DataTable tmpTable = (DataTable)dt;
 
                 DataColumn tmpColumn = new DataColumn("SmartConnectKey");
                 tmpColumn.DataType = System.Type.GetType("System.String");
@@ -557,9 +556,8 @@ namespace lanleRa.SmartPost2016
             ArrayList pkRemoveList = new ArrayList();
             // Primary-key column names from every table are collected so they can be dropped from
             // the flattened result.
-            foreach (DataTable dt in ds.Tables)
+            foreach (DataTable tmpTable in ds.Tables)
             {
-                DataTable tmpTable = (DataTable)dt;
                 foreach (DataColumn pk in tmpTable.PrimaryKey)
                 {
                     pkRemoveList.Add(pk.ColumnName);
