@@ -13,7 +13,7 @@ public class CollectionUtils {
 			buf.Append("[");
 			for (int i = 0; i < coll.Count; i++) {
 				if ( i>0 ) buf.Append(", ");
-				object el = (object) coll[i];
+				object el = coll[i];
 				if ( el==null ) {
 					buf.Append("null");
 				}
