@@ -159,7 +159,7 @@ namespace lanleRa.SmartPost2016
         {
             if (txtId.Text == string.Empty)
             {
-                DialogResult result = MessageBox.Show("Please enter a routine id.", "SmartPost");
+                MessageBox.Show("Please enter a routine id.", "SmartPost");
                 return false;
             }
             return true;

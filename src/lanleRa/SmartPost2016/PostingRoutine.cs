@@ -98,8 +98,7 @@ namespace lanleRa.SmartPost2016
       // the catch skips them, leaving just the eight descriptions in declaration order.
       foreach (var field in op.GetMembers())
       {
-        var fieldInfo = field;
-        var descriptionAttribute = fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
+        var descriptionAttribute = field.GetCustomAttributes(typeof(DescriptionAttribute), false);
         try
         {
           descriptions.Add(((DescriptionAttribute)descriptionAttribute[0]).Description);
