@@ -134,11 +134,11 @@ namespace SmartPost.Tests
                 form.Show();
                 NewRoutine(form, "FORM-DAILY", "Financial", "General Entry", "Begins With", "GL");
                 Type(form, "txtEmail", "ops@example.test");
-                Get<NumericUpDown>(form, "numericUpDown1").Value = 30;
-                Run(form, "numericUpDown1_Leave");
+                Get<NumericUpDown>(form, "numericUpDownMaxPostTime").Value = 30;
+                Run(form, "numericUpDownMaxPostTime_Leave");
                 // Emptied and left, the box keeps its value.
-                Get<NumericUpDown>(form, "numericUpDown1").Text = "";
-                Run(form, "numericUpDown1_Leave");
+                Get<NumericUpDown>(form, "numericUpDownMaxPostTime").Text = "";
+                Run(form, "numericUpDownMaxPostTime_Leave");
                 Choose(form, "cmbScheduleTask", "Daily", "cmbScheduleTask_SelectionChangeCommitted");
                 Get<DateTimePicker>(form, "dateTimePickerStartTime").Value = new DateTime(1900, 1, 1, 6, 30, 0);
                 Get<NumericUpDown>(form, "numericUpDownDaily").Value = 2;
@@ -169,12 +169,12 @@ namespace SmartPost.Tests
                     new object[] { weekly.BatchNumber, weekly.Operator, weekly.Companies.Single().Selected, weeklyTrigger.WeekDaysData, weeklyTrigger.DurationMinutesData });
                 Assert.Equal(PurchasePosting.PurchaseBatchSources.ReceivingsTrxEntry, Assert.IsType<PurchasePosting>(weekly.PostingSetupBase).BatchSource);
 
-                Assert.Empty(Click(form, "button1_Click", Pick("FORM-DAILY")));
+                Assert.Empty(Click(form, "btnRoutineLookup_Click", Pick("FORM-DAILY")));
                 Assert.Equal(new object[] { "FORM-DAILY", "Financial", "General Entry", "Begins With", "GL", "ops@example.test", 30m, "Daily", "06:30", 2m, true, 15m, 60m, false },
-                    Shown(form, "txtId", "cmbSeries", "cmbBatchSource", "cmbOperator", "txtBatchNumber", "txtEmail", "numericUpDown1", "cmbScheduleTask",
+                    Shown(form, "txtId", "cmbSeries", "cmbBatchSource", "cmbOperator", "txtBatchNumber", "txtEmail", "numericUpDownMaxPostTime", "cmbScheduleTask",
                         "dateTimePickerStartTime", "numericUpDownDaily", "chkRepeat", "numericUpDownRepeatMinutes", "numericUpDownRepeatDuration", "chkActive"));
                 // Shown over the Daily routine, the Weekly one keeps none of its ticks.
-                Assert.Empty(Click(form, "button1_Click", Pick("FORM-WEEKLY")));
+                Assert.Empty(Click(form, "btnRoutineLookup_Click", Pick("FORM-WEEKLY")));
                 Assert.Equal(new object[] { "FORM-WEEKLY", "Purchasing", "Receivings Trx Entry", "Equals", "RCVG00002", "Weekly", true, false, true, false },
                     Shown(form, "txtId", "cmbSeries", "cmbBatchSource", "cmbOperator", "txtBatchNumber", "cmbScheduleTask", "chkMonday", "chkTuesday", "chkFriday", "chkRepeat"));
 
@@ -194,7 +194,7 @@ namespace SmartPost.Tests
                 Assert.Null(EntityBase.Get<PostingRoutine>("FORM-WEEKLY"));
                 Assert.Equal(new object[] { "", true }, new object[] { Get<TextBox>(form, "txtId").Text, Get<TextBox>(form, "txtId").Enabled });
 
-                Assert.Empty(Click(form, "button1_Click", Pick("FORM-DAILY")));
+                Assert.Empty(Click(form, "btnRoutineLookup_Click", Pick("FORM-DAILY")));
                 Get<CheckBox>(form, "chkActive").Checked = true;
                 Run(form, "btnClear_Click");
                 Assert.Equal(new object[] { "", true, "", "", "Immediate", false }, new object[] { Get<TextBox>(form, "txtId").Text, Get<TextBox>(form, "txtId").Enabled }
@@ -299,7 +299,7 @@ namespace SmartPost.Tests
                     Assert.Equal(new[] { "RCVG00001 PREVIEW-RCVG Lesson Company", "RCVG00002 PREVIEW-RCVG Lesson Company" }, Rows(form));
 
                     Get<RadioButton>(form, "rbtnRoutineAll").Checked = true;
-                    Get<RadioButton>(form, "radioButton2").Checked = true;
+                    Get<RadioButton>(form, "rbtnCompanySelect").Checked = true;
                     Assert.Empty(Click(form, "btnCompanyLookup_Click", Pick("TWO")));
                     Assert.Equal("Lesson Company", Get<TextBox>(form, "txtCompany").Text);
                     Assert.Empty(Click(form, "btnDisplay_Click"));
