@@ -15,7 +15,7 @@ namespace lanleRa.SmartPost2016
         public Batch Batch;
         public bool Step;
 
-        public RunProgressEventArgs(string message1, string message2, string message3, string message4, Batch b, bool step)
+        public RunProgressEventArgs(string message1, string message2, string message3, string message4, Batch batch, bool step)
         {
             Message1 = message1;
             Message2 = message2;
@@ -23,7 +23,7 @@ namespace lanleRa.SmartPost2016
             Message4 = message4;
             // Step tells the listener whether to advance its progress bar for this update.
             Step = step;
-            Batch = b;
+            Batch = batch;
         }
     }
 }

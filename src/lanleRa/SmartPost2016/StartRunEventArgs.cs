@@ -17,7 +17,7 @@ namespace lanleRa.SmartPost2016
         public DataTable Dt;
         public string Message3;
 
-        public StartRunEventArgs(string message1, string message2, string message3, bool updateBards, int max, int min, DataTable dt)
+        public StartRunEventArgs(string message1, string message2, string message3, bool updateBars, int max, int min, DataTable dt)
         {
             // Max and Min set the progress-bar range when UpdateBars is true.
             Max = max;
@@ -25,7 +25,7 @@ namespace lanleRa.SmartPost2016
             Message1 = message1;
             Message2 = message2;
             Message3 = message3;
-            UpdateBars = updateBards;
+            UpdateBars = updateBars;
             Dt = dt;
         }
     }
