@@ -19,7 +19,7 @@ namespace lanleRa.SmartPost2016
         private static short _companyId;        
         private static string _intercompanyId;
         private static short _currentCompany;
-        private static string _currentCompantIntId;
+        private static string _currentCompanyIntId;
         private static string _dynamicsDbname;
 
         public static short LanguageID
@@ -121,8 +121,8 @@ namespace lanleRa.SmartPost2016
 
         public static string CurrentCompanyIntId
         {
-            get { return _currentCompantIntId; }
-            set { _currentCompantIntId = value; }
+            get { return _currentCompanyIntId; }
+            set { _currentCompanyIntId = value; }
         }
 
         public static string DynamicsDbName

@@ -20,7 +20,7 @@ namespace lanleRa.SmartPost2016
         private static short _companyId;
         private static string _intercompanyId;
         private static short _currentCompany;
-        private static string _currentCompantIntId;
+        private static string _currentCompanyIntId;
         private static string _dynamicsDbname;
         private static int _sqlserversessionid;
         private static DateTime _logindate;
@@ -113,11 +113,11 @@ namespace lanleRa.SmartPost2016
         {
             get
             {
-                return _currentCompantIntId;
+                return _currentCompanyIntId;
             }
             set
             {
-                _currentCompantIntId = value;
+                _currentCompanyIntId = value;
             }
         }
 
