@@ -22,8 +22,8 @@ namespace lanleRa.SmartPost2016
         {
             // Sources not listed below keep -1 and 0, and those values still reach the permission
             // check.
-            int rm = -1;
-            short multiBin = 0;
+            int series = -1;
+            short seriesIndex = 0;
             // Slot Sequence-1 holds each enabled report, so a report's Sequence must be 1 to 10 or
             // the assignment throws.
             string[] reports = new string[10];
@@ -43,7 +43,7 @@ namespace lanleRa.SmartPost2016
 
             // The GL posting date is read before locking. It is later passed unchanged as the
             // posting date for payables batches.
-            DateTime dt = batchHeaders.GlPostingDate.Value;
+            DateTime glPostingDate = batchHeaders.GlPostingDate.Value;
 
             // Change takes the record lock. Only after it succeeds are the mark and the user
             // written.
@@ -74,7 +74,7 @@ namespace lanleRa.SmartPost2016
             Microsoft.Dexterity.Applications.DynamicsDictionary.SyBatchActivityMstrTable batchActivity;
             batchActivity = Microsoft.Dexterity.Applications.Dynamics.Tables.SyBatchActivityMstr;
 
-            bool batchZero = false;
+            bool glCloseInProcess = false;
             bool trxToPost = true;
 
             if (!batchHeaders.MarkedToPost.Value) { return; }
@@ -88,83 +88,83 @@ namespace lanleRa.SmartPost2016
             // The branches also decide which posting procedure runs below.
             if (batchHeaders.BatchSource.Value == "GL_Clearing")
             {
-                rm = 2;
-                multiBin = 1;
+                series = 2;
+                seriesIndex = 1;
             }
             if (batchHeaders.BatchSource.Value == "GL_Normal")
             {
-                rm = 2;
-                multiBin = 3;
+                series = 2;
+                seriesIndex = 3;
             }
             if (batchHeaders.BatchSource.Value == "GL_Business")
             {
-                rm = 2;
-                multiBin = 2;
+                series = 2;
+                seriesIndex = 2;
             }
             if (batchHeaders.BatchSource.Value == "Invoice Entry")
             {
-                rm = 3;
-                multiBin = 6;
+                series = 3;
+                seriesIndex = 6;
             }
             if (batchHeaders.BatchSource.Value == "IV_Trxent")
             {
-                rm = 5;
-                multiBin = 1;
+                series = 5;
+                seriesIndex = 1;
             }
             if (batchHeaders.BatchSource.Value == "IV_Trans")
             {
-                rm = 5;
-                multiBin = 2;
+                series = 5;
+                seriesIndex = 2;
             }
             if (batchHeaders.BatchSource.Value == "PM_Payment")
             {
-                rm = 4;
-                multiBin = 4;
+                series = 4;
+                seriesIndex = 4;
             }
             if (batchHeaders.BatchSource.Value == "PM_Trxent")
             {
-                rm = 4;
-                multiBin = 1;
+                series = 4;
+                seriesIndex = 1;
             }
             if (batchHeaders.BatchSource.Value == "RM_Sales")
             {
-                rm = 3;
-                multiBin = 2;
+                series = 3;
+                seriesIndex = 2;
             }
             if (batchHeaders.BatchSource.Value == "RM_Cash")
             {
-                rm = 3;
-                multiBin = 1;
+                series = 3;
+                seriesIndex = 1;
             }
             if (batchHeaders.BatchSource.Value == "Sales Entry")
             {
-                rm = 3;
-                multiBin = 7;
+                series = 3;
+                seriesIndex = 7;
             }
             if (batchHeaders.BatchSource.Value == "Rcvg Trx Entry")
             {
-                rm = 4;
-                multiBin = 8;
+                series = 4;
+                seriesIndex = 8;
             }
             if (batchHeaders.BatchSource.Value == "Rcvg Trx Ivc")
             {
-                rm = 4;
-                multiBin = 11;
+                series = 4;
+                seriesIndex = 11;
             }
             if (batchHeaders.BatchSource.Value == "Ret Trx Entry")
             {
-                rm = 4;
-                multiBin = 15;
+                series = 4;
+                seriesIndex = 15;
             }
             if (batchHeaders.BatchSource.Value == "ASMENT")
             {
-                rm = 5;
-                multiBin = 3;
+                series = 5;
+                seriesIndex = 3;
             }
             if (batchHeaders.BatchSource.Value == "GL_Budget")
             {
-                rm = 2;
-                multiBin = 4;
+                series = 2;
+                seriesIndex = 4;
             }
 
             if (routine.PostingSetupBase.Reports != null)
@@ -242,10 +242,10 @@ namespace lanleRa.SmartPost2016
             }
 
             // GL-type sources only.
-            if (rm == 2)
+            if (series == 2)
             {
-                // batchZero always starts false, so the lookup always runs.
-                if (!batchZero)
+                // glCloseInProcess always starts false, so the lookup always runs.
+                if (!glCloseInProcess)
                 {
                     // A "GL Close" activity record for this company blocks GL posting.
                     batchActivity.BatchSource.Value = "GL Close";
@@ -253,7 +253,7 @@ namespace lanleRa.SmartPost2016
                     batchActivity.CompanyName.Value = Microsoft.Dexterity.Applications.Dynamics.Globals.CompanyName.Value;
                     if (batchActivity.Get() == Microsoft.Dexterity.Bridge.TableError.NoError)
                     {
-                        batchZero = true;
+                        glCloseInProcess = true;
                     }
                     batchActivity.Close();
                 }
@@ -267,7 +267,7 @@ namespace lanleRa.SmartPost2016
                     throw new Exception(string.Format("Batch {0} cannot be posted while a revaluation is in process.", batchNumber));
                 }
 
-                if (batchZero)
+                if (glCloseInProcess)
                 {
                     UnMarkReleaseBatch(batchHeaders, true);
                     trxToPost = false;
@@ -278,8 +278,8 @@ namespace lanleRa.SmartPost2016
             if (trxToPost)
             {
                 bool user_permission = false;
-                // The cast narrows rm. The -1 used for unknown sources still fits in a short.
-                Microsoft.Dexterity.Applications.Dynamics.Procedures.CheckPostingPermission.Invoke((short)rm, multiBin, out user_permission);
+                // The cast narrows series. The -1 used for unknown sources still fits in a short.
+                Microsoft.Dexterity.Applications.Dynamics.Procedures.CheckPostingPermission.Invoke((short)series, seriesIndex, out user_permission);
 
                 if (!user_permission)
                 {
@@ -373,7 +373,7 @@ namespace lanleRa.SmartPost2016
                         {
                             temp[i] = reports[i];
                         }
-                        PostPm(batchSource, batchNumber, temp, dt);
+                        PostPm(batchSource, batchNumber, temp, glPostingDate);
                     }
                     else if (batchHeaders.BatchSource.Value == "PM_Trxent")
                     {
@@ -382,7 +382,7 @@ namespace lanleRa.SmartPost2016
                         {
                             temp[i] = reports[i];
                         }
-                        PostPm(batchSource, batchNumber, temp, dt);
+                        PostPm(batchSource, batchNumber, temp, glPostingDate);
                     }
                     else if (batchHeaders.BatchSource.Value == "RM_Cash")
                     {
@@ -624,12 +624,11 @@ namespace lanleRa.SmartPost2016
         private static void PostPm(string batchSource, string batchNumber, string[] reports, DateTime postingDate)
         {
             bool pv_error = false;
-            DateTime pd_gl_posting_date = postingDate;
             // The summary date is fixed at 1900-01-01. Only the GL posting date comes from the
             // batch.
             DateTime pd_summary_date = new DateTime(1900, 1, 1);
 
-            Microsoft.Dexterity.Applications.Dynamics.Procedures.PostPmBatch.Invoke(4, batchSource, batchNumber, false, false, ref pv_error, pd_gl_posting_date, pd_summary_date, reports, null);
+            Microsoft.Dexterity.Applications.Dynamics.Procedures.PostPmBatch.Invoke(4, batchSource, batchNumber, false, false, ref pv_error, postingDate, pd_summary_date, reports, null);
             if (pv_error)
             {
                 throw new Exception(string.Format("Batch {0} could not be posted by the payables posting procedure.", batchNumber));
