@@ -534,17 +534,17 @@ namespace lanleRa.SmartPost2016
 
         private static void PostGl(string batchSource, string batchNumber, string[] reports)
         {
-            string temp = string.Empty;
+            string reportPath = string.Empty;
 
             // Only slot 0 is used for GL. Its ten-character flag and code prefix is dropped before
             // it is passed as the path.
             if (reports[0] != null)
             {
-                temp = reports[0].Remove(0, 10);
+                reportPath = reports[0].Remove(0, 10);
             }
 
             bool[] bGenPreEditListing = new bool[6];
-            if (string.IsNullOrEmpty(temp))
+            if (string.IsNullOrEmpty(reportPath))
             {
                 bGenPreEditListing[0] = false;
             }
@@ -576,7 +576,7 @@ namespace lanleRa.SmartPost2016
             gl_receipts[5] = false;
 
             short[] iNum = new short[6];
-            if (string.IsNullOrEmpty(temp))
+            if (string.IsNullOrEmpty(reportPath))
             {
                 iNum[0] = 0;
             }else
@@ -611,7 +611,7 @@ namespace lanleRa.SmartPost2016
             iNum[5] = 0;
 
             string[] sPath = new string[6];
-            sPath[0] = temp;
+            sPath[0] = reportPath;
             sPath[1] = "";
             sPath[2] = "";
             sPath[3] = "";
