@@ -395,37 +395,37 @@ namespace lanleRa.SmartPost2016
                     source);
 
 
-            DataTable dt2 = ExecuteSqlDataTable(sqlQuery2, company);
+            DataTable postingSetup = ExecuteSqlDataTable(sqlQuery2, company);
             string sqlQuery =
                 string.Format("Select * from SY00500 where BCHSOURC = '{0}' and  BACHNUMB = '{1}'", batchSource.Replace("'","''"),
                               batchNumber.Replace("'","''"));
 
-            DataTable dt = ExecuteSqlDataTable(sqlQuery, company);
-            if (dt.Rows.Count > 0)
+            DataTable batchHeader = ExecuteSqlDataTable(sqlQuery, company);
+            if (batchHeader.Rows.Count > 0)
             {
-                workflowStatus = Convert.ToInt16(dt.Rows[0]["Workflow_Status"].ToString().Trim());
+                workflowStatus = Convert.ToInt16(batchHeader.Rows[0]["Workflow_Status"].ToString().Trim());
                 // These checks apply only when a posting setup row exists. Each flag set to "1"
                 // turns on one rule: approval required, transaction count verified, or batch total
                 // verified. Values are compared as trimmed strings, so 10 and 10.00 would differ.
-                if (dt2.Rows.Count > 0)
+                if (postingSetup.Rows.Count > 0)
                 {
-                    if (dt2.Rows[0]["REQBAPRV"].ToString().Trim() == "1")
+                    if (postingSetup.Rows[0]["REQBAPRV"].ToString().Trim() == "1")
                     {
-                        if (dt.Rows[0]["APPROVL"].ToString().Trim() != "1")
+                        if (batchHeader.Rows[0]["APPROVL"].ToString().Trim() != "1")
                         {
                             return false; //security: Batch requires approval, but batch has not been approved.
                         }
                     }
-                    if (dt2.Rows[0]["VERTRX"].ToString().Trim() == "1")
+                    if (postingSetup.Rows[0]["VERTRX"].ToString().Trim() == "1")
                     {
-                        if (dt.Rows[0]["CNTRLTRX"].ToString().Trim() != dt.Rows[0]["NUMOFTRX"].ToString().Trim())
+                        if (batchHeader.Rows[0]["CNTRLTRX"].ToString().Trim() != batchHeader.Rows[0]["NUMOFTRX"].ToString().Trim())
                         {
                             return false; //security: Batch is not completely built, number of transactions is not correct.
                         }
                     }
-                    if (dt2.Rows[0]["VERBATOT"].ToString().Trim() == "1")
+                    if (postingSetup.Rows[0]["VERBATOT"].ToString().Trim() == "1")
                     {
-                        if (dt.Rows[0]["BCHTOTAL"].ToString().Trim() != dt.Rows[0]["CNTRLTOT"].ToString().Trim())
+                        if (batchHeader.Rows[0]["BCHTOTAL"].ToString().Trim() != batchHeader.Rows[0]["CNTRLTOT"].ToString().Trim())
                         {
                             return false; //security: The batch total and the control total are not the same
                         }
