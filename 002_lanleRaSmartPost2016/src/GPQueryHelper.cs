@@ -748,10 +748,9 @@ namespace lanleRa.SmartPost2016
         /// </summary>
         public static DataSet GetAllCompanies()
         {
-            DataSet ds = new DataSet();
             // The table is qualified with DynamicsDbName so the query does not depend on the
             // current database. @@SERVERNAME adds the instance name to each row.
-            ds = ExecuteSqlDataSet(
+            DataSet ds = ExecuteSqlDataSet(
                 string.Format("select rtrim(CMPANYID) as CMPANYID, rtrim(CMPNYNAM) as CMPNYNAM, rtrim(INTERID) as INTERID ,@@SERVERNAME as INSTANCE from {0}.dbo.SY01500 ", DynamicsDbName), DynamicsDbName);
 
           
@@ -760,8 +759,7 @@ namespace lanleRa.SmartPost2016
 
         public static string GetCompanyNameFromInterId(string companyId)
         {
-            DataTable dt = new DataTable();
-            dt = ExecuteSqlDataTable(
+            DataTable dt = ExecuteSqlDataTable(
                 string.Format(
                     "select rtrim(CMPANYID) as CMPANYID, rtrim(CMPNYNAM) as CMPNYNAM, rtrim(INTERID) as INTERID ,@@SERVERNAME as INSTANCE from {1}.dbo.SY01500 where INTERID = '{0}' ",
                     companyId == null ? null : companyId.Replace("'","''"), DynamicsDbName), DynamicsDbName);
@@ -776,8 +774,7 @@ namespace lanleRa.SmartPost2016
 
         public static int GetCompanyNumberFromInterId(string companyId)
         {
-            DataTable dt = new DataTable();
-            dt = ExecuteSqlDataTable(
+            DataTable dt = ExecuteSqlDataTable(
                 string.Format(
                     "select rtrim(CMPANYID) as CMPANYID, rtrim(CMPNYNAM) as CMPNYNAM, rtrim(INTERID) as INTERID ,@@SERVERNAME as INSTANCE from {1}.dbo.SY01500 where INTERID = '{0}' ",
                     companyId == null ? null : companyId.Replace("'","''"), DynamicsDbName), DynamicsDbName);
@@ -817,12 +814,10 @@ namespace lanleRa.SmartPost2016
         /// <returns>True if a record was created, false if it already existed.</returns>
         public static bool CreateActivityRecord(string newCompany)
         {
-            DataTable activityTable = new DataTable();
-
             // The lookup is by user and company name. A row already present means nothing is
             // inserted and false is returned, so the caller knows not to remove a record it did
             // not create.
-            activityTable =
+            DataTable activityTable =
                 ExecuteSqlDataTable(string.Format("Select * from {0}.dbo.ACTIVITY where USERID = '{1}' and CMPNYNAM = '{2}'", DynamicsDbName,  GpUserId.Replace("'","''"), GetCompanyNameFromInterId(newCompany).Replace("'","''")),
                                     DynamicsDbName);
 
