@@ -21,23 +21,23 @@ namespace lanleRa.SmartPost2016
         public void Process()
         {
             string filePath = string.Empty;
-            bool aafileExists = false;
-            bool aaGLfileExists = false;
+            bool reportReady = false;
+            bool glJournalReady = false;
             var aaFile = _batch.PostingRoutine.PostingSetupBase.GetAaReportName();
             DateTime dteTimeStart = DateTime.Now;
             // The wait limit is in minutes. It defaults to 5 unless setup gives a positive
             // AaMaxTime.
-            int iMax = 5;
+            int maxMinutes = 5;
             if (Setup.Instance.AaMaxTime > 0)
-                iMax = Setup.Instance.AaMaxTime;
+                maxMinutes = Setup.Instance.AaMaxTime;
 
             if (_batch.PostingRoutine.PostingSetupBase.IncludeAaReport &&
                 GpAddIn.GpAddIn.Instance.isAALoaded && !string.IsNullOrEmpty(aaFile))
             {
                 // Polls once a second until the report exists and can be opened for writing, or
-                // until iMax minutes have passed since the start. A write open that succeeds shows
+                // until maxMinutes have passed since the start. A write open that succeeds shows
                 // no other process still holds the file.
-                while (!aafileExists && DateTime.Now < dteTimeStart.AddMinutes(iMax))
+                while (!reportReady && DateTime.Now < dteTimeStart.AddMinutes(maxMinutes))
                 {
                     filePath = Setup.Instance.ReportPath + "\\" + aaFile;
                     // The report name is stored with ".htm" and is swapped to the configured
@@ -50,7 +50,7 @@ namespace lanleRa.SmartPost2016
                         {
                             FileStream stream = File.OpenWrite(filePath);
                             stream.Close();
-                            aafileExists = true;
+                            reportReady = true;
                         }
                         catch (Exception ex1)
                         {
@@ -68,12 +68,12 @@ namespace lanleRa.SmartPost2016
 
             // The GL journal report is waited for only when the batch posts through GL and the
             // analytical report is not already that same file. This keeps the same file from being
-            // attached twice. Both waits share one start time, so together they never exceed iMax
-            // minutes.
+            // attached twice. Both waits share one start time, so together they never exceed
+            // maxMinutes.
             if (_batch.PostingRoutine.PostingSetupBase.IncludeAaGlReport && GpAddIn.GpAddIn.Instance.isAALoaded && 
                  GPQueryHelper.PostThroughGl(_batch.Id, _batch.BatchSource, _batch.Company) && aaFile != "GLJournalEntry.htm")
             {
-                while (!aaGLfileExists && DateTime.Now < dteTimeStart.AddMinutes(iMax))
+                while (!glJournalReady && DateTime.Now < dteTimeStart.AddMinutes(maxMinutes))
                 {
                     // A path of its own, so filePath keeps the analytical report path.
                     var filePathGl = Setup.Instance.ReportPath + "\\GLJournalEntry.htm";
@@ -85,7 +85,7 @@ namespace lanleRa.SmartPost2016
                         {
                             FileStream stream = File.OpenWrite(filePathGl);
                             stream.Close();
-                            aaGLfileExists = true;
+                            glJournalReady = true;
                         }
                         catch (Exception ex1)
                         {
@@ -233,7 +233,7 @@ namespace lanleRa.SmartPost2016
                         }
                     }
 
-                    if (aaGLfileExists)
+                    if (glJournalReady)
                     {
                         var filePathGl = Setup.Instance.ReportPath + "\\GLJournalEntry.htm";
                         filePathGl = filePathGl.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
