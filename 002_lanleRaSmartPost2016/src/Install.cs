@@ -77,11 +77,11 @@ namespace lanleRa.SmartPost2016
             {
                 // Four rows for CashReceipt is taken to mean its report set lacks the bank deposit
                 // journal, so a sixth report is added. Any other count is left alone.
-                IList list = EntityBase.ReturnSQLResults(string.Format(query, "where A_Posting.BatchSource = 'CashReceipt'"));
-                if (list.Count == 4)
+                IList cashReceiptRows = EntityBase.ReturnSQLResults(string.Format(query, "where A_Posting.BatchSource = 'CashReceipt'"));
+                if (cashReceiptRows.Count == 4)
                 {
                     // Each result row is an IList; column 0 is PostingSetupBaseId.
-                    string postingSetupBaseId = ((IList)list[0])[0].ToString();
+                    string postingSetupBaseId = ((IList)cashReceiptRows[0])[0].ToString();
                     EntityBase.ReturnSQLResults(
                              "insert SmartPost_Report ( ReportId,\tReportName,\tReportValue,\tSequence,\tEnabled,\tPostingSetupBaseId) "
                              + "VALUES (NEWID(),'Bank Deposit Posting Journal','TTFFT  12:{0}{1} - {2} - Bank Deposit Posting Journal.htm',6,\t0,\t'"
