@@ -361,8 +361,7 @@ namespace lanleRa.SmartPost2016
                 {
                     // With no match this returns null for reference types and zero or false for
                     // value types.
-                    var t = default(T);
-                    return t;
+                    return default(T);
                 }
 
                 return entities.First();

@@ -133,8 +133,7 @@ namespace lanleRa.SmartPost2016
                         }
                         catch (InvalidOperationException oe)
                         {
-                            var errorMessage = "";
-                            errorMessage = "The SQL Connection to Dynamics GP was lost, attempting to reconnect.";
+                            var errorMessage = "The SQL Connection to Dynamics GP was lost, attempting to reconnect.";
                             errorMessage += "\n \n" + oe.Message;
                             if (oe.InnerException != null)
                                 errorMessage += "\n" + oe.InnerException.Message;
@@ -161,8 +160,7 @@ namespace lanleRa.SmartPost2016
                             }
                             catch (Exception)
                             {
-                                var errorMessage = "";
-                                errorMessage = string.Format("User : {0} does not have sufficient privileges to access tables in company : {1}",
+                                var errorMessage = string.Format("User : {0} does not have sufficient privileges to access tables in company : {1}",
                                                                 GPQueryHelper.GpUserId, company.CompanyName);
                                 errorMessage += "\n \n" + ex.Message;
                                 if (ex.InnerException != null)

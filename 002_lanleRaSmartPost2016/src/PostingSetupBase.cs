@@ -92,7 +92,6 @@ namespace lanleRa.SmartPost2016
         /// </summary>
         public virtual Form GetSetupUI(Assembly uiAssembly)
         {
-            string name = GetType().Name;
             Type uiType = uiAssembly.GetType("lanleRa.SmartPost2016.Forms.Form" + GetType().Name);
             return uiType.GetConstructor(new Type[] { GetType() }).Invoke(new object[] { this }) as Form;
         }

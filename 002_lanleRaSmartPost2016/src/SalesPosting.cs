@@ -210,9 +210,7 @@ namespace lanleRa.SmartPost2016
             // Cash receipt skips sequence 5 and puts the bank deposit journal at 6.
             if (BatchSource == SalesBatchSources.CashReceipt)
             {
-                var reportName = string.Empty;
-
-                reportName = "Cash Receipt Posting Journal";
+                var reportName = "Cash Receipt Posting Journal";
                 var report = new Report
                 {
                     ReportName = reportName,
