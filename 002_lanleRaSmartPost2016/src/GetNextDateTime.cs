@@ -315,7 +315,7 @@ namespace lanleRa.SmartPost2016
                 // empty catch leaves monthday at its default, so that month is skipped.
                 try
                 {
-                    int dayOfMonth = Convert.ToInt32(trigger.DaysData[0]);
+                    int dayOfMonth = trigger.DaysData[0];
                     // A stored day of 0 stands for the last day of the month, e.g. 29 for a
                     // leap-year February.
                     if (dayOfMonth == 0) //last day
