@@ -95,8 +95,8 @@ namespace lanleRa.SmartPost2016
                 {
                     return DateTimeToIncrement;
                 }
-                DateTime dtNest = new DateTime(DateTimeToIncrement.Year, DateTimeToIncrement.Month, DateTimeToIncrement.Day, iStartHour, iStartMinute, 0);
-                return dtNest.AddDays(1);
+                DateTime dtNext = new DateTime(DateTimeToIncrement.Year, DateTimeToIncrement.Month, DateTimeToIncrement.Day, iStartHour, iStartMinute, 0);
+                return dtNext.AddDays(1);
             }
 
             //If the 'Recur every x minutes' and  'Duration in minutes field' are not set then 
@@ -118,8 +118,8 @@ namespace lanleRa.SmartPost2016
             //If the current date + Interval Minutes value is greater than end datetime then move to the enxt day.
             if (DateTimeToIncrement.AddMinutes(IntervalMinutes) > end)
             {
-                DateTime dtNest = new DateTime(DateTimeToIncrement.Year, DateTimeToIncrement.Month, DateTimeToIncrement.Day, iStartHour, iStartMinute, 0);
-                return dtNest.AddDays(iDayInterval);
+                DateTime dtNext = new DateTime(DateTimeToIncrement.Year, DateTimeToIncrement.Month, DateTimeToIncrement.Day, iStartHour, iStartMinute, 0);
+                return dtNext.AddDays(iDayInterval);
             }
             //If the current date + Interval Minutes value is less than the begin date then set the date one day ahead.
             else if (dtCurrent < begin && dtCurrent > end.AddDays(-1))
