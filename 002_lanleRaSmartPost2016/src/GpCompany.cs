@@ -91,9 +91,9 @@ namespace lanleRa.SmartPost2016
             var result = false;
             if (obj != null)
             {
-                var Item = obj as GpCompany;
-                if (Item != null)
-                    result = InterCompanyId == Item.InterCompanyId;
+                var other = obj as GpCompany;
+                if (other != null)
+                    result = InterCompanyId == other.InterCompanyId;
             }
             return result;
         }
