@@ -21,7 +21,7 @@ namespace lanleRa.SmartPost2016
             _lookupOption = lookupOption;
             Text = lookupOption.WindowTitle;
             lblListTitle.Text = lookupOption.ListTitle;
-            foreach (ColumnOption columnOption in lookupOption.ColumnOption)
+            foreach (ColumnOption columnOption in lookupOption.ColumnOptions)
             {
                 dataGridView1.Columns.Add(new DataGridViewTextBoxColumn
                 {

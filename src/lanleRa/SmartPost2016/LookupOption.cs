@@ -24,7 +24,7 @@ namespace lanleRa.SmartPost2016
                 return _returnToOptions;
             } }
 
-        public List<ColumnOption> ColumnOption
+        public List<ColumnOption> ColumnOptions
         {
             get
             {
