@@ -31,20 +31,20 @@ namespace lanleRa.SmartPost2016
         /// must itself be an IList whose values fill the columns by position. With a single column,
         /// each item becomes a one-cell row.
         /// </summary>
-        public DataTableLookupOption(IList dataTable, string windowTitle, string listTitle, List<ReturnToTextBoxOption> returnToOptions, List<ColumnOption> columnOptions)
+        public DataTableLookupOption(IList list, string windowTitle, string listTitle, List<ReturnToTextBoxOption> returnToOptions, List<ColumnOption> columnOptions)
             : base(windowTitle, listTitle, returnToOptions, columnOptions)
         {
-            DataTable _dataTableTemp = new DataTable();
+            DataTable table = new DataTable();
             foreach (ColumnOption c in columnOptions)
             {
-                _dataTableTemp.Columns.Add(c.ColumnName);
+                table.Columns.Add(c.ColumnName);
             }
 
             if (columnOptions.Count > 1)
             {
-                foreach (var item in dataTable)
+                foreach (var item in list)
                 {
-                    DataRow dr = _dataTableTemp.NewRow();
+                    DataRow dr = table.NewRow();
 
                     // An item with more values than there are columns makes the indexer throw. An
                     // item with fewer values leaves the remaining cells DBNull.
@@ -53,18 +53,18 @@ namespace lanleRa.SmartPost2016
                         dr[i] = ((IList)item)[i];
                     }
 
-                    _dataTableTemp.Rows.Add(dr);
+                    table.Rows.Add(dr);
                 }
             }
             else
             {
-                foreach (object i in dataTable)
+                foreach (object i in list)
                 {
-                    _dataTableTemp.Rows.Add(new object[] { i });
+                    table.Rows.Add(new object[] { i });
                 }
             }
 
-            _dataTable = _dataTableTemp;
+            _dataTable = table;
         }
 
         public override DataTable GetData()
