@@ -87,10 +87,9 @@ namespace lanleRa.SmartPost2016
             if (_connectionType == ConnectionTypes.Dexterity)
             {
 
-                // The adapter's SelectCommand is replaced with this command. Fill opens a closed
-                // connection itself and closes it afterwards, but leaves an already open one open.
-                OdbcCommand odbcComm = new OdbcCommand { CommandText = _execute, Connection = _dexConnection };
-                OdbcDataAdapter da = new OdbcDataAdapter(_execute, _dexConnection) { SelectCommand = odbcComm };
+                // Fill opens a closed connection itself and closes it afterwards, but leaves an
+                // already open one open.
+                OdbcDataAdapter da = new OdbcDataAdapter(_execute, _dexConnection);
                 da.Fill(ds);
 
             }
@@ -112,10 +111,9 @@ namespace lanleRa.SmartPost2016
             if (_connectionType == ConnectionTypes.Dexterity)
             {
                 var odbcComm = new OdbcCommand {CommandText = _execute, Connection = _dexConnection};
-                var da = new OdbcDataAdapter(_execute, _dexConnection) {InsertCommand = odbcComm};
                 // Unlike Fill, OdbcCommand.ExecuteNonQuery does not open the connection, so
                 // _dexConnection must already be open.
-                da.InsertCommand.ExecuteNonQuery();
+                odbcComm.ExecuteNonQuery();
             }
             else
             {
