@@ -107,32 +107,32 @@ namespace lanleRa.SmartPost2016
                 }
                 else
                 {
-                    DateTime dt = new DateTime(dateTimeToIncrement.Year, dateTimeToIncrement.Month, dateTimeToIncrement.Day, startHour, startMinute, 0);
+                    DateTime taskStart = new DateTime(dateTimeToIncrement.Year, dateTimeToIncrement.Month, dateTimeToIncrement.Day, startHour, startMinute, 0);
 
                     // End of today's repetition window. With a start of 08:00 and a duration of
                     // 120, the window ends at 10:00.
-                    DateTime dt2Compare = dt.AddMinutes((int)trigger.DurationMinutesData);
+                    DateTime taskFinish = taskStart.AddMinutes(trigger.DurationMinutesData);
 
-                    DateTime dt2 = dateTimeToIncrement.AddMinutes(minutesInterval);
+                    DateTime nextRun = dateTimeToIncrement.AddMinutes(minutesInterval);
 
                     // The next repeat would pass the window end, so the run jumps to the start
                     // time on the next interval day. With an interval of 30, an input of 09:45
                     // gives 10:15, which is past 10:00.
-                    if (dateTimeToIncrement.AddMinutes(minutesInterval) > dt2Compare)
+                    if (dateTimeToIncrement.AddMinutes(minutesInterval) > taskFinish)
                     {
                         DateTime dtTmp = new DateTime(dateTimeToIncrement.Year, dateTimeToIncrement.Month, dateTimeToIncrement.Day, startHour, startMinute, 0);
 
                         return dtTmp.AddDays(daysInterval);
 
                     }
-                    else if (dt2 < dt && dt2 > dt2Compare.AddDays(-1))
+                    else if (nextRun < taskStart && nextRun > taskFinish.AddDays(-1))
                     {
 
                         // Reached when the next repeat falls before today's start but after
                         // yesterday's window end, that is, in the gap before today's window. The
                         // run moves to today's start plus DaysIntervalData - 1 days, so an
                         // interval of 1 means today.
-                        return dt.AddDays(daysInterval - 1);
+                        return taskStart.AddDays(daysInterval - 1);
 
 
                     }
@@ -301,7 +301,7 @@ namespace lanleRa.SmartPost2016
                 // stays default and that month is skipped.
                 try
                 {
-                    int day = Convert.ToInt32(trigger.DaysData[0]);
+                    int day = trigger.DaysData[0];
 
                     dt = new DateTime(year, month, day, trigger.StartHourData, trigger.StartMinuteData, 0);
 
