@@ -50,7 +50,7 @@ namespace lanleRa.SmartPost2016
                 // "Immediate" routines always pass the date filter; only routines with a scheduled
                 // run are compared. Both bounds are inclusive, so a run exactly at the "to" time
                 // is listed.
-                subfilteredList = filteredList.Where(x => x.NextRunDateString == "Immediate" || (Convert.ToDateTime(x.ScheduleMaster.NextRunDateTime) >= fromDate && Convert.ToDateTime(x.ScheduleMaster.NextRunDateTime) <= toDate)).ToList();
+                subfilteredList = filteredList.Where(x => x.NextRunDateString == "Immediate" || (x.ScheduleMaster.NextRunDateTime >= fromDate && x.ScheduleMaster.NextRunDateTime <= toDate)).ToList();
             }
             else
             {
@@ -156,25 +156,25 @@ namespace lanleRa.SmartPost2016
 
             DataTableLookupOption option = new DataTableLookupOption(dtRoutine, "Routine Lookup", "Routines", list, columnOptions);
 
-            FormLookup flookuproutine2 = new FormLookup(option);
-            flookuproutine2.ShowDialog();
-            flookuproutine2.Dispose();
+            FormLookup formLookup = new FormLookup(option);
+            formLookup.ShowDialog();
+            formLookup.Dispose();
         }
 
         private void btnCompanyLookup_Click(object sender, EventArgs e)
         {
-            List<ReturnToTextBoxOption> lis = new List<ReturnToTextBoxOption>();
-            ReturnToTextBoxOption op1 = new ReturnToTextBoxOption(txtCompany, 1);
+            List<ReturnToTextBoxOption> returnOptions = new List<ReturnToTextBoxOption>();
+            ReturnToTextBoxOption companyNameOption = new ReturnToTextBoxOption(txtCompany, 1);
             // The name goes to the visible box and the intercompany id goes to the hidden box that
             // the display filter reads.
-            ReturnToTextBoxOption op2 = new ReturnToTextBoxOption(txtCompanyTemp, 2);
-            lis.Add(op1);
-            lis.Add(op2);
+            ReturnToTextBoxOption companyIdOption = new ReturnToTextBoxOption(txtCompanyTemp, 2);
+            returnOptions.Add(companyNameOption);
+            returnOptions.Add(companyIdOption);
             List<ColumnOption> columnOptions = new List<ColumnOption> { new ColumnOption("CMPNYNAM", "Company", true, 70), new ColumnOption("INTERID", "Intercompany Id", true, 70) };
             var companies = GPQueryHelper.GetAllCompanies();
             // The company table is copied before it is handed to the lookup form, so the lookup
             // works on its own copy.
-            DataTableLookupOption option = new DataTableLookupOption(companies.Tables[0].Copy(), "Company Lookup", "Companies", lis, columnOptions);
+            DataTableLookupOption option = new DataTableLookupOption(companies.Tables[0].Copy(), "Company Lookup", "Companies", returnOptions, columnOptions);
 
             FormLookup lookup = new FormLookup(option);
             lookup.ShowDialog();
