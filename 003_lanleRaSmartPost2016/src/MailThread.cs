@@ -38,7 +38,7 @@ namespace lanleRa.SmartPost2016
             bool aaGlReportArrived = false;
             // When the routine's own AA report is GLJournalEntry.htm, that file is awaited once
             // here and the separate GL wait below is skipped.
-            string aaGlName = _batch.PostingRoutine.PostingSetupBase.GetAaReportName();
+            string aaReportFile = _batch.PostingRoutine.PostingSetupBase.GetAaReportName();
             // check to see if attachments have arrived
             DateTime startTime = DateTime.Now;
             // Each wait loop is bounded by this many minutes, counted from one shared start time,
@@ -49,13 +49,13 @@ namespace lanleRa.SmartPost2016
 
             if (_batch.PostingRoutine.PostingSetupBase.IncludeAaReport)
             {
-                if (!string.IsNullOrEmpty(aaGlName))
+                if (!string.IsNullOrEmpty(aaReportFile))
                 {
                     // A file that exists but is still being written to fails OpenWrite; the loop
                     // then sleeps and retries, and only a successful open counts as arrived.
                     while (!aaReportArrived && DateTime.Now < startTime.AddMinutes(maxWaitTime))
                     {
-                        aaReportName = Setup.Instance.ReportPath + "\\" + aaGlName;
+                        aaReportName = Setup.Instance.ReportPath + "\\" + aaReportFile;
                         // Reports are named .htm by default and renamed to the configured output
                         // type, so the wait uses the extension that is actually written.
                         aaReportName = aaReportName.Replace(".htm", "." + GpAddIn.GpAddIn.Instance._reportOutputType);
@@ -88,7 +88,7 @@ namespace lanleRa.SmartPost2016
                 if (GPQueryHelper.PostThroughGl(_batch.Id, _batch.BatchSource, _batch.Company))
                 {
                     // no point waiting for the same file twice
-                    if (aaGlName != "GLJournalEntry.htm")
+                    if (aaReportFile != "GLJournalEntry.htm")
                     {
                         // yep, lets see if it has arrived
                         while (!aaGlReportArrived && DateTime.Now < startTime.AddMinutes(maxWaitTime))
@@ -130,7 +130,7 @@ namespace lanleRa.SmartPost2016
                 }
 
                 message.From = new MailAddress(Setup.Instance.ServiceEmail);
-                message.Subject = string.Format("Reports for batch posted {0} in company {1}", _batch.Id, _batch.Company); ;
+                message.Subject = string.Format("Reports for batch posted {0} in company {1}", _batch.Id, _batch.Company);
                 message.Body = "Batch posted successfully.";
 
                 // Add reports
@@ -305,12 +305,12 @@ namespace lanleRa.SmartPost2016
                 _batch.Status = Batch.BatchStatus.Complete;
                 _batch.Save();
                 // increment the world routine number.
-                PostingRoutine i = _batch.PostingRoutine;
+                PostingRoutine routine = _batch.PostingRoutine;
                 // The run number is advanced after the batch is completed. DeleteReports later
                 // rebuilds the file names with NextRunNumber - 1 to match the number used for
                 // these attachments.
-                i.NextRunNumber++;
-                i.Save();
+                routine.NextRunNumber++;
+                routine.Save();
             }
         }
         #endregion
