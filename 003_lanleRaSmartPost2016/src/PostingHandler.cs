@@ -132,13 +132,13 @@ namespace lanleRa.SmartPost2016
                         OnRunStarted(new StartRunEventArgs("Posting Routine found", activeRoutine.Id, string.Format("Searching for batches in company {0} to post.", selectedCompany.CompanyName), true, 0, 0, null));
                         DataTable outputTable = BuildBatchTable();
                         DataSet batches = new DataSet();
-                        DataTable driver;
+                        DataTable postingTable;
                         try
                         {
                             // An InvalidOperationException is taken to mean the connection was
                             // lost. It is logged, and the remaining companies of this routine are
                             // skipped on this pass.
-                            driver = GPQueryHelper.ExecuteSqlDataTable(activeRoutine.GetBatchSelectionQuery(), selectedCompany.InterCompanyId);
+                            postingTable = GPQueryHelper.ExecuteSqlDataTable(activeRoutine.GetBatchSelectionQuery(), selectedCompany.InterCompanyId);
                         }
                         catch (InvalidOperationException ex) 
                         {
@@ -175,11 +175,11 @@ namespace lanleRa.SmartPost2016
                             }
                             continue;
                         }
-                        driver.TableName = activeRoutine.Id;
-                        if (driver.Rows.Count > 0)
+                        postingTable.TableName = activeRoutine.Id;
+                        if (postingTable.Rows.Count > 0)
                         {
                             IList<DataRow> removeRows = new List<DataRow>();
-                            foreach (DataRow row in driver.Rows)
+                            foreach (DataRow row in postingTable.Rows)
                             {
                                 string batchSource = row["BCHSOURC"].ToString().Trim();
                                 string batchNumber = row["BACHNUMB"].ToString().Trim();
@@ -207,12 +207,11 @@ namespace lanleRa.SmartPost2016
                             }
                             foreach (var row in removeRows)
                             {
-                                driver.Rows.Remove(row);
+                                postingTable.Rows.Remove(row);
                             }
-                            if (driver.Rows.Count > 0)
+                            if (postingTable.Rows.Count > 0)
                             {
-                                var table1 = driver.Copy();
-                                batches.Tables.Add(table1);
+                                batches.Tables.Add(postingTable.Copy());
                             }
                         }
                         // Nothing to post in this company, so it goes on to the next selected
@@ -226,7 +225,7 @@ namespace lanleRa.SmartPost2016
                         }
 
                         OnRunStarted(new StartRunEventArgs(string.Format("Posting Routine found"), activeRoutine.Id, string.Format("Batches found in company {0}.", selectedCompany.CompanyName), true, 0, 0, outputTable));
-                        foreach (DataTable batchOne in batches.Tables)
+                        foreach (DataTable table in batches.Tables)
                         {
                             // Like the other wait loops, this one stops when ForceClose is set.
                             while (IsRoutineBusy())
@@ -240,7 +239,7 @@ namespace lanleRa.SmartPost2016
                                 _doWorkEvents.Cancel = true;
                                 return;
                             }
-                            foreach (DataRow row in batchOne.Rows)
+                            foreach (DataRow row in table.Rows)
                             {
                                 while (IsRoutineBusy())
                                 {
