@@ -79,9 +79,9 @@ namespace lanleRa.SmartPost2016
                 throw new Exception(String.Format("Batch {0} could not be marked to post.", batchNumber));
             }
 
-            var posting = Dynamics.Tables.SyBatchActivityMstr;
+            var batchActivity = Dynamics.Tables.SyBatchActivityMstr;
 
-            var glCloseContinue = false;
+            var glCloseInProcess = false;
             // Cleared once the batch has been unmarked, just before the method throws.
             var batchFlagged = true;
 
@@ -250,24 +250,24 @@ namespace lanleRa.SmartPost2016
 
                 if (batchSeries == 2)
                 {
-                    if (glCloseContinue == false)
+                    if (glCloseInProcess == false)
                     {
                         // An activity record named "GL Close" for this company means a close is
                         // running, so GL batches are held back.
-                        posting.BatchSource.Value = "GL Close";
-                        posting.BatchNumber.Value = "GL Close";
-                        posting.CompanyName.Value = Dynamics.Globals.CompanyName;
-                        var returnCode = posting.Get();
+                        batchActivity.BatchSource.Value = "GL Close";
+                        batchActivity.BatchNumber.Value = "GL Close";
+                        batchActivity.CompanyName.Value = Dynamics.Globals.CompanyName;
+                        var returnCode = batchActivity.Get();
                         if (returnCode == 0)
                         {
-                            glCloseContinue = true;
+                            glCloseInProcess = true;
                         }
-                        posting.Close();
+                        batchActivity.Close();
                     }
                     // A revaluation in progress also holds back GL batches. In both cases the
                     // batch is unmarked and closed, and the method throws.
-                    var glFoo = Dynamics.Forms.McRevaluation;
-                    var revalueResult = glFoo.Functions.GlRevalInProcess.Invoke();
+                    var revaluationForm = Dynamics.Forms.McRevaluation;
+                    var revalueResult = revaluationForm.Functions.GlRevalInProcess.Invoke();
                     if (revalueResult)
                     {
                         UnMarkReleaseBatch(yourBatchHeaders, true);
@@ -275,7 +275,7 @@ namespace lanleRa.SmartPost2016
                         throw new Exception(String.Format("Batch {0} cannot be posted while a revaluation is in process.", batchNumber));
                     }
 
-                    if (glCloseContinue)
+                    if (glCloseInProcess)
                     {
                         UnMarkReleaseBatch(yourBatchHeaders, true);
                         batchFlagged = false;
@@ -286,11 +286,11 @@ namespace lanleRa.SmartPost2016
                 {
                     // Every value set above, including -1, fits in a short.
                     var check = Convert.ToInt16(batchSeries);
-                    bool pasgPostingApproved = false;
-                    Dynamics.Procedures.CheckPostingPermission.Invoke(check, batchFunction, out pasgPostingApproved);
+                    bool postingApproved = false;
+                    Dynamics.Procedures.CheckPostingPermission.Invoke(check, batchFunction, out postingApproved);
 
 
-                    if (pasgPostingApproved == false)
+                    if (postingApproved == false)
                     {
                         // As above, missing permission clears the mark and throws so the caller
                         // can report it.
@@ -302,22 +302,22 @@ namespace lanleRa.SmartPost2016
                 if (batchFlagged)
                 {
                     // The buffer still holds the "GL Close" key values from the lookup above.
-                    posting.Clear();
+                    batchActivity.Clear();
 
                     // Any activity row for this company, source and number means the batch is in
                     // use elsewhere. The mark is then cleared and posting stops.
-                    posting.Key = (short)2;
-                    posting.CompanyName.Value = Dynamics.Globals.CompanyName;
-                    posting.BatchSource.Value = yourBatchHeaders.BatchSource.Value;
-                    posting.BatchNumber.Value = yourBatchHeaders.BatchNumber.Value;
-                    var errorCode = posting.Get();
+                    batchActivity.Key = (short)2;
+                    batchActivity.CompanyName.Value = Dynamics.Globals.CompanyName;
+                    batchActivity.BatchSource.Value = yourBatchHeaders.BatchSource.Value;
+                    batchActivity.BatchNumber.Value = yourBatchHeaders.BatchNumber.Value;
+                    var errorCode = batchActivity.Get();
                     if (errorCode == 0)
                     {
-                        posting.Close();
+                        batchActivity.Close();
                         UnMarkReleaseBatch(yourBatchHeaders, true);
                         throw new Exception(String.Format("Batch {0} has activity and cannot be posted.", batchNumber));
                     }
-                    posting.Close();
+                    batchActivity.Close();
                 }
 
                 if (batchFlagged)
@@ -405,8 +405,8 @@ namespace lanleRa.SmartPost2016
 						          }
                         	    else
                         	    {
-									var multibin = Dynamics.Functions.IsCompanyOptionActive.Invoke(Dynamics.Globals.CompanyId.Value, 24);
-                        	      if (multibin == true)
+									var optionActive = Dynamics.Functions.IsCompanyOptionActive.Invoke(Dynamics.Globals.CompanyId.Value, 24);
+                        	      if (optionActive == true)
                         	      {
                         	      	temp[i] = reports[i];
                         	      }
@@ -557,8 +557,8 @@ namespace lanleRa.SmartPost2016
         {
             var numberOfErrors = (short)0;
 
-            var foo = Dynamics.Forms.Batch;
-            foo.Procedures.PostBatch.Invoke(batchSource, batchNumber, 4, 2, reports, ref numberOfErrors);
+            var batchForm = Dynamics.Forms.Batch;
+            batchForm.Procedures.PostBatch.Invoke(batchSource, batchNumber, 4, 2, reports, ref numberOfErrors);
         }
 
         private static void PostGl(String batchSource, String batchNumber, string[] reports)
@@ -626,8 +626,8 @@ namespace lanleRa.SmartPost2016
             // 0.
             string[] destName = { destFile, "", "", "", "", "" };
 
-            var glFoo = Dynamics.Procedures.PostGlMaster;
-            glFoo.Invoke(batchSource
+            var procedure = Dynamics.Procedures.PostGlMaster;
+            procedure.Invoke(batchSource
                 , reprintStat
                 , suppressVoidPost
                 , suppressNoBalPost
@@ -642,8 +642,8 @@ namespace lanleRa.SmartPost2016
             // A fixed date of 1 January 1900 is passed as the minimum document date.
             var pgMinDocumentDate = new System.DateTime(1900, 01, 01);
 
-            var pmFoo = Dynamics.Procedures.PostPmBatch;
-            pmFoo.Invoke((short)4, batchSource, batchNumber, false, false, ref errorState, pgGlPostingDate, pgMinDocumentDate, reports);
+            var procedure = Dynamics.Procedures.PostPmBatch;
+            procedure.Invoke((short)4, batchSource, batchNumber, false, false, ref errorState, pgGlPostingDate, pgMinDocumentDate, reports);
             // The procedure sets the status when it could not post the batch.
             if (errorState)
                 throw new Exception(String.Format("Batch {0} could not be posted.", batchNumber));
@@ -658,15 +658,15 @@ namespace lanleRa.SmartPost2016
                 // caller's array has exactly 10.
                 temp[i] = reports[i];
             }
-            var ivcFoo = Dynamics.Procedures.IvcPostBatch;
-            ivcFoo.Invoke(batchSource, batchNumber, false, 4, temp);
+            var procedure = Dynamics.Procedures.IvcPostBatch;
+            procedure.Invoke(batchSource, batchNumber, false, 4, temp);
         }
 
         private static void PostRm(String batchSource, String batchNumber, string[] reports, short callerid)
         {
             var errSent = (short)3;
-            var rmFoo = Dynamics.Procedures.RmPostMaster;
-            rmFoo.Invoke(ref errSent, 4, batchSource, batchNumber, reports, callerid);
+            var procedure = Dynamics.Procedures.RmPostMaster;
+            procedure.Invoke(ref errSent, 4, batchSource, batchNumber, reports, callerid);
         }
 
         private static void PostIv(String batchSource, String batchNumber, bool postToGl, string[] reports)
@@ -677,8 +677,8 @@ namespace lanleRa.SmartPost2016
             {
                 if (String.IsNullOrEmpty(reports[i])) reports[i] = "FTFFF";
             }
-            var ivFoo = Dynamics.Procedures.IvPostBatch;
-            ivFoo.Invoke(batchSource, batchNumber, postToGl, false, 4, reports);
+            var procedure = Dynamics.Procedures.IvPostBatch;
+            procedure.Invoke(batchSource, batchNumber, postToGl, false, 4, reports);
         }
     }
 }
