@@ -258,7 +258,7 @@ namespace lanleRa.SmartPost2016
                         batchActivity.BatchNumber.Value = "GL Close";
                         batchActivity.CompanyName.Value = Dynamics.Globals.CompanyName;
                         var returnCode = batchActivity.Get();
-                        if (returnCode == 0)
+                        if (returnCode == TableError.NoError)
                         {
                             glCloseInProcess = true;
                         }
@@ -285,9 +285,8 @@ namespace lanleRa.SmartPost2016
                 if (batchFlagged)
                 {
                     // Every value set above, including -1, fits in a short.
-                    var check = Convert.ToInt16(batchSeries);
                     bool postingApproved = false;
-                    Dynamics.Procedures.CheckPostingPermission.Invoke(check, batchFunction, out postingApproved);
+                    Dynamics.Procedures.CheckPostingPermission.Invoke(Convert.ToInt16(batchSeries), batchFunction, out postingApproved);
 
 
                     if (postingApproved == false)
@@ -306,12 +305,12 @@ namespace lanleRa.SmartPost2016
 
                     // Any activity row for this company, source and number means the batch is in
                     // use elsewhere. The mark is then cleared and posting stops.
-                    batchActivity.Key = (short)2;
+                    batchActivity.Key = 2;
                     batchActivity.CompanyName.Value = Dynamics.Globals.CompanyName;
                     batchActivity.BatchSource.Value = yourBatchHeaders.BatchSource.Value;
                     batchActivity.BatchNumber.Value = yourBatchHeaders.BatchNumber.Value;
                     var errorCode = batchActivity.Get();
-                    if (errorCode == 0)
+                    if (errorCode == TableError.NoError)
                     {
                         batchActivity.Close();
                         UnMarkReleaseBatch(yourBatchHeaders, true);
@@ -638,12 +637,11 @@ namespace lanleRa.SmartPost2016
         private static void PostPm(String batchSource, String batchNumber, string[] reports, DateTime postingDate)
         {
             var errorState = false;
-            var pgGlPostingDate = postingDate;
             // A fixed date of 1 January 1900 is passed as the minimum document date.
             var pgMinDocumentDate = new System.DateTime(1900, 01, 01);
 
             var procedure = Dynamics.Procedures.PostPmBatch;
-            procedure.Invoke((short)4, batchSource, batchNumber, false, false, ref errorState, pgGlPostingDate, pgMinDocumentDate, reports);
+            procedure.Invoke(4, batchSource, batchNumber, false, false, ref errorState, postingDate, pgMinDocumentDate, reports);
             // The procedure sets the status when it could not post the batch.
             if (errorState)
                 throw new Exception(String.Format("Batch {0} could not be posted.", batchNumber));
