@@ -28,7 +28,6 @@ namespace lanleRa.SmartPost2016
         {
             // Any failure, such as malformed XML or a null input, is caught below and yields an
             // empty string rather than an exception.
-            string outXml = string.Empty;
             MemoryStream ms = new MemoryStream();
             // Create a XMLTextWriter that will send its output to a memory stream
             XmlTextWriter xtw = new XmlTextWriter(ms, System.Text.Encoding.Unicode);
@@ -255,7 +254,6 @@ namespace lanleRa.SmartPost2016
             // buffer for the sorted rows.
             DataTable sortTableStructure = dataTable.Clone();
 
-            int recordCount = dataTable.Rows.Count;
             int columnCount = dataTable.Columns.Count;
 
             // sortColumn is a DataView sort expression, e.g. "Name" or "Name DESC". The returned
@@ -304,7 +302,6 @@ namespace lanleRa.SmartPost2016
             // This works like the two-argument overload, but can reverse the order.
             DataTable sortTableStructure = dataTable.Clone();
 
-            int recordCount = dataTable.Rows.Count;
             int columnCount = dataTable.Columns.Count;
 
             // The rows are always fetched in the order sortColumn gives; descending order comes
@@ -1079,8 +1076,7 @@ namespace lanleRa.SmartPost2016
         {
             // Turns characters that are not allowed in Windows file names into "_", keeping the
             // length the same.
-            string Retn = replaceString.Replace("/", "_").Replace("\\", "_").Replace("*", "_").Replace(":", "_").Replace("?", "_").Replace("|", "_").Replace(">", "_").Replace("<", "_").Replace("\"", "_");
-            return Retn;
+            return replaceString.Replace("/", "_").Replace("\\", "_").Replace("*", "_").Replace(":", "_").Replace("?", "_").Replace("|", "_").Replace(">", "_").Replace("<", "_").Replace("\"", "_");
         }
 
         /// <summary>
