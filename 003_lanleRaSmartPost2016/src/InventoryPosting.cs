@@ -139,12 +139,12 @@ namespace lanleRa.SmartPost2016
         /// </summary>
         public override string[] GetReports(string batchNumber)
         {
-            string[] sors = new string[20];
+            string[] reports = new string[20];
             for (int i = 0; i < Reports.Count; i++)
             {
-                sors[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
+                reports[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
-            return sors;
+            return reports;
         }
 
         /// <summary>
@@ -197,9 +197,8 @@ namespace lanleRa.SmartPost2016
             InventoryPosting ip = GetFirstByQuery<InventoryPosting>(string.Format("from InventoryPosting where BatchSource = '{0}'", batchSource));
             if (ip == null)
             {
-                InventoryPosting n = new InventoryPosting();
-                n.BatchSource = batchSource;
-                ip = n;
+                ip = new InventoryPosting();
+                ip.BatchSource = batchSource;
             }
             return ip;
         }

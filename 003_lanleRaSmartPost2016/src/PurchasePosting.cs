@@ -179,16 +179,16 @@ namespace lanleRa.SmartPost2016
         /// </summary>
         public override string[] GetReports(string batchNumber)
         {
-            string[] sors = new string[20];
+            string[] reports = new string[20];
             for (int i = 0; i < Reports.Count; i++)
             {
-                sors[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
+                reports[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
-            return sors;
+            return reports;
         }
 
         /// <summary>
-        /// The parameter name says "sales", but it takes PurchaseBatchSources member names. The
+        /// The parameter takes PurchaseBatchSources member names. The
         /// match is exact and case-sensitive, and unknown text gives an empty string.
         /// </summary>
         public override string GetBatchSourceDisplayName(string purchaseBatchSources)
@@ -240,9 +240,8 @@ namespace lanleRa.SmartPost2016
             PurchasePosting pp = GetFirstByQuery<PurchasePosting>(string.Format("from PurchasePosting where BatchSource = '{0}'", batchSource));
             if (pp == null)
             {
-                PurchasePosting n = new PurchasePosting();
-                n.BatchSource = batchSource;
-                pp = n;
+                pp = new PurchasePosting();
+                pp.BatchSource = batchSource;
             }
             return pp;
         }

@@ -181,12 +181,12 @@ namespace lanleRa.SmartPost2016
         /// </summary>
         public override string[] GetReports(string batchNumber)
         {
-            string[] sors = new string[20];
+            string[] reports = new string[20];
             for (int i = 0; i < Reports.Count; i++)
             {
-                sors[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
+                reports[i] = string.Format(Reports[i].ReportValue, string.Empty, batchNumber, string.Empty, string.Empty);
             }
-            return sors;
+            return reports;
         }
 
         /// <summary>
@@ -238,9 +238,8 @@ namespace lanleRa.SmartPost2016
             SalesPosting sp = GetFirstByQuery<SalesPosting>(string.Format("from SalesPosting where BatchSource = '{0}'", batchSource));
             if (sp == null)
             {
-                SalesPosting n = new SalesPosting();
-                n.BatchSource = batchSource;
-                sp = n;
+                sp = new SalesPosting();
+                sp.BatchSource = batchSource;
             }
             return sp;
         }
