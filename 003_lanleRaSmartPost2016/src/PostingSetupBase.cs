@@ -104,7 +104,6 @@ namespace lanleRa.SmartPost2016
         public virtual Form GetSetupUI(Assembly uiAssembly)
         {
             //We assume the form class name is Form + type name
-            string s = this.GetType().Name;
             Type type = uiAssembly.GetType("lanleRa.SmartPost2016.Forms.Form" + this.GetType().Name);
             Type[] types = new Type[] { this.GetType() };
             object[] objs = new object[] { this };
@@ -176,10 +175,10 @@ namespace lanleRa.SmartPost2016
             DataTable table = new DataTable();
             table.Columns.Add("BatchSource");
             table.Columns.Add("DisplayName");
-            string[] s = GetBacthSources();
-            foreach (string a in s)
+            string[] batchSources = GetBacthSources();
+            foreach (string batchSource in batchSources)
             {
-                table.Rows.Add(new object[] { a, GetBatchSourceDisplayName(a) });
+                table.Rows.Add(new object[] { batchSource, GetBatchSourceDisplayName(batchSource) });
             }
 
             return table;
