@@ -31,8 +31,6 @@ namespace lanleRa.SmartPost2016
             sql += "           {0}";
             sql += "          order by SmartPost_PostingSetupBase.BatchSeries,A_Posting.BatchSource,SmartPost_PostingSetupBase.PostingSetupBaseId, rpt.Sequence ";
 
-            int reportCount = 55;
-
             // Runs before the setups are queried, so existing rows have values in the newer
             // columns before any entity loads them.
             UpgradeColumns();
