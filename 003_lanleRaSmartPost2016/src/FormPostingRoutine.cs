@@ -89,7 +89,7 @@ namespace lanleRa.SmartPost2016
 
             // Index 0 is Immediate. cmbDays and cmbWeek below start at Monday and First so "The"
             // mode has a default.
-            cmbScheduleTask.SelectedIndex = 0;
+            cmbScheduleTask.SelectedIndex = (int) TaskScheduleType.Immediate;
 
             cmbDays.SelectedIndex = 0;
             cmbWeek.SelectedIndex = 0;
@@ -197,7 +197,7 @@ namespace lanleRa.SmartPost2016
         {
             if (txtId.Text == string.Empty)
             {
-                DialogResult dr = MessageBox.Show("Please enter a routine id.", "SmartPost");
+                MessageBox.Show("Please enter a routine id.", "SmartPost");
                 return false;
             }
 
@@ -288,9 +288,9 @@ namespace lanleRa.SmartPost2016
 
                 if (_postingRoutine.PostingSetupBase is PurchasePosting)
                 {
-                    var inv = (_postingRoutine.PostingSetupBase as PurchasePosting);
+                    var pp = (_postingRoutine.PostingSetupBase as PurchasePosting);
 
-                    cmbBatchSource.SelectedValue = inv.BatchSource.ToString();
+                    cmbBatchSource.SelectedValue = pp.BatchSource.ToString();
                 }
 
                 if (_postingRoutine.PostingSetupBase is FinancialPosting)
@@ -510,7 +510,7 @@ namespace lanleRa.SmartPost2016
                 // The week combo is zero-based but WhichWeek starts at one. "First" at index 0
                 // becomes 1 and "Last" at index 4 becomes 5. ShowMonthlyDowTrigger subtracts the 1
                 // again, so both places must change together.
-                weeks = (WhichWeek) (Int16) (((Int16) cmbWeek.SelectedIndex) + 1);
+                weeks = (WhichWeek) (cmbWeek.SelectedIndex + 1);
 
                 // This mapping follows the order of the cmbDays items, Monday through Sunday. If
                 // nothing is selected, days stays 0.
@@ -851,8 +851,6 @@ namespace lanleRa.SmartPost2016
 
         private void SaveSchedule()
         {
-            var t = new lanleRa.SmartPost2016.TaskScheduler.Task();
-
             Trigger trigger = null;
 
             switch (cmbScheduleTask.SelectedIndex)
@@ -1046,7 +1044,7 @@ namespace lanleRa.SmartPost2016
 
             cmbBatchSource.SelectedIndex = -1;
 
-            cmbScheduleTask.SelectedIndex = 0;
+            cmbScheduleTask.SelectedIndex = (int) TaskScheduleType.Immediate;
 
             HideShowGroups();
 
