@@ -64,36 +64,36 @@ namespace lanleRa.SmartPost2016
 			var reports = new List<Report>();
 			if (BatchSource == FinancialBatchSources.GeneralEntry)
 			{
-				var l = new Report
+				var report = new Report
 				{
 					ReportName = "General Posting Journal",
 					ReportValue = "TTFFT  12:{0}{1} - {2} - General Posting Journal.htm",
 					Sequence = 1,
 					PostingSetupBase = this
 				};
-				reports.Add(l);
+				reports.Add(report);
 			}
 			if (BatchSource == FinancialBatchSources.ClearingEntry)
 			{
-				var l = new Report
+				var report = new Report
 				{
 					ReportName = "Clearing Entry Posting Journal",
 					ReportValue = "TTFFT  12:{0}{1} - {2} - Clearing Entry Posting Journal.htm",
 					Sequence = 1,
 					PostingSetupBase = this
 				};
-				reports.Add(l);
+				reports.Add(report);
 			}
 			if (BatchSource == FinancialBatchSources.BudgetTransactions)
 			{
-				var l = new Report
+				var report = new Report
 				{
 					ReportName = "Budget Transaction Posting Journal",
 					ReportValue = "TTFFT  12:{0}{1} - {2} - Budget Transaction Posting Journal.htm",
 					Sequence = 1,
 					PostingSetupBase = this
 				};
-				reports.Add(l);
+				reports.Add(report);
 			}
 			Reports = reports;
 		}
@@ -138,15 +138,15 @@ namespace lanleRa.SmartPost2016
 		{
 			// Quotes are doubled to keep the value inside the query literal. With no stored row an
 			// unsaved setup is returned, and Enum.Parse throws for a null or unknown name.
-			var a = GetFirstByQuery<FinancialPosting>(string.Format("from FinancialPosting where BatchSource = '{0}'", (source ?? string.Empty).Replace("'", "''")));
-			if (a == null)
+			var fp = GetFirstByQuery<FinancialPosting>(string.Format("from FinancialPosting where BatchSource = '{0}'", (source ?? string.Empty).Replace("'", "''")));
+			if (fp == null)
 			{
-				a = new FinancialPosting
+				fp = new FinancialPosting
 				{
 					BatchSource = (FinancialBatchSources)Enum.Parse(typeof(FinancialBatchSources), source)
 				};
 			}
-			return a;
+			return fp;
 		}
 
 		public override bool AllowAa()
